@@ -10,14 +10,12 @@ using System.Security.Principal;
 
 using TALMEBEX.Infrastructure.Layout;
 using TALMEBEX.Infrastructure.Library;
-using CSViewModule;
 using TALMEBEX.Infrastructure.Control;
 using TALMEBEX.Infrastructure.Interface;
 using TALMEBEX.Infrastructure.Interface.BusinessEntities;
 using TALMEBEX.Infrastructure.Interface.WICExtensions;
 using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities;
 using TALMEBEX.UserController.Interface.BusinessEntities;
-using TALMEBEX.ErrorMessageControllers.Interface;
 using Microsoft.VisualBasic;
  namespace TALMEBEX.FoodBenefitsEBT
 {

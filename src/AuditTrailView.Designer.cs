@@ -14,7 +14,6 @@ namespace TALMEBEX.FoodBenefitsEBT
     using TALMEBEX.ClinicServicesDataModule.Interface;
     using TALMEBEX.Infrastructure.Interface.BusinessEntities;
     using System.Drawing.Printing;
-    using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.CardContentRecordsCS;
     
     
     [DesignerGenerated()]

@@ -16,7 +16,6 @@ using TALMEBEX.Infrastructure.Interface.BusinessEntities;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing.Printing;
-using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.CardContentRecordsCS;
 
 namespace TALMEBEX.FoodBenefitsEBT
 {

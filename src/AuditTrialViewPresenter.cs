@@ -8,24 +8,19 @@ using System.Xml.Serialization;
 using System.Drawing.Printing;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
-using Microsoft.Practices.CompositeUI.Utility;
-using Microsoft.Practices.CompositeUI.UIElements;
 using Microsoft.Practices.ObjectBuilder;
 using Microsoft.VisualBasic;
 
 using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities;
 using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.Custom;
 using TALMEBEX.ClinicServicesDataModule.Interface.Services;
-using TALMEBEX.CSViewModule;
 
 using TALMEBEX.ErrorMessageController.Interface.BusinessEntities;
 using TALMEBEX.ErrorMessageController.Interface.Services;
 
 using TALMEBEX.Infrastructure.Interface.BusinessEntities;
 using TALMEBEX.Infrastructure.Interface.Services;
-using TALMEBEX.Infrastructure.Interface.WICConstants;
 using TALMEBEX.Infrastructure.Interface.WICExtensions;
-using TALMEBEX.Infrastructure.Interface.TreeGridContracts;
 
 using TALMEBEX.Infrastructure.Interface;
 using TALMEBEX.HotCardReasonsController.Interface.BusinessEntities;

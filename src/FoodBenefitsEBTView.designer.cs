@@ -21,7 +21,6 @@ namespace TALMEBEX.FoodBenefitsEBT
     using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.Custom;
     using System.Drawing;
     using TALMEBEX.EBTServices.Interface.BusinessEntities.Custom;
-    using TALMEBEX.EBTServices.Interface.BusinessEntities.Custom.CardServiceResponses;
 
     [DesignerGenerated]
     [SmartPart]
@@ -994,7 +993,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             {
                 this.MarkNewBenefitsEnabled(false);
 
-                if (this._presenter.IsOffline && this._presenter.DoesEUHaveUnsentBenefits(dontLoadEBTCards: true))
+                if (this._presenter.IsOffline && this._presenter.DoesEUHaveUnsentBenefits(suppressMessage: true))
                 {
                     this.btnReadCard.Enabled = false;
                     this.btnWriteToCard.Enabled = false;
@@ -1062,7 +1061,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                         this._autoMarkingBenefits = false;
                     }
 
-                    this.btnAdjustBenefits.Enabled = (this.treBenefits.Nodes.Count > 0 && this._presenter.DoesEUHaveUnsentBenefits(dontLoadEBTCards: true) == false && tmpActiveCard != null && tmpActiveCard.IsAnActiveCard && !this.btnTransferBenefits.Enabled);
+                    this.btnAdjustBenefits.Enabled = (this.treBenefits.Nodes.Count > 0 && this._presenter.DoesEUHaveUnsentBenefits(suppressMessage: true) == false && tmpActiveCard != null && tmpActiveCard.IsAnActiveCard && !this.btnTransferBenefits.Enabled);
                 }
             }
 
@@ -1132,7 +1131,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 
         public void CheckForUnsentBenefits()
         {
-            if (this._presenter.DoesEUHaveUnsentBenefits(dontLoadEBTCards: false))
+            if (this._presenter.DoesEUHaveUnsentBenefits(suppressMessage: false))
             {
                 this.btnWriteToCard.Enabled = false;
                 this.btnAdjustBenefits.Enabled = false;
@@ -1148,7 +1147,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 {
                     this._screenLoaded = false; // SelectedIncomeFamily.set calls LoadWicView, which resets the combo box back to the originally selected EU
                     this._presenter.SelectedIncomeFamily = this._presenter.CurrentBenefitFamily.cIncomeFamilyList.Find(ifam => ifam.ID == newEconomicUnit);
-                    this._presenter.LoadEBTView(fromOffline: true, resetOverride: false);
+                    this._presenter.LoadEBTView(firstTime: true, packageSwitchCheck: false);
                     this._screenLoaded = true;
 
                     this._presenter.CheckForAutoEUBalanceToIssuePopup(this._canEdit);
@@ -1172,7 +1171,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 this.btnWriteToCard.Enabled = this._enableWriteCard && !this._enableTransferBenefits && this._presenter.HasIssuancesToWrite && this.treBenefits.Nodes.Count != 0;
                 if (this._presenter.IsOffline)
                 {
-                    this._presenter.LoadEBTView(fromOffline: false, resetOverride: false);
+                    this._presenter.LoadEBTView(firstTime: false, packageSwitchCheck: false);
                 }
 
                 this.CheckIssuanceAccess();

@@ -3,7 +3,6 @@ using TALMEBEX.Infrastructure.Interface;
 using TALMEBEX.Infrastructure.Interface.Services;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
-using Microsoft.Practices.CompositeUI.UIElements;
 using Microsoft.Practices.CompositeUI.WinForms;
 using TALMEBEX.Infrastructure.Library.UI;
 using TALMEBEX.FoodBenefitsEBT.EntityTranslators;

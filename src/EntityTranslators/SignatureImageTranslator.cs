@@ -7,9 +7,6 @@ using TALMEBEX.Infrastructure.Library;
 using TALMEBEX.Infrastructure.Library.EntityTranslators;
 using fbe = TALMEBEX.FoodBenefitsEBT.Interface.BusinessEntities;
 using sys = TALMEBEX.Services.SystemAdministration.BusinessObjects;
-using ebt = TALMEBEX.Services.EBTSvcProxy.BusinessObjects;
-using syssvr = TALMEBEX.Services.SystemAdministration.Interface.DataAccessLayer.BusinessLogicLayerServices;
-using hrc = TALMEBEX.Services.HotCardReasons.Interface.DataAccessLayer.BusinessLogicLayerServices;
 using TALMEBEX.LoginController.Services;
 using TALMEBEX.LoginController.Interface.Services;
 

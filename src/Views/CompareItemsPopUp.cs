@@ -9,8 +9,6 @@ using Microsoft.Practices.ObjectBuilder;
 
 using TALMEBEX.Infrastructure.Layout;
 
-using TALMEBEX.FoodBenefitsEBT.Interface.Views;
-using TALMEBEX.FoodBenefitsEBT.Presenter;
 using TALMEBEX.EBTServices.Interface.BusinessEntities.Custom;
 
 namespace TALMEBEX.FoodBenefitsEBT.Views

@@ -8,13 +8,10 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using TALMEBEX.ErrorMessageController.Interface.Services;
 using TALMEBEX.EBTServices.Interface.BusinessEntities.Custom;
 using TALMEBEX.EBTServices.Interface.Services;
-using TALMEBEX.FoodBenefitsEBT.Interface.EventArguments;
 using TALMEBEX.Infrastructure.Interface;
 using TALMEBEX.Infrastructure.Interface.BusinessEntities;
 using TALMEBEX.Infrastructure.Library;
-using TALMEBEX.Infrastructure.Library.Security;
 using TALMEBEX.Infrastructure.Library.UI;
-using EventArgs = TALMEBEX.Infrastructure.Interface.EventArgs;
 
 
 

@@ -9,8 +9,6 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
     using ClinicServicesDataModule.Interface.BusinessEntities.Custom;
     using EBTServices.Interface.BusinessEntities.Custom;
     using ErrorMessageController.Interface.BusinessEntities;
-    using FoodBenefitsEBT.Interface.PopupInterface;
-    using Microsoft.Practices.CompositeUI.UIElements;
     using Microsoft.Practices.ObjectBuilder;
     using TALMEBEX.Infrastructure.Interface;
     using TALMEBEX.Infrastructure.Interface.BusinessEntities;

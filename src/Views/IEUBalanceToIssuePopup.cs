@@ -1,5 +1,4 @@
 using TALMEBEX.ErrorMessageController.Interface.BusinessEntities;
-using TALMEBEX.FoodBenefitsEBT.Interface.Presenters;
 using TALMEBEX.Infrastructure.Interface;
 using TALMEBEX.Infrastructure.Layout;
 using System.Windows.Forms;
