@@ -1,7 +1,10 @@
 // Stand-in state: what the clinic database, the code and message tables, the permissions server
 // and sign-in would answer, read from one XML data file (see README, "The data file").
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Xml.Serialization;
 using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities;
 using TALMEBEX.CodeController.Interface.BusinessEntities;
@@ -28,6 +31,13 @@ namespace TALMEBEX.Services.Stubs
         /// </summary>
         [XmlIgnore]
         public static StandInData Current { get; private set; }
+
+        /// <summary>
+        /// The day the file's dates were written for: on loading, every date moves by as many
+        /// months as lie between that day and today, so that the file's current issuance period
+        /// is this month's.
+        /// </summary>
+        public DateTime? AsOf { get; set; }
 
         /// <summary>
         /// The benefit family of the session.
@@ -132,7 +142,51 @@ namespace TALMEBEX.Services.Stubs
             {
                 Current = (StandInData)new XmlSerializer(typeof(StandInData)).Deserialize(file);
             }
+            if (Current.AsOf.HasValue)
+            {
+                DateTime asOf = Current.AsOf.Value;
+                ShiftDates(Current, (DateTime.Today.Year - asOf.Year) * 12 + DateTime.Today.Month - asOf.Month, new HashSet<object>());
+            }
             return Current;
+        }
+
+        private static void ShiftDates(object value, int months, HashSet<object> seen)
+        {
+            if (value == null || value is string || value.GetType().IsValueType || !seen.Add(value))
+            {
+                return;
+            }
+
+            if (value is IEnumerable)
+            {
+                foreach (object item in (IEnumerable)value)
+                {
+                    ShiftDates(item, months, seen);
+                }
+                return;
+            }
+
+            foreach (PropertyInfo property in value.GetType().GetProperties())
+            {
+                if (!property.CanRead || !property.CanWrite || property.GetIndexParameters().Length > 0)
+                {
+                    continue;
+                }
+
+                object propertyValue = property.GetValue(value, null);
+                if (propertyValue is DateTime)
+                {
+                    property.SetValue(value, ((DateTime)propertyValue).AddMonths(months), null);
+                }
+                else if (propertyValue is DateTimeOffset)
+                {
+                    property.SetValue(value, ((DateTimeOffset)propertyValue).AddMonths(months), null);
+                }
+                else
+                {
+                    ShiftDates(propertyValue, months, seen);
+                }
+            }
         }
 
         #endregion
