@@ -119,6 +119,7 @@ namespace TALMEBEX.FoodBenefitsEBT.EntityTranslators
             sig.OriginalValues.Add("BFam_ID", value.BFam_ID);
             sig.CapturedImage = value.CapturedImage;
             sig.OriginalValues.Add("CapturedImage", value.CapturedImage);
+            sig.CaptureDt = value.CaptureDt;
             sig.OriginalValues.Add("CaptureDt", value.CaptureDt);
             sig.SPP_ID = value.SPP_ID;
             sig.OriginalValues.Add("SPP_ID", value.SPP_ID);

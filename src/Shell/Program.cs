@@ -36,7 +36,6 @@ namespace TALMEBEX.Shell
         {
             Application.EnableVisualStyles();
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
-            Application.ThreadException += OnThreadException;
 
             string dataFile = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample.xml");
             WorkItem rootWorkItem = CreateRootWorkItem(dataFile);
@@ -45,10 +44,13 @@ namespace TALMEBEX.Shell
 
         /// <summary>
         /// Builds the root work item: the translator service, the services loaded from the data
-        /// file, the main window with its workspaces, and the module, loaded and run.
+        /// file, the main window with its workspaces, and the module, loaded and run. Exceptions
+        /// that no handler catches are reported from then on.
         /// </summary>
         public static WorkItem CreateRootWorkItem(string dataFile)
         {
+            Application.ThreadException -= OnThreadException;
+            Application.ThreadException += OnThreadException;
             WorkItem rootWorkItem = new WorkItem();
             rootWorkItem.InitializeRootWorkItem();
             rootWorkItem.Services.Add<IEntityTranslatorService>(new EntityTranslatorService());
