@@ -15,13 +15,14 @@ namespace Microsoft.Practices.CompositeUI
 
         private static readonly ConditionalWeakTable<object, object> _built = new ConditionalWeakTable<object, object>();
 
-        /// <summary>Creates an object of the type in the work item: constructor, then [ServiceDependency], then [CreateNew] properties.</summary>
+        /// <summary>Creates an object of the type in the work item: constructor ([InjectionConstructor], else parameterless, else the only public one), then [ServiceDependency], then [CreateNew] properties.</summary>
         public static object Build(Type type, WorkItem workItem)
         {
             ConstructorInfo[] constructors = type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
             ConstructorInfo constructor = constructors.FirstOrDefault(c => c.IsDefined(typeof(InjectionConstructorAttribute), false))
                 ?? constructors.FirstOrDefault(c => c.IsPublic && c.GetParameters().Length == 0)
-                ?? throw new InvalidOperationException("No [InjectionConstructor] or public parameterless constructor on " + type.FullName + ".");
+                ?? (constructors.Count(c => c.IsPublic) == 1 ? constructors.First(c => c.IsPublic) : null)
+                ?? throw new InvalidOperationException("No [InjectionConstructor], public parameterless or single public constructor on " + type.FullName + ".");
             object[] arguments = constructor.GetParameters()
                 .Select(p => Resolve(p.ParameterType, (ServiceDependencyAttribute)Attribute.GetCustomAttribute(p, typeof(ServiceDependencyAttribute)), workItem))
                 .ToArray();

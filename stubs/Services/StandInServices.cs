@@ -6,6 +6,8 @@ using TALMEBEX.ClinicServicesDataModule.Interface.Services;
 using TALMEBEX.ClinicServicesDataModule.Services;
 using TALMEBEX.CodeController.Interface.Services;
 using TALMEBEX.CodeController.Services;
+using TALMEBEX.EBTServices.Interface.Services;
+using TALMEBEX.EBTServices.Services;
 using TALMEBEX.ErrorMessageController.Interface.Services;
 using TALMEBEX.ErrorMessageController.Services;
 using TALMEBEX.FoodRuleController.Interface.Services;
@@ -18,6 +20,8 @@ using TALMEBEX.LoginController.Interface.Services;
 using TALMEBEX.LoginController.Services;
 using TALMEBEX.SecurityController.Interface.Services;
 using TALMEBEX.SecurityController.Services;
+using TALMEBEX.SignatureCaptureController.Interface.Services;
+using TALMEBEX.SignatureCaptureController.Services;
 using TALMEBEX.SystemAdminCSProxyService;
 using TALMEBEX.SystemParameterController.Interface.Services;
 using TALMEBEX.SystemParameterController.Services;
@@ -52,6 +56,20 @@ namespace TALMEBEX.Services.Stubs
             workItem.Services.Add<ISecurityService>(new SecurityService(data));
             workItem.Services.Add<ICacheConfigService>(new CacheConfigService(data));
             workItem.Services.Add<ISystemAdminClinicService>(new SystemAdminClinicService());
+            workItem.Services.Add<ISignatureCaptureService>(new SignatureCaptureService());
+
+            // The EBT services share one session with the host and the card; the card and the
+            // distribution service raise topics, so they are items of the work item too.
+            EBTSession session = new EBTSession(data, clinicService);
+            CardEBTService card = new CardEBTService(session);
+            DistributionPurchaseEBTService distribution = new DistributionPurchaseEBTService(session);
+            workItem.Services.Add<IFoodBenefitsEBTService>(new FoodBenefitsEBTService(session));
+            workItem.Services.Add<IFoodIssuanceEBTService>(new FoodIssuanceEBTService(session, card));
+            workItem.Services.Add<IDistributionPurchaseEBTService>(distribution);
+            workItem.Services.Add<IPendingBenefitValidationEBTService>(new PendingBenefitValidationEBTService(session));
+            workItem.Services.Add<ICardEBTService>(card);
+            workItem.Items.Add(card);
+            workItem.Items.Add(distribution);
             return data;
         }
 
