@@ -536,8 +536,8 @@ namespace TALMEBEX.FoodBenefitsEBT
             {
                 bool showPopup = false;
                 bool itemQtiesChanged = false;
-                // The suppressed validation gives true for the OK and blocking results, so this
-                // branch runs only for the FB-pending, MD-pending or unmatched results.
+                // The suppressed validation gives true only for the blocking results, so this
+                // branch runs for the OK, FB-pending, MD-pending or unmatched results.
                 if (!this.DoesEUHaveUnsentBenefits(true))
                 {
 
@@ -916,9 +916,9 @@ namespace TALMEBEX.FoodBenefitsEBT
         }
 
         /// <summary>
-        /// Despite the name, the result is true for OK, NoPackages and the two VA results, and
-        /// false for FB and MD pending or any value not listed. Messages and a reload happen only
-        /// when suppressMessage is false.
+        /// True for NoPackages and the two VA results, which hold the card actions back; false for
+        /// OK, FB and MD pending or any value not listed. Messages and a reload happen only when
+        /// suppressMessage is false.
         /// </summary>
         internal bool DoesEUHaveUnsentBenefits(bool suppressMessage = false)
         {
@@ -965,7 +965,6 @@ namespace TALMEBEX.FoodBenefitsEBT
                     }
                     break;
                 case BenefitValidationResult.OK:
-                    hasIssuancesToWrite = true;
                     break;
 
             }
