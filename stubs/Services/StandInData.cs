@@ -150,6 +150,13 @@ namespace TALMEBEX.Services.Stubs
             return Current;
         }
 
+        private static DateTime MoveDate(DateTime date, int months)
+        {
+            // The last day of a month stays the last day of the month it moves to.
+            DateTime moved = date.AddMonths(months);
+            return date.Day == DateTime.DaysInMonth(date.Year, date.Month) ? moved.AddDays(DateTime.DaysInMonth(moved.Year, moved.Month) - moved.Day) : moved;
+        }
+
         private static void ShiftDates(object value, int months, HashSet<object> seen)
         {
             if (value == null || value is string || value.GetType().IsValueType || !seen.Add(value))
@@ -176,11 +183,12 @@ namespace TALMEBEX.Services.Stubs
                 object propertyValue = property.GetValue(value, null);
                 if (propertyValue is DateTime)
                 {
-                    property.SetValue(value, ((DateTime)propertyValue).AddMonths(months), null);
+                    property.SetValue(value, MoveDate((DateTime)propertyValue, months), null);
                 }
                 else if (propertyValue is DateTimeOffset)
                 {
-                    property.SetValue(value, ((DateTimeOffset)propertyValue).AddMonths(months), null);
+                    DateTimeOffset date = (DateTimeOffset)propertyValue;
+                    property.SetValue(value, new DateTimeOffset(MoveDate(date.DateTime, months), date.Offset), null);
                 }
                 else
                 {

@@ -1,27 +1,28 @@
 namespace TALMEBEX.Infrastructure.Interface
 {
     /// <summary>
-    /// What the signed-in user may do on one security unit (a screen, a button, an option),
-    /// as the permission server answers it.
+    /// What the signed-in user may do on a unit (a screen or a control).
     /// </summary>
     public interface IUnitAccess
     {
-        /// <summary>Name of the security unit.</summary>
-        string UnitName { get; }
-
-        /// <summary>True when the user may see the unit.</summary>
-        bool CanView { get; }
-
-        /// <summary>True when the user may add records on the unit.</summary>
+        /// <summary>
+        /// Whether the user may add records.
+        /// </summary>
         bool CanAdd { get; }
 
-        /// <summary>True when the user may change records on the unit.</summary>
+        /// <summary>
+        /// Whether the user may change records.
+        /// </summary>
         bool CanEdit { get; }
 
-        /// <summary>True when the user may delete records on the unit.</summary>
+        /// <summary>
+        /// Whether the user may delete records.
+        /// </summary>
         bool CanDelete { get; }
 
-        /// <summary>True when the user may run the unit (a button, an action).</summary>
+        /// <summary>
+        /// Whether the user may run the unit's action.
+        /// </summary>
         bool CanExecute { get; }
     }
 }

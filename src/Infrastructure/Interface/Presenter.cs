@@ -33,11 +33,7 @@ namespace TALMEBEX.Infrastructure.Interface
         public TView View
         {
             get { return this._view; }
-            set
-            {
-                this._view = value;
-                this.OnViewSet();
-            }
+            set { this._view = value; }
         }
 
         /// <summary>
@@ -50,24 +46,9 @@ namespace TALMEBEX.Infrastructure.Interface
             set { this._workItem = value; }
         }
 
-        /// <summary>
-        /// True while a LockMouse is in force (whatever the temporary unlocks).
-        /// </summary>
-        public static bool IsMouseLocked
-        {
-            get { return _lockDepth > 0; }
-        }
-
         #endregion
 
         #region Methods
-
-        /// <summary>
-        /// Called when the view is set; nothing to do by default.
-        /// </summary>
-        protected virtual void OnViewSet()
-        {
-        }
 
         /// <summary>
         /// Called by the view once it is ready (from its OnLoad): the presenter loads its data

@@ -27,9 +27,6 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
         /// <summary>The topic name.</summary>
         public string Name { get; }
 
-        /// <summary>The number of subscribers.</summary>
-        public int SubscriptionCount => this._subscriptions.Count;
-
         /// <summary>Adds a subscriber method (object sender, TEventArgs e) of the target, kept in the work item, run on the thread.</summary>
         public void AddSubscription(object subscriber, MethodInfo handler, WorkItem workItem, ThreadOption threadOption)
         {
