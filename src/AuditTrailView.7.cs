@@ -256,6 +256,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                         value = "Yes";
                     else
                         value = "No";
+                    this._Direct = value;
                 }
             }
 

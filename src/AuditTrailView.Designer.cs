@@ -49,6 +49,7 @@ namespace TALMEBEX.FoodBenefitsEBT
         {
             this.components = new System.ComponentModel.Container();
             this.PrintDocument1 = new System.Drawing.Printing.PrintDocument();
+            this.PrintDocument1.PrintController = new TALMEBEX.Infrastructure.Library.UI.PagePrintController();
             this.PrintDocument1.BeginPrint += new System.Drawing.Printing.PrintEventHandler(this.PrintDocument1_BeginPrint);
             this.PrintDocument1.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this._printDocument_PrintPage);
             this.PrintDocument1.QueryPageSettings += new System.Drawing.Printing.QueryPageSettingsEventHandler(this._printDocument_QueryPageSettings);

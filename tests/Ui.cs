@@ -42,6 +42,9 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
             thread.Start();
             ready.WaitOne();
             _marshal = marshal;
+            // The message loop ends before the test domain unloads, so no late paint of a popup
+            // left open meets the unload.
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => _marshal.Invoke(new MethodInvoker(Application.ExitThread));
         }
 
         #endregion

@@ -8,7 +8,7 @@ namespace TALMEBEX.Infrastructure.Control
         /// <summary>Any text.</summary>
         Text = 0,
 
-        /// <summary>Letters only.</summary>
+        /// <summary>Any typed characters; the control's own parsing decides what it takes.</summary>
         alpha,
 
         /// <summary>Digits only (a sign and a decimal point as the extender allows).</summary>

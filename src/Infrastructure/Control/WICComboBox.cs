@@ -155,6 +155,19 @@ namespace TALMEBEX.Infrastructure.Control
             }
         }
 
+        /// <summary>
+        /// Lists the bound entries; when an entry must be selected (AllowNull false), the first is
+        /// selected once the list holds entries and none is.
+        /// </summary>
+        protected override void SetItemsCore(IList items)
+        {
+            base.SetItemsCore(items);
+            if (!this._allowNull && this.SelectedIndex < 0 && this.Items.Count > 0)
+            {
+                this.SelectedIndex = 0;
+            }
+        }
+
         private static IList CreateListLike(IList source)
         {
             Type elementType = typeof(object);

@@ -21,6 +21,18 @@ namespace TALMEBEX.Infrastructure.Control
 
         #endregion
 
+        #region Constructor
+
+        /// <summary>
+        /// Creates the grid; a bound grid shows only the columns laid out for it.
+        /// </summary>
+        public WICDataGridView()
+        {
+            this.AutoGenerateColumns = false;
+        }
+
+        #endregion
+
         #region Properties
 
         /// <summary>Button that adds a row (null for none).</summary>

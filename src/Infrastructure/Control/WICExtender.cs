@@ -177,16 +177,6 @@ namespace TALMEBEX.Infrastructure.Control
         {
             switch (type)
             {
-                case AcceptedType.alpha:
-                    foreach (char c in text)
-                    {
-                        if (!char.IsLetter(c) && c != ' ')
-                        {
-                            return false;
-                        }
-                    }
-
-                    return true;
                 case AcceptedType.alphanumeric:
                     foreach (char c in text)
                     {
@@ -266,9 +256,6 @@ namespace TALMEBEX.Infrastructure.Control
 
             switch (settings.ValueType)
             {
-                case AcceptedType.alpha:
-                    e.Handled = !char.IsLetter(e.KeyChar) && e.KeyChar != ' ';
-                    break;
                 case AcceptedType.alphanumeric:
                     e.Handled = !char.IsLetterOrDigit(e.KeyChar) && e.KeyChar != ' ';
                     break;

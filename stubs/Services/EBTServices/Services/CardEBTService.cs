@@ -74,8 +74,8 @@ namespace TALMEBEX.EBTServices.Services
         #region Methods
 
         /// <summary>
-        /// Reads the card's periods not yet over (when the card can be read) and raises
-        /// AfterCardAccess; true when it was read.
+        /// Reads the card's periods not yet over and raises AfterCardAccess; true when it was
+        /// read, false with no card, CardServiceReadCardException when the card cannot be read.
         /// </summary>
         public bool Read(cEBTCard card, bool automatic)
         {
@@ -85,6 +85,10 @@ namespace TALMEBEX.EBTServices.Services
                 this._session.ReadBack(card, this._session.CardPeriods(card).FindAll(period => period.LastDate >= DateTime.Today));
             }
             this.AfterCardAccess?.Invoke(this, new EventArgs<CardAccess, bool, string>(CardAccess.Read, read, automatic ? "A" : string.Empty));
+            if (card != null && !read)
+            {
+                throw new CardServiceReadCardException("The card could not be read.");
+            }
             return read;
         }
 

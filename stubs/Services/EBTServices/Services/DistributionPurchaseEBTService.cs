@@ -121,7 +121,7 @@ namespace TALMEBEX.EBTServices.Services
                 foreach (EUBalanceToIssueItem item in items.FindAll(candidate => candidate.QuantityToBeIssued > candidate.B2IQuantity))
                 {
                     alerts = alerts ?? new ClientList<Alert>();
-                    alerts.Add(new Alert { Title = item.FoodDescriptionShort, Alert = string.Format("{0}: {1:0.##} {2} is more than the balance to issue ({3:0.##})", item.FoodDescription, item.QuantityToBeIssued, item.UOM, item.B2IQuantity) });
+                    alerts.Add(new Alert { Title = item.FoodDescriptionShort, Alert = string.Format("{0}: {1:0.##} {2} is more than the balance to issue ({3:0.##}).", item.FoodDescription, item.QuantityToBeIssued, item.UOM, item.B2IQuantity) });
                 }
             }
         }

@@ -180,6 +180,12 @@ namespace TALMEBEX.EBTServices.Services
         public bool CardRead { get; set; }
 
         /// <summary>
+        /// True when the last initialization reloaded from the card: periods read from the card
+        /// whose balance is off are then worked out too, without a selection.
+        /// </summary>
+        public bool ReloadFromCard { get; set; }
+
+        /// <summary>
         /// Benefits on the card after the last read or write.
         /// </summary>
         public List<BenefitsData> LatestBenefits { get; } = new List<BenefitsData>();
@@ -246,9 +252,10 @@ namespace TALMEBEX.EBTServices.Services
         }
 
         /// <summary>
-        /// Works out the items to issue and the balance to issue of every period with a selected
-        /// or unselected issuance: the food packages in effect (issued and not unselected, or
-        /// selected) less purchases and returned formula.
+        /// Works out, in date order, the items to issue and the balance to issue of every period with a selected
+        /// or unselected issuance (and, after a reload from the card, of every period read from
+        /// the card whose balance is off): the food packages in effect (issued and not
+        /// unselected, or selected) less purchases and returned formula.
         /// </summary>
         public void Refresh()
         {
@@ -258,7 +265,7 @@ namespace TALMEBEX.EBTServices.Services
             IEnumerable<IssuanceDates> periods = this.NewIssuances.Concat(this.DeletedIssuances)
                 .Where(issuance => issuance.FirstUseDt.HasValue && issuance.LastUseDt.HasValue)
                 .Select(issuance => new IssuanceDates(issuance.FirstUseDtDate.Value, issuance.LastUseDtDate.Value)).Distinct().ToList();
-            foreach (IssuanceDates period in periods)
+            foreach (IssuanceDates period in (this.ReloadFromCard ? periods.Union(this.ItemsOnCard.Keys) : periods).OrderBy(dates => dates.FirstDate).ToList())
             {
                 ClientList<IssuanceItem> package = new ClientList<IssuanceItem>();
                 ClientList<IssuanceItem> returned = new ClientList<IssuanceItem>();
@@ -286,6 +293,7 @@ namespace TALMEBEX.EBTServices.Services
                     {
                         FoodDescription = shortText + " " + food.Description,
                         FoodDescriptionShort = shortText,
+                        IssuanceCode = this._data.Products.Where(product => this.FoodOf(product).Equals(food)).Select(product => product.IssuanceCd).FirstOrDefault(),
                         UOM = food.UOM,
                         FoodPackageQuantity = Quantity(package, food),
                         ReturnedFormulaQuantity = Quantity(returned, food),
@@ -295,6 +303,10 @@ namespace TALMEBEX.EBTServices.Services
                         B2IQuantity = b2i,
                         UndistributedQuantity = b2i - Quantity(onCard, food)
                     });
+                }
+                if (!periods.Contains(period) && balances.All(balance => balance.QuantityToBeIssued == balance.CurrentBalance))
+                {
+                    continue;
                 }
                 this.ItemsToIssue[period] = items;
                 this.EUBalanceToIssueItems[period] = balances;

@@ -144,10 +144,11 @@ namespace TALMEBEX.EBTServices.Services
         /// <summary>
         /// Puts the benefits waiting for the unit's participants on them as new issuances (in
         /// place of the new ones from before), alerts on over-age and deceased members, and works
-        /// out the transfers pending.
+        /// out the transfers pending; with AutoReload, it reloads from the card read.
         /// </summary>
         public void InitializeIssuances(bool showProrateTransfers, bool showFullAmount, bool showingOverAgeAndDeceased, bool packageSwitchCheck)
         {
+            this._session.ReloadFromCard = this.AutoReload;
             this.RemoveAllNewIssuances();
             this.CurrentAlerts.Clear();
             foreach (cParticipant part in this._session.UnitParticipants)

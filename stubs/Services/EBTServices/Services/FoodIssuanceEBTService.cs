@@ -167,8 +167,8 @@ namespace TALMEBEX.EBTServices.Services
         }
 
         /// <summary>
-        /// Reads the unit's card (online, the host's automatic balance read); false when it could
-        /// not be read.
+        /// Reads the unit's card (online, the host's automatic balance read); false with no card,
+        /// CardServiceReadCardException when it cannot be read.
         /// </summary>
         public bool ReadItemsOnCard()
         {
@@ -182,12 +182,12 @@ namespace TALMEBEX.EBTServices.Services
         }
 
         /// <summary>
-        /// True when there are items to issue; quantitiesChanged is true when writing them would
-        /// change what the card holds.
+        /// True when there are items to issue; quantitiesChanged is true when they would change
+        /// what the card was read to hold for a period it holds already.
         /// </summary>
         public bool ItemsToIssueQuantitiesChanged(ref bool quantitiesChanged)
         {
-            quantitiesChanged = this._session.EUBalanceToIssueItems.Values.Any(items => items.Any(item => item.QuantityToBeIssued != item.CurrentBalance));
+            quantitiesChanged = this._session.EUBalanceToIssueItems.Any(pair => this._session.ItemsOnCard.ContainsKey(pair.Key) && pair.Value.Any(item => item.QuantityToBeIssued != item.CurrentBalance));
             return this._session.ItemsToIssue.Count > 0;
         }
 

@@ -34,6 +34,11 @@ namespace TALMEBEX.FoodRuleController.Interface.BusinessEntities
         /// </summary>
         public string UOMCd { get; set; }
 
+        /// <summary>
+        /// The step the food is issued in: "QRTR", "HALF", "TENS", "HUND", or none (whole units).
+        /// </summary>
+        public string IssuanceCd { get; set; }
+
         #endregion
     }
 }
