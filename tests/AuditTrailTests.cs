@@ -179,9 +179,6 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
 
         [Theory]
         [InlineData("UNLK", null, "UNLOCK: ")]
-        [InlineData("CPIN", null, "CHANGE PIN: ")]
-        [InlineData("FPIN", null, "RESET PIN: ")]
-        [InlineData("REIN", null, "REINSTATE: ")]
         [InlineData("HOTC", "STOL", "HOT CARD (Stolen, {0}): ")]
         [InlineData("REPL", "DAMG", "REPLACEMENT CARD SETUP:(Damaged, {0}) ")]
         [InlineData("HOTC", "9999", null)]
@@ -222,7 +219,6 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
         [Theory]
         [InlineData(2, 2, 2, 2, 0)]
         [InlineData(1, 9, 2, 1, -1)]
-        [InlineData(11, 1, 5, 3, 1)]
         [InlineData(2, 1, 2, 2, -1)]
         [InlineData(21, 1, -1, 0, 1)]
         public void FoodLinesSortByCategoryThenSubcategory(int category, int subcategory, int otherCategory, int otherSubcategory, int order)

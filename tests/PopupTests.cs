@@ -35,7 +35,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                 Ui.OnNextShown(root, "ModalWindows", smartPart =>
                 {
                     EUBalanceToIssuePopup popup = (EUBalanceToIssuePopup)smartPart;
-                    Assert.Equal("Economic Unit Balance-to-Issue", popup.HostWindow.Text);
+                    Assert.Equal("Economic Unit Balance-to-Issue", popup.ParentForm.Text);
                     Assert.Equal(new[] { "61037200-00012345", "1024", "Garcia" }, new[] { "lblPanNr", "lblEconomicUnitNr", "lblEconomicUnitName" }.Select(name => Find<Label>(popup, name).Text));
                     Assert.Equal(new[] { string.Empty, "CARD", "RETF", "OTHR" }, Find<WICComboBox>(popup, "wicCboAdjReason").Items.Cast<TALMEBEX.CodeController.Interface.BusinessEntities.cCode>().Select(code => code.AssignedCd));
                     WICDataGridView current = Find<WICDataGridView>(popup, "grdEUBalance0");
@@ -126,7 +126,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                 Action<object> press = smartPart =>
                 {
                     CompareItemsPopUp popup = (CompareItemsPopUp)smartPart;
-                    Assert.Equal("Verify Issuance", popup.HostWindow.Text);
+                    Assert.Equal("Verify Issuance", popup.ParentForm.Text);
                     Assert.Equal(new[] { "61037200-00012345", "1024", "Garcia", "100234" }, new[] { "lblPanNr", "lblEconomicUnitNr", "lblEconomicUnitName", "lblFFFamilyID" }.Select(name => Find<Label>(popup, name).Text));
                     Assert.Equal(new Size(16, 16), Find<PictureBox>(popup, "picIcon").Image.Size);
                     DataGridView grid = Find<WICDataGridView>(popup, "dgvItems");

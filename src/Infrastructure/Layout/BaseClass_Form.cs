@@ -16,13 +16,6 @@ namespace TALMEBEX.Infrastructure.Layout
     /// </summary>
     public class BaseClass_Form : Form
     {
-        #region Constants
-
-        /// <summary>Added to the header of a screen the user may neither add to nor change.</summary>
-        public const string ViewOnlySuffix = " (View Only)";
-
-        #endregion
-
         #region Fields
 
         /// <summary>Whether the user may add records on this screen.</summary>
@@ -48,9 +41,6 @@ namespace TALMEBEX.Infrastructure.Layout
 
         private string _headerText = string.Empty;
         private string _viewName = string.Empty;
-        private bool _securitySet;
-        private bool _shownRaised;
-        private bool _shownScheduled;
 
         #endregion
 
@@ -112,7 +102,8 @@ namespace TALMEBEX.Infrastructure.Layout
             set
             {
                 this._headerText = value ?? string.Empty;
-                this.UpdateHeader();
+                this.lblHeader.Text = this._headerText;
+                this.lblHeader.Visible = this._headerText.Length > 0;
             }
         }
 
@@ -124,103 +115,15 @@ namespace TALMEBEX.Infrastructure.Layout
             set { this._viewName = value ?? string.Empty; }
         }
 
-        /// <summary>Whether the user may add records on this screen.</summary>
-        [Browsable(false)]
-        public bool CanAdd
-        {
-            get { return this._canAdd; }
-        }
-
-        /// <summary>Whether the user may change records on this screen.</summary>
-        [Browsable(false)]
-        public bool CanEdit
-        {
-            get { return this._canEdit; }
-        }
-
-        /// <summary>Whether the user may delete records on this screen.</summary>
-        [Browsable(false)]
-        public bool CanDelete
-        {
-            get { return this._canDelete; }
-        }
-
-        /// <summary>True when the user may neither add nor change records on this screen.</summary>
-        [Browsable(false)]
-        public bool IsViewOnly
-        {
-            get { return this._securitySet && !this._canAdd && !this._canEdit; }
-        }
-
         #endregion
 
         #region Methods
 
         /// <summary>
-        /// Applies the user's rights: screens read them into _canAdd, _canEdit and _canDelete
-        /// and then call the base, which marks the header of a view-only screen.
+        /// Sets the view's rights; derived views read their units' access and call this last.
         /// </summary>
         protected virtual void SetSecurity()
         {
-            this._securitySet = true;
-            this.UpdateHeader();
-        }
-
-        /// <summary>
-        /// Shows the last change of the record shown (an empty user or no date shows nothing).
-        /// </summary>
-        public void SetModifiedInfo(DateTime? modifiedDate, string modifiedUser)
-        {
-            this.lblmodifiedDate.Text = modifiedDate.HasValue ? "Modified: " + modifiedDate.Value.ToString("g") : string.Empty;
-            this.lblModifiedUser.Text = string.IsNullOrEmpty(modifiedUser) ? string.Empty : "By: " + modifiedUser;
-            this.PlaceModifiedLabels();
-        }
-
-        private void UpdateHeader()
-        {
-            this.lblHeader.Text = this.IsViewOnly ? this._headerText.TrimEnd() + ViewOnlySuffix : this._headerText;
-            this.lblHeader.Visible = this._headerText.Length > 0;
-        }
-
-        private void PlaceModifiedLabels()
-        {
-            int bottom = this.ClientSize.Height - 4;
-            this.lblModifiedUser.Location = new Point(Math.Max(0, this.ClientSize.Width - this.lblModifiedUser.Width - 8), bottom - this.lblModifiedUser.Height);
-            this.lblmodifiedDate.Location = new Point(Math.Max(0, this.lblModifiedUser.Left - this.lblmodifiedDate.Width - 12), bottom - this.lblmodifiedDate.Height);
-        }
-
-        protected override void OnLoad(EventArgs e)
-        {
-            this.PlaceModifiedLabels();
-            base.OnLoad(e);
-        }
-
-        /// <summary>
-        /// A screen hosted in a workspace (TopLevel false) is not shown as a window, so Shown is
-        /// raised here, once, after it first becomes visible.
-        /// </summary>
-        protected override void OnVisibleChanged(EventArgs e)
-        {
-            base.OnVisibleChanged(e);
-            if (this.Visible && !this.TopLevel && !this._shownRaised && !this._shownScheduled && this.IsHandleCreated && !this.IsDisposed)
-            {
-                this._shownScheduled = true;
-                this.BeginInvoke(new MethodInvoker(delegate
-                {
-                    // Mono raises Shown itself for a hosted form; it is raised here only where the
-                    // toolkit did not.
-                    if (!this.IsDisposed && !this._shownRaised)
-                    {
-                        this.OnShown(EventArgs.Empty);
-                    }
-                }));
-            }
-        }
-
-        protected override void OnShown(EventArgs e)
-        {
-            this._shownRaised = true;
-            base.OnShown(e);
         }
 
         #endregion

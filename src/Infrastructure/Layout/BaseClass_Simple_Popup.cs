@@ -23,8 +23,6 @@ namespace TALMEBEX.Infrastructure.Layout
         /// </summary>
         protected Label lblBaseStatus;
 
-        private bool _shownRaised;
-        private bool _shownScheduled;
 
         public BaseClass_Simple_Popup()
         {
@@ -60,54 +58,6 @@ namespace TALMEBEX.Infrastructure.Layout
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
             this.ResumeLayout(false);
-        }
-
-        /// <summary>
-        /// Shows a message in the popup's status line; null or empty clears it.
-        /// </summary>
-        public void SetBaseStatus(string message)
-        {
-            this.lblBaseStatus.Text = message ?? string.Empty;
-        }
-
-        /// <summary>
-        /// The dialog window hosting the popup (the popup itself when it is shown as a window).
-        /// </summary>
-        public Form HostWindow
-        {
-            get
-            {
-                if (this.TopLevel)
-                {
-                    return this;
-                }
-
-                return this.TopLevelControl as Form;
-            }
-        }
-
-        protected override void OnVisibleChanged(EventArgs e)
-        {
-            base.OnVisibleChanged(e);
-            if (this.Visible && !this.TopLevel && !this._shownRaised && !this._shownScheduled && this.IsHandleCreated && !this.IsDisposed)
-            {
-                this._shownScheduled = true;
-                this.BeginInvoke(new MethodInvoker(delegate
-                {
-                    // Mono raises Shown itself for a hosted form; it is raised here only where the
-                    // toolkit did not.
-                    if (!this.IsDisposed && !this._shownRaised)
-                    {
-                        this.OnShown(EventArgs.Empty);
-                    }
-                }));
-            }
-        }
-
-        protected override void OnShown(EventArgs e)
-        {
-            this._shownRaised = true;
-            base.OnShown(e);
         }
     }
 }
