@@ -52,7 +52,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
             {
                 AuditTrailView view = Open(shell, root, topic);
 
-                Assert.Equal(new[] { "Garcia - 1024 (Active)", "Ruiz - 1025 (Active)" }, view.cboEconomicUnit.Items.Cast<cIncomeFamily>().Select(unit => unit.DescriptionNumberAndStatus));
+                Assert.Equal(new[] { "Garcia - 1024 (Active)", "Ruiz - 1025 (Active)", "Lopez - 1026 (Active)" }, view.cboEconomicUnit.Items.Cast<cIncomeFamily>().Select(unit => unit.DescriptionNumberAndStatus));
                 Assert.Equal(Enumerable.Range(1, 4).Select(months => Range(ThisMonth.AddMonths(-months))), view.treAudit.Nodes.Cast<TreeNode>().Select(node => node.Text));
                 TreeNode lastMonth = view.treAudit.Nodes[0];
                 Assert.Equal(new[] { "ISSUE:", "PURCHASE:", "BALANCE:", "CARD", "RE-ISSUE:", "PURCHASE:", "BALANCE:" }, Lines(lastMonth).Select(text => text.Split(' ')[0]));

@@ -134,22 +134,10 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
         [Fact]
         public void TransferBenefitsMovesThePendingPeriodFromTheHotCardToItsReplacement()
         {
-            string file = ChangedSample(sample =>
-            {
-                XElement hotCard = sample.Descendants("cEBTCard").Single(card => (string)card.Element("CardNr") == "6103720000009876");
-                foreach (XElement food in hotCard.Descendants("cEBTIssuedFood").Where(item => ((string)item.Element("FirstUseDt")).StartsWith("2026-08", StringComparison.Ordinal)))
-                {
-                    food.SetElementValue("FirstUseDt", "2026-12-01T00:00:00Z");
-                    food.SetElementValue("LastUseDt", "2026-12-31T00:00:00Z");
-                }
-                foreach (XElement issuance in sample.Descendants("cParticipantEBTIssuance").Where(item => ((string)item.Element("FirstUseDt")).StartsWith("2026-12", StringComparison.Ordinal)))
-                {
-                    issuance.SetElementValue("isNew", "false");
-                }
-            });
             Ui.Start((root, shell) =>
             {
                 FoodBenefitsEBTView view = Open(shell);
+                view.cboEconomicUnit.SelectedIndex = 2;
                 cEBTCard card = PresenterOf(view).EUCurrentActiveCard;
                 Assert.True(view.btnTransferBenefits.Enabled);
                 Assert.False(view.btnReadCard.Enabled || view.btnWriteToCard.Enabled || view.btnWriteRemote.Enabled);
@@ -166,11 +154,10 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                 Assert.Equal(true, answer);
                 cEBTIssuance transfer = card.cEBTIssuanceList.Last();
                 Assert.Equal("TRAN", transfer.EBTIssueTypeCd);
-                Assert.Equal(new[] { 12m, 3m, 108m, 16m, 9m }, transfer.cEBTIssuedFoodList.Where(food => food.FirstUseDt.Date == ThisMonth).Select(food => food.Quantity));
+                Assert.Equal(new[] { 8m, 2m, 72m, 16m }, transfer.cEBTIssuedFoodList.Where(food => food.FirstUseDt.Date == ThisMonth).Select(food => food.Quantity));
                 Assert.False(view.btnTransferBenefits.Enabled);
                 Assert.True(view.btnWriteToCard.Enabled);
-            }, file);
-            File.Delete(file);
+            });
         }
 
         [Theory]

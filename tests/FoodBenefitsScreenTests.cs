@@ -31,7 +31,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
             Ui.Start((root, shell) =>
             {
                 FoodBenefitsEBTView view = Open(shell);
-                Assert.Equal(new[] { "Garcia - 1024 (Active)", "Ruiz - 1025 (Active)" }, view.cboEconomicUnit.Items.Cast<cIncomeFamily>().Select(unit => unit.DescriptionNumberAndStatus));
+                Assert.Equal(new[] { "Garcia - 1024 (Active)", "Ruiz - 1025 (Active)", "Lopez - 1026 (Active)" }, view.cboEconomicUnit.Items.Cast<cIncomeFamily>().Select(unit => unit.DescriptionNumberAndStatus));
                 List<DateTime> periods = view.treBenefits.Nodes.Cast<WICFoodBenefitTreeview.TreeNode>().Select(node => ((EBTBenefitIssuance)node.Value).FDTU).ToList();
                 Assert.Equal(new[] { ThisMonth.AddMonths(1), ThisMonth, ThisMonth.AddMonths(-1) }, periods.Take(3));
                 Assert.Equal(periods.OrderByDescending(date => date), periods);

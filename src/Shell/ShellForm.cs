@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,6 +8,7 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.WinForms;
 using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.Custom;
 using TALMEBEX.ClinicServicesDataModule.Interface.Services;
+using TALMEBEX.EBTServices.Interface.BusinessEntities.Custom;
 using TALMEBEX.ErrorMessageController.Interface.BusinessEntities;
 using TALMEBEX.Infrastructure.Interface;
 using TALMEBEX.Infrastructure.Interface.BusinessEntities;
@@ -27,7 +29,8 @@ namespace TALMEBEX.Shell
         private readonly DeckWorkspace _mainWorkspace = new DeckWorkspace { Dock = DockStyle.Fill };
         private readonly TreeView _navigation = new TreeView { Dock = DockStyle.Left, Width = 190, HideSelection = false };
         private readonly ToolStrip _hostControls = new ToolStrip();
-        private readonly ToolStripStatusLabel _status = new ToolStripStatusLabel { Text = "Ready" };
+        private readonly ToolStripStatusLabel _status = new ToolStripStatusLabel { Text = "Ready", Spring = true, TextAlign = ContentAlignment.MiddleLeft };
+        private readonly ToolStripStatusLabel _receipt = new ToolStripStatusLabel();
         private readonly Label _familyHeader = new Label { Dock = DockStyle.Top, Height = 22, TextAlign = ContentAlignment.MiddleLeft, Font = new Font(SystemFonts.DefaultFont, FontStyle.Bold) };
         private readonly ListBox _systemMessages = new ListBox { Dock = DockStyle.Fill, ForeColor = Color.DarkRed };
         private readonly ListBox _alerts = new ListBox { Dock = DockStyle.Right, Width = 330, ForeColor = Color.Red, Visible = false };
@@ -61,6 +64,7 @@ namespace TALMEBEX.Shell
             messages.Controls.Add(this._alerts);
             StatusStrip statusBar = new StatusStrip();
             statusBar.Items.Add(this._status);
+            statusBar.Items.Add(this._receipt);
 
             this.Controls.Add(this._mainWorkspace);
             this.Controls.Add(this._familyHeader);
@@ -251,12 +255,12 @@ namespace TALMEBEX.Shell
         }
 
         /// <summary>
-        /// Notes that the receipt of the benefits just issued was sent to print.
+        /// Notes that the receipt of the benefits just issued to the card was sent to print.
         /// </summary>
         [EventSubscription("PrintJustIssuedBenefitsOnline", ThreadOption.UserInterface)]
-        public void OnPrintJustIssuedBenefitsOnline(object sender, EventArgs e)
+        public void OnPrintJustIssuedBenefitsOnline(object sender, EventArgs<string, List<BenefitsData>> e)
         {
-            this._status.Text = "Receipt sent to the printer";
+            this._receipt.Text = "Receipt for card " + e.First + " (" + e.Second.Count + " benefits) sent to the printer";
         }
 
         #endregion
