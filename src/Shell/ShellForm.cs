@@ -260,7 +260,7 @@ namespace TALMEBEX.Shell
         [EventSubscription("PrintJustIssuedBenefitsOnline", ThreadOption.UserInterface)]
         public void OnPrintJustIssuedBenefitsOnline(object sender, EventArgs<string, List<BenefitsData>> e)
         {
-            this._receipt.Text = "Receipt for card " + e.First + " (" + e.Second.Count + " benefits) sent to the printer";
+            this._receipt.Text = "Receipt for card " + e.First + " sent to the printer";
         }
 
         #endregion
