@@ -112,6 +112,40 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
             });
         }
 
+        [Fact]
+        public void CheckingSelectsBenefitsAndTheHostsControlsAndTopicsReloadTheTree()
+        {
+            Ui.Start((root, shell) =>
+            {
+                FoodBenefitsEBTView view = Open(shell);
+                var distribution = root.Services.Get<TALMEBEX.EBTServices.Interface.Services.IDistributionPurchaseEBTService>();
+                TreeNode package = view.treBenefits.Nodes[1].Nodes[0].Nodes[0];
+                cParticipantEBTIssuance issuance = (cParticipantEBTIssuance)((WICFoodBenefitTreeview.TreeNode)package).Value;
+                Assert.Contains(issuance, distribution.NewIssuances);
+                package.Checked = false;
+                Assert.DoesNotContain(issuance, distribution.NewIssuances);
+
+                HostControl(shell, "Refresh").PerformClick();
+                Assert.True(view.treBenefits.Nodes[1].Nodes[0].Nodes[0].Checked);
+
+                view.btnReadCard.PerformClick();
+                TreeNode december = view.treBenefits.Nodes[1];
+                december.Nodes.RemoveAt(0);
+                root.EventTopics["IssuanceChanged"].Fire(shell, new EventArgs<cParticipantEBTIssuance, bool>(issuance, true), root, PublicationScope.Global);
+                Assert.Equal("PREVIEW BALANCE-TO-ISSUE", december.Nodes[0].Text);
+
+                view.rdoParticipant.Checked = true;
+                Assert.DoesNotContain(view.treBenefits.Nodes.Cast<TreeNode>(), node => node.Text.StartsWith("Lucas Garcia", StringComparison.Ordinal));
+                HostControl(shell, "Show Over-Age and Deceased").PerformClick();
+                Assert.Contains(view.treBenefits.Nodes.Cast<TreeNode>(), node => node.Text.StartsWith("Lucas Garcia", StringComparison.Ordinal));
+            });
+        }
+
+        private static ToolStripItem HostControl(ShellForm shell, string text)
+        {
+            return shell.Controls.OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>()).Single(item => item.Text == text);
+        }
+
         private static FoodBenefitsEBTView Open(ShellForm shell)
         {
             shell.Navigate("nodeClinicServicesFoodsEBTOnlyFoodBenefits");
