@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Xml.Serialization;
 using TALMEBEX.Infrastructure.Interface.BusinessEntities;
 
@@ -162,6 +163,22 @@ namespace TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities
         public DateTime? HotCardedDate
         {
             get { return this.HotCardDt.HasValue ? this.HotCardDt.Value.LocalDateTime : (DateTime?)null; }
+        }
+
+        /// <summary>
+        /// The date of the card's earliest transaction (issuance or card event), or null when it
+        /// has none; the audit trail orders a unit's cards by it.
+        /// </summary>
+        [XmlIgnore]
+        public DateTimeOffset? EarliestTransDate
+        {
+            get
+            {
+                return this.cEBTIssuanceList.Select(issuance => (DateTimeOffset?)issuance.IssueDt)
+                    .Concat(this.cEBTCardTransactionList.Select(transaction => transaction.TransactionDt))
+                    .Where(date => date.HasValue)
+                    .Min();
+            }
         }
 
         #endregion
