@@ -1,4 +1,7 @@
 // Stand-in for the clinic services data module: the family of the session from the data file.
+using System;
+using System.IO;
+using System.Xml.Serialization;
 using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities;
 using TALMEBEX.ClinicServicesDataModule.Interface.Services;
 using TALMEBEX.Infrastructure.Interface.BusinessEntities;
@@ -70,7 +73,8 @@ namespace TALMEBEX.ClinicServicesDataModule.Services
         #region Methods
 
         /// <summary>
-        /// Saves the family: what was new or changed is now stored.
+        /// Saves the family: what was new or changed is now stored, and the family is read back
+        /// as stored (new objects, as the clinic database gives them).
         /// </summary>
         public bool SaveBenefitFamily()
         {
@@ -79,6 +83,19 @@ namespace TALMEBEX.ClinicServicesDataModule.Services
                 participant.cParticipantEBTIssuanceList.ForEach(issuance => issuance.isNew = issuance.isChanged = false);
             }
             this.BenefitFamily.cSignatureImageList.ForEach(signature => signature.isNew = signature.isChanged = false);
+
+            XmlSerializer serializer = new XmlSerializer(typeof(cBenefitFamily));
+            using (MemoryStream stored = new MemoryStream())
+            {
+                serializer.Serialize(stored, this.BenefitFamily);
+                stored.Position = 0;
+                this._data.BenefitFamily = (cBenefitFamily)serializer.Deserialize(stored);
+            }
+            if (this.CurrentIncomeFamily != null)
+            {
+                Guid currentId = this.CurrentIncomeFamily.ID;
+                this.CurrentIncomeFamily = this.BenefitFamily.cIncomeFamilyList.Find(unit => unit.ID == currentId);
+            }
             return true;
         }
 
