@@ -1722,6 +1722,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                     switch (tmpResult)
                     {
                         case DialogResult.Yes:
+                            this._presenter.IssueBenefits(remote: true);
                             this._presenter.LoadEBTView();
                             break;
                         case DialogResult.No:

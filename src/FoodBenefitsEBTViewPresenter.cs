@@ -1260,7 +1260,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        internal void IssueBenefits(bool forTransfer = false)
+        internal void IssueBenefits(bool forTransfer = false, bool remote = false)
         {
             try
             {
@@ -1271,7 +1271,14 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                 this.LockMouse();
 
-                this._issueEBTService.IssueBenefits(this.View.IssueOverridenReason, this.View.ReIssueOverrideReason, this.View.CardMailedReason, this.View.ManAdjustReasonCode, this.View.ManAdjustReason, forTransfer);
+                if (remote)
+                {
+                    this._issueEBTService.IssueRemoteBenefits(this.View.IssueOverridenReason, this.View.ReIssueOverrideReason);
+                }
+                else
+                {
+                    this._issueEBTService.IssueBenefits(this.View.IssueOverridenReason, this.View.ReIssueOverrideReason, this.View.CardMailedReason, this.View.ManAdjustReasonCode, this.View.ManAdjustReason, forTransfer);
+                }
             }
             finally
             {

@@ -65,6 +65,10 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                 int issuances = card.cEBTIssuanceList.Count;
                 view.btnReadCard.PerformClick();
                 view.chkMailed.Checked = true;
+                Assert.True(view.lblMailedReason.Font.Bold);
+                view.chkMailed.Checked = false;
+                Assert.False(view.lblMailedReason.Font.Bold);
+                view.chkMailed.Checked = true;
                 view.cboReason.SelectedValue = "ILL ";
                 object answer = null;
                 Ui.OnNextShown(root, "ModalWindows", smartPart =>
@@ -114,20 +118,27 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
         }
 
         [Fact]
-        public void WriteRemoteAsksAndReloadsOnYes()
+        public void WriteRemoteRecordsAPendingRemoteIssuanceOfTheSelectedFoodsOnYesAndNothingOnNo()
         {
             Ui.Start((root, shell) =>
             {
                 FoodBenefitsEBTView view = Open(shell);
-                TreeNode package = view.treBenefits.Nodes[0].Nodes[0].Nodes[0];
+                FoodBenefitsEBTViewPresenter presenter = PresenterOf(view);
+                int remotes = presenter.EUCurrentActiveCard.cEBTRemoteIssuanceList.Count;
                 foreach (DialogResult answer in new[] { DialogResult.No, DialogResult.Yes })
                 {
-                    package.Checked = false;
+                    Assert.Equal(remotes, presenter.EUCurrentActiveCard.cEBTRemoteIssuanceList.Count);
                     List<string> asked = Ui.AnsweringMessageBoxes(answer, () => view.btnWriteRemote.PerformClick());
                     Assert.Equal(new[] { "The selected benefits will be sent to the card remotely. Do you want to continue?" }, asked);
-                    package = view.treBenefits.Nodes[0].Nodes[0].Nodes[0];
-                    Assert.Equal(answer == DialogResult.Yes, package.Checked);
                 }
+
+                cEBTRemoteIssuance remote = Assert.Single(presenter.EUCurrentActiveCard.cEBTRemoteIssuanceList.Skip(remotes));
+                Assert.Equal("AVAL", remote.StatusCd);
+                Assert.Equal(new[] { 7m, 8m }, remote.cEBTRemoteIssuedFoodList.Where(food => food.Ctg == 11).Select(food => food.Quantity));
+                Assert.All(remote.cEBTRemoteIssuedFoodList, food => Assert.Equal(food.Ctg == 11, food.DirectShipIn));
+                Assert.True(presenter.PendingRemoteIssuances());
+                Assert.DoesNotContain(view.treBenefits.Nodes[0].Nodes.Cast<TreeNode>(), node => node.Nodes.Cast<TreeNode>().Any(package => package.Text.EndsWith("(New)", StringComparison.Ordinal)));
+                Assert.False(view.btnWriteToCard.Enabled || view.btnWriteRemote.Enabled);
             });
         }
 

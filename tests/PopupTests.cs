@@ -46,6 +46,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                     Assert.False(current.Columns["colQuantityToBeIssued"].ReadOnly);
                     Assert.True(next.Columns["colQuantityToBeIssued"].ReadOnly);
                     Assert.All(current.Rows.Cast<DataGridViewRow>(), row => Assert.IsType<Bitmap>(row.Cells["colDirectShip"].FormattedValue));
+                    Assert.Equal(new[] { "11/001" }, ((ClientList<EUBalanceToIssueItem>)current.DataSource).Where(item => item.DirectShip).Select(item => item.FoodDescriptionShort));
 
                     DataGridViewRow milk = current.Rows.Cast<DataGridViewRow>().Single(row => ((EUBalanceToIssueItem)row.DataBoundItem).FoodDescriptionShort == "02/002");
                     milk.Cells["colQuantityToBeIssued"].Value = "9";

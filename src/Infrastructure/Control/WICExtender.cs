@@ -62,14 +62,15 @@ namespace TALMEBEX.Infrastructure.Control
         }
 
         /// <summary>
-        /// A required control must hold a value; a required label is shown in bold.
+        /// A required control must hold a value; a required label is shown in bold, and in its
+        /// own style again once it is no longer required.
         /// </summary>
         public void SetRequired(System.Windows.Forms.Control control, bool value)
         {
             this.Get(control).Required = value;
-            if (control is Label && value)
+            if (control is Label && value != control.Font.Bold)
             {
-                control.Font = new Font(control.Font, control.Font.Style | FontStyle.Bold);
+                control.Font = new Font(control.Font, control.Font.Style ^ FontStyle.Bold);
             }
         }
 

@@ -269,12 +269,14 @@ namespace TALMEBEX.EBTServices.Services
             {
                 ClientList<IssuanceItem> package = new ClientList<IssuanceItem>();
                 ClientList<IssuanceItem> returned = new ClientList<IssuanceItem>();
+                List<IssuanceItem> directShip = new List<IssuanceItem>();
                 foreach (cParticipant part in this.UnitParticipants)
                 {
                     foreach (cParticipantEBTIssuance issuance in part.cParticipantEBTIssuanceList.Where(item => item.FirstUseDtDate == period.FirstDate &&
                         (this.NewIssuances.Contains(item) || (!item.isNew && !this.DeletedIssuances.Contains(item)))))
                     {
                         issuance.FoodItems.ForEach(food => Add(package, new IssuanceItem { Category = food.CategoryNr, SubCategory = food.SubCategoryNr, Description = food.Description, UOM = food.UOM }, food.Quantity));
+                        directShip.AddRange(issuance.FoodItems.Where(food => food.DirectShipIn).Select(food => new IssuanceItem { Category = food.CategoryNr, SubCategory = food.SubCategoryNr }));
                     }
                     part.cReturnedFormulaList.Where(formula => formula.FirstUseDtToUse.Date == period.FirstDate).ToList()
                         .ForEach(formula => Add(returned, this.FoodOf(formula.PCon_ID), formula.Quantity ?? 0));
@@ -301,6 +303,7 @@ namespace TALMEBEX.EBTServices.Services
                         CBCQuantity = Quantity(onCard, food),
                         CurrentBalance = Quantity(onCard, food),
                         B2IQuantity = b2i,
+                        DirectShip = directShip.Contains(food),
                         UndistributedQuantity = b2i - Quantity(onCard, food)
                     });
                 }
@@ -311,6 +314,33 @@ namespace TALMEBEX.EBTServices.Services
                 this.ItemsToIssue[period] = items;
                 this.EUBalanceToIssueItems[period] = balances;
             }
+        }
+
+        /// <summary>
+        /// True when the item of the period's balance to issue ships directly.
+        /// </summary>
+        public bool IsDirectShip(IssuanceDates period, IssuanceItem item)
+        {
+            ClientList<EUBalanceToIssueItem> balances;
+            return this.EUBalanceToIssueItems.TryGetValue(period, out balances) && balances.Any(balance => balance.BaseItem == item && balance.DirectShip);
+        }
+
+        /// <summary>
+        /// Saves the family through the clinic services, as the EBT host records an issuance;
+        /// benefits still new (not issued) are left out.
+        /// </summary>
+        public void SaveFamily()
+        {
+            this.RemoveAllNewIssuances();
+            this._clinicService.SaveBenefitFamily();
+        }
+
+        /// <summary>
+        /// Takes the new (not issued) issuances out of the participants.
+        /// </summary>
+        public void RemoveAllNewIssuances()
+        {
+            this.Family.cParticipantList.ForEach(part => part.cParticipantEBTIssuanceList.RemoveAll(issuance => issuance.isNew));
         }
 
         /// <summary>

@@ -169,7 +169,7 @@ namespace TALMEBEX.EBTServices.Services
         /// <summary>Removes every new issuance from the participants.</summary>
         public void RemoveAllNewIssuances()
         {
-            this._session.Family.cParticipantList.ForEach(part => part.cParticipantEBTIssuanceList.RemoveAll(issuance => issuance.isNew));
+            this._session.RemoveAllNewIssuances();
         }
 
         /// <summary>

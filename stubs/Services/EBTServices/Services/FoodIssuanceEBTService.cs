@@ -229,7 +229,7 @@ namespace TALMEBEX.EBTServices.Services
                     item.Quantity = item.NewQuantity;
                     if (intended != EBTSession.Quantity(onCard, item))
                     {
-                        issuance.cEBTIssuedFoodList.Add(new cEBTIssuedFood { ID = Guid.NewGuid(), EBTI_ID = issuance.ID, PCon_ID = this._session.ContainerOf(item), Quantity = intended - EBTSession.Quantity(onCard, item), FirstUseDt = period.Key.FirstDate, LastUseDt = period.Key.LastDate });
+                        issuance.cEBTIssuedFoodList.Add(new cEBTIssuedFood { ID = Guid.NewGuid(), EBTI_ID = issuance.ID, PCon_ID = this._session.ContainerOf(item), Quantity = intended - EBTSession.Quantity(onCard, item), DirectShipIn = this._session.IsDirectShip(period.Key, item), FirstUseDt = period.Key.FirstDate, LastUseDt = period.Key.LastDate });
                     }
                     if (item.NewQuantity != intended)
                     {
@@ -246,21 +246,43 @@ namespace TALMEBEX.EBTServices.Services
 
             if (!forTransfer)
             {
-                foreach (cParticipantEBTIssuance issued in this._session.NewIssuances)
-                {
-                    issued.isNew = false;
-                    issued.CreateDt = DateTimeOffset.Now;
-                    this._session.BenefitsToIssue.Remove(issued);
-                }
-                foreach (cParticipant part in this._session.UnitParticipants)
-                {
-                    part.cParticipantEBTIssuanceDeletedList.AddRange(part.cParticipantEBTIssuanceList.FindAll(this._session.DeletedIssuances.Contains));
-                    part.cParticipantEBTIssuanceList.RemoveAll(this._session.DeletedIssuances.Contains);
-                }
+                this.MarkIssued();
             }
 
             this._card.WriteDone(card, written.Keys, forTransfer);
             issuances.ForEach(issuance => issuance.ReadCardContentsXML = this._session.CardContentsXml(card));
+        }
+
+        /// <summary>
+        /// Has the EBT host hold the items to issue for the unit's card, to be loaded when the
+        /// card is next used: one remote issuance, sent and available, with what each period's
+        /// balance gains (what a write would put on the card). The selected issuances are then
+        /// issued and the unselected ones deleted, and the family is saved; the card is not written.
+        /// </summary>
+        public void IssueRemoteBenefits(string issueOverrideReason, string reissueOverrideReason)
+        {
+            cEBTCard card = this.MostRecentActiveCard;
+            cEBTRemoteIssuance remote = new cEBTRemoteIssuance
+            {
+                ID = Guid.NewGuid(), IssueDt = DateTimeOffset.Now, SentAvailableDt = DateTimeOffset.Now, StatusCd = "AVAL", InsertStfpID = this.CurrentStfpID,
+                EBTIssueTypeCd = this._session.NewIssuances.Any(item => item.EBTIssueTypeCd == "REIS") ? "REIS" : "ISSU",
+                ProrationOverrideCd = string.IsNullOrWhiteSpace(reissueOverrideReason) ? issueOverrideReason : reissueOverrideReason
+            };
+            foreach (KeyValuePair<IssuanceDates, ClientList<IssuanceItem>> period in this._session.ItemsToIssue)
+            {
+                ClientList<IssuanceItem> onCard = this._session.CardBalance(card, period.Key);
+                foreach (IssuanceItem item in period.Value.Where(item => item.NewQuantity != EBTSession.Quantity(onCard, item)))
+                {
+                    remote.cEBTRemoteIssuedFoodList.Add(new cEBTRemoteIssuedFood
+                    {
+                        ID = Guid.NewGuid(), PCon_ID = this._session.ContainerOf(item), RecordTypeCd = "RMAV", Quantity = item.NewQuantity - EBTSession.Quantity(onCard, item),
+                        DirectShipIn = this._session.IsDirectShip(period.Key, item), Ctg = item.Category, SubCtg = item.SubCategory, FirstUseDt = period.Key.FirstDate, LastUseDt = period.Key.LastDate
+                    });
+                }
+            }
+            card.cEBTRemoteIssuanceList.Add(remote);
+            this.MarkIssued();
+            this._session.SaveFamily();
         }
 
         /// <summary>
@@ -273,6 +295,25 @@ namespace TALMEBEX.EBTServices.Services
             return card == null ? null : card.cEBTIssuanceList
                 .Where(issuance => (!skipREMO || issuance.EBTIssueTypeCd != "REMO") && issuance.cEBTIssuedFoodList.Any(food => food.FirstUseDt.Date == firstDate.Date))
                 .OrderByDescending(issuance => issuance.IssueDt).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Marks the selected issuances issued (no longer new or waiting) and moves the
+        /// unselected ones of the unit to its deleted issuances.
+        /// </summary>
+        private void MarkIssued()
+        {
+            foreach (cParticipantEBTIssuance issued in this._session.NewIssuances)
+            {
+                issued.isNew = false;
+                issued.CreateDt = DateTimeOffset.Now;
+                this._session.BenefitsToIssue.Remove(issued);
+            }
+            foreach (cParticipant part in this._session.UnitParticipants)
+            {
+                part.cParticipantEBTIssuanceDeletedList.AddRange(part.cParticipantEBTIssuanceList.FindAll(this._session.DeletedIssuances.Contains));
+                part.cParticipantEBTIssuanceList.RemoveAll(this._session.DeletedIssuances.Contains);
+            }
         }
 
         #endregion

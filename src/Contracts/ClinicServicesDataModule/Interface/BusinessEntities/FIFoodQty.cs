@@ -42,6 +42,11 @@ namespace TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities
         public string UOM { get; set; }
 
         /// <summary>
+        /// True for a food shipped directly to the participant.
+        /// </summary>
+        public bool DirectShipIn { get; set; }
+
+        /// <summary>
         /// Text shown in the benefits tree, e.g. "02/001 Milk, Whole: 3 GAL".
         /// </summary>
         [XmlIgnore]

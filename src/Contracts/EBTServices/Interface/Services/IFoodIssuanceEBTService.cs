@@ -89,6 +89,12 @@ namespace TALMEBEX.EBTServices.Interface.Services
         /// </summary>
         void IssueBenefits(string issueOverrideReason, string reissueOverrideReason, string mailReason, string manualAdjustReasonCode, string manualAdjustReason, bool forTransfer);
 
+        /// <summary>
+        /// Issues the selected benefits remotely: the EBT host holds them until the card is next
+        /// used, and they are recorded as a pending remote issuance of the card.
+        /// </summary>
+        void IssueRemoteBenefits(string issueOverrideReason, string reissueOverrideReason);
+
         /// <summary>The card's latest issuance covering the period starting on the date, optionally skipping remote ones.</summary>
         cEBTIssuance LatestIssuance(DateTime firstDate, bool skipREMO);
     }
