@@ -271,13 +271,17 @@ namespace TALMEBEX.EBTServices.Services
             foreach (KeyValuePair<IssuanceDates, ClientList<IssuanceItem>> period in this._session.ItemsToIssue)
             {
                 ClientList<IssuanceItem> onCard = this._session.CardBalance(card, period.Key);
-                foreach (IssuanceItem item in period.Value.Where(item => item.NewQuantity != EBTSession.Quantity(onCard, item)))
+                foreach (IssuanceItem item in period.Value)
                 {
-                    remote.cEBTRemoteIssuedFoodList.Add(new cEBTRemoteIssuedFood
+                    decimal gain = item.NewQuantity - EBTSession.Quantity(onCard, item);
+                    if (gain != 0)
                     {
-                        ID = Guid.NewGuid(), PCon_ID = this._session.ContainerOf(item), RecordTypeCd = "RMAV", Quantity = item.NewQuantity - EBTSession.Quantity(onCard, item),
-                        DirectShipIn = this._session.IsDirectShip(period.Key, item), Ctg = item.Category, SubCtg = item.SubCategory, FirstUseDt = period.Key.FirstDate, LastUseDt = period.Key.LastDate
-                    });
+                        remote.cEBTRemoteIssuedFoodList.Add(new cEBTRemoteIssuedFood
+                        {
+                            ID = Guid.NewGuid(), PCon_ID = this._session.ContainerOf(item), RecordTypeCd = "RMAV", Quantity = gain,
+                            DirectShipIn = this._session.IsDirectShip(period.Key, item), Ctg = item.Category, SubCtg = item.SubCategory, FirstUseDt = period.Key.FirstDate, LastUseDt = period.Key.LastDate
+                        });
+                    }
                 }
             }
             card.cEBTRemoteIssuanceList.Add(remote);
