@@ -118,7 +118,8 @@ namespace TALMEBEX.FoodBenefitsEBT
             {
                 foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTRemoteIssuance remoteIssuance1 in card.cEBTRemoteIssuanceList)
                 {
-                    if (remoteIssuance1.IssueDt.DateTime == lastIssueOrReissueInfo.TransactionDt)
+                    // The transaction date is the one listed above for the remote issuance's status.
+                    if (((remoteIssuance1.StatusCd == "AVAL" ? remoteIssuance1.SentAvailableDt : remoteIssuance1.StatusCd == "CANC" ? remoteIssuance1.CancelDt : null) ?? remoteIssuance1.IssueDt).DateTime == lastIssueOrReissueInfo.TransactionDt)
                     {
                         IssueReIssueDt = System.Convert.ToDateTime(remoteIssuance1.IssueDt.DateTime);
                         foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTRemoteIssuedFood issuedfoods in remoteIssuance1.cEBTRemoteIssuedFoodList)

@@ -31,9 +31,10 @@ namespace TALMEBEX.FoodBenefitsEBT
             // so each card transaction picks out its own issuance records.
             foreach (cEBTIssuance loopIssuanceChoice in cardItemInfo.Card.cEBTIssuanceList)
             {
-                // Cleared for each issuance so a RE-ISSUE card-read link never carries over to a
-                // later issuance in the same loop.
+                // Cleared for each issuance so a RE-ISSUE card-read link or a mailed or remote
+                // reason never carries over to a later issuance in the same loop.
                 dtReIssue = null;
+                sReason = string.Empty;
                 if (cardItemInfo.TransactionDt == loopIssuanceChoice.IssueDt.DateTime)
                 {
                     // The returned description is discarded; the call is made only for whatever it
@@ -41,8 +42,6 @@ namespace TALMEBEX.FoodBenefitsEBT
                     if (loopIssuanceChoice.ProrationOverrideCd != null && loopIssuanceChoice.ProrationOverrideCd.Trim() != "")
                         _presenter.ProrationCodeDescription(Convert.ToString(loopIssuanceChoice.ProrationOverrideCd));
 
-                    // sReason is not reset between issuances, so an issuance with neither flag
-                    // keeps the reason text from the previous matching issuance.
                     if (loopIssuanceChoice.OfflineLoadIn)
                     {
                         sReason = ", Remote - Loaded";

@@ -75,7 +75,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             // candidates with the same PCon_ID in one order are therefore both added.
             for (issueFoodCount = 0; issueFoodCount <= displayIssuedFoodList.Count - 1; issueFoodCount++)
             {
-                bFound = true;
+                bFound = false;
 
                 // The check stops at the first entry with a matching PCon_ID.
                 foreach (cMyIssuedFoodList myEBTDisplayFood in hIssueFoodList.Values)
@@ -322,7 +322,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             // hAdjustmentFood keeps the enumeration of hIssueFoodList unchanged.
             for (purchaseFoodCount = 0; purchaseFoodCount <= displayIssuedFoodList.Count - 1; purchaseFoodCount++)
             {
-                bFound = true;
+                bFound = false;
 
                 foreach (cMyIssuedFoodList myEBTDisplayFood in hIssueFoodList.Values)
                 {

@@ -134,7 +134,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 				// aligned.
 				if (_presenter.DirectShipState)
 				{
-					newnode.Text = "Category / SubCategory".PadRight(35) + "Units".PadLeft(7) + strBlankChar.PadRight(1) + "UOM".PadRight(4) + "Direct".PadRight(7);
+					newnode.Text = "Category / SubCategory".PadRight(35) + "Units".PadLeft(7) + strBlankChar.PadRight(1) + "UOM".PadRight(5) + "Direct".PadRight(7);
 				}
 				else
 				{
@@ -143,10 +143,10 @@ namespace TALMEBEX.FoodBenefitsEBT
 			}	
 			else
 			{
-				Category.Trim();
-				Units.Trim();
-				UOM.Trim();
-				Direct.Trim();
+				Category = Category.Trim();
+				Units = Units.Trim();
+				UOM = UOM.Trim();
+				Direct = Direct.Trim();
 
 				// Category is cut to 35 characters so the later PadRight(35) gives a fixed column.
 				// PadRight never truncates, so a longer value would push every column to the
@@ -159,7 +159,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 				{
 					Units = Units.Substring(0, (6));
 				}
-				if (UOM.Length > 10)
+				if (UOM.Length > 5)
 				{
 					UOM = UOM.Substring(0, (5));
 				}
@@ -206,10 +206,10 @@ namespace TALMEBEX.FoodBenefitsEBT
 			TreeNode newnode = new TreeNode();
 			string strBlankChar = Convert.ToString(Convert.ToChar(" "));
 
-			Category.Trim();
-			Units.Trim();
-			UOM.Trim();
-			UPCName.Trim();
+			Category = Category.Trim();
+			Units = Units.Trim();
+			UOM = UOM.Trim();
+			UPCName = UPCName.Trim();
 
 			if (Category.Length > 35)
 			{
@@ -219,13 +219,13 @@ namespace TALMEBEX.FoodBenefitsEBT
 			{
 				Units = Units.Substring(0, (6));
 			}
-			if (UOM.Length > 10)
+			if (UOM.Length > 5)
 			{
 				UOM = UOM.Substring(0, (5));
 			}
-			if (UPC.Length > 17)
+			if (UPC.Length > 13)
 			{
-				UPC = UPC.Substring(0, (17));
+				UPC = UPC.Substring(0, (13));
 			}
 			if (UPCName.Length > 25)
 			{
@@ -288,19 +288,19 @@ namespace TALMEBEX.FoodBenefitsEBT
 				// padded to a blank column.
 				if ((Category.Length > 0))
 				{
-					Category.Trim();
+					Category = Category.Trim();
 					if (Category.Length > 35)
 					{
 						Category = Category.Substring(0, (35));
 					}
 				}
-				Units.Trim();
-				UOM.Trim();
+				Units = Units.Trim();
+				UOM = UOM.Trim();
 				if (Units.Length > 7)
 				{
 					Units = Units.Substring(0, (7));
 				}
-				if (UOM.Length > 10)
+				if (UOM.Length > 5)
 				{
 					UOM = UOM.Substring(0, (5));
 				}
@@ -616,9 +616,9 @@ namespace TALMEBEX.FoodBenefitsEBT
 		#region General
 
 		/// <summary>
-		/// This resets the row cursors and the page counter before each print run. Without the
-		/// reset, a second print would start after the rows already printed. It also estimates the
-		/// page count from fixed row heights.
+		/// This resets the row cursors, the page counter and the page total before each print run.
+		/// Without the reset, a second print would start after the rows already printed. It also
+		/// estimates the page count from fixed row heights.
 		/// </summary>
 		public void PrintDocument1_BeginPrint(object sender, System.Drawing.Printing.PrintEventArgs e)
 		{
@@ -628,8 +628,9 @@ namespace TALMEBEX.FoodBenefitsEBT
 			_foodLineRowPos = 0;
 			_partLineRowPos = 0;
 			_iCurrentPage = 1;
+			_TotalNoOfPages = 0;
 
-			if (_hPrintIssueFoodList.Count > 0)
+			if (_hPrintIssueFoodList.Count > 0 || _participantCertEndLines.Count > 0)
 			{
 				// Estimated total height is the top block, plus one header per date line, plus one
 				// row per food line and per certification line. For example, with _topHeight 100,
@@ -660,6 +661,8 @@ namespace TALMEBEX.FoodBenefitsEBT
 			Font headerFont = new Font("Tahoma", 10, System.Drawing.FontStyle.Bold);
 
 			SizeF sizef = e.Graphics.MeasureString(measureText, headerFont);
+			cuttingLine.Dispose();
+			headerFont.Dispose();
 
 			Int16 top = Convert.ToInt16(e.MarginBounds.Top + sizef.Height + 15);
 			Int64 nRowCount = 0;
@@ -763,10 +766,10 @@ namespace TALMEBEX.FoodBenefitsEBT
 				}
 			}
 			_iCurrentPage += 1;
-			// Printing continues until the page counter passes the total from BeginPrint, not
-			// until the data runs out. The row positions stay where the last page left them, so if
-			// the estimate is too high, the extra pages show only the header and footer.
-			e.HasMorePages = _iCurrentPage <= _TotalNoOfPages;
+			// Printing continues until the page counter passes the total from BeginPrint and the
+			// data runs out. The row positions stay where the last page left them, so if the
+			// estimate is too high, the extra pages show only the header and footer.
+			e.HasMorePages = _iCurrentPage <= _TotalNoOfPages || _foodLineRowPos < _hPrintIssueFoodList.Count || _partLineRowPos < _participantCertEndLines.Count;
 		}
 
 		/// <summary>
@@ -798,6 +801,9 @@ namespace TALMEBEX.FoodBenefitsEBT
 				psFormat.Alignment = System.Drawing.StringAlignment.Far;
 			}
 			e.Graphics.DrawString(HeaderName.ToString().Trim(), prtFont, psBrush, headerRectangle, psFormat);
+			prtFont.Dispose();
+			psBrush.Dispose();
+			psFormat.Dispose();
 		}
 
 		private void DrawBodyText(int nStart, Int16 nWidth, Int16 nTop, string CellValue, System.Drawing.Printing.PrintPageEventArgs e, Int16 nAlign, bool isBold)
@@ -807,6 +813,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 			Font prtFont = new Font("Tahoma", 7);
 			if (isBold)
 			{
+				prtFont.Dispose();
 				prtFont = new Font("Tahoma", 7, FontStyle.Bold);
 			}
 			SolidBrush psBrush = new SolidBrush(Color.Black);
@@ -831,6 +838,9 @@ namespace TALMEBEX.FoodBenefitsEBT
 				CellValue = string.Empty;
 			}
 			e.Graphics.DrawString(CellValue.ToString().Trim(), prtFont, psBrush, psRectangle, psFormat);
+			prtFont.Dispose();
+			psBrush.Dispose();
+			psFormat.Dispose();
 		}
 
 		private void DrawFooter(System.Drawing.Printing.PrintPageEventArgs e, int iCurrentPage)
@@ -852,6 +862,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 			// paper size.
 			psRectangle = new RectangleF(450, 950, 600, rowheight);
 			e.Graphics.DrawString(pagenumber, prtFont, psBrush, psRectangle, psFormat);
+			prtFont.Dispose();
 
 
 			prtFont = new Font("Tahoma", 10, FontStyle.Bold);
@@ -860,6 +871,9 @@ namespace TALMEBEX.FoodBenefitsEBT
 			{
 				e.Graphics.DrawImage(_presenter.FooterImage, 300, 950, prtImgLgt, prtImgHgt);
 			}
+			prtFont.Dispose();
+			psBrush.Dispose();
+			psFormat.Dispose();
 		}
 
 		private void DrawHeader(System.Drawing.Printing.PrintPageEventArgs e)
@@ -880,11 +894,15 @@ namespace TALMEBEX.FoodBenefitsEBT
 			psRectangle = new RectangleF(50, 40, 600, rowheight);
 			e.Graphics.DrawString("Food Benefit Listing", prtFont, psBrush, psRectangle, psFormat);
 
+			prtFont.Dispose();
 			prtFont = new Font("Tahoma", 9, FontStyle.Regular);
 			psRectangle = new RectangleF(50, 55, 600, rowheight);
 			// The date printed is today's date in UTC, so near midnight it can differ from the
 			// local date.
 			e.Graphics.DrawString(DateTime.UtcNow.Date.ToString("MM/dd/yyyy"), prtFont, psBrush, psRectangle, psFormat);
+			prtFont.Dispose();
+			psBrush.Dispose();
+			psFormat.Dispose();
 
 			// The images are fetched again for every page before the header image is drawn.
 			_presenter.GetUIOutputImages();

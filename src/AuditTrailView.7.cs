@@ -252,7 +252,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 {
                     if (string.IsNullOrWhiteSpace(value))
                         value = string.Empty;
-                    if (value.ToUpper() == "TRUE")
+                    if (value.ToUpper() == "TRUE" || value.ToUpper() == "YES")
                         value = "Yes";
                     else
                         value = "No";

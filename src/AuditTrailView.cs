@@ -311,7 +311,14 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                 if (this.PrintDocument1.PrinterSettings.IsValid)
                 {
-                    this.PrintDocument1.Print();
+                    try
+                    {
+                        this.PrintDocument1.Print();
+                    }
+                    catch (Exception)
+                    {
+                        MessageBox.Show("There was an error printing the receipt. Please check your printer settings.", "Print Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
                 else
                 {

@@ -902,8 +902,8 @@ namespace TALMEBEX.FoodBenefitsEBT
         /// Cancels or loads the pending remote issuance that PendingRemoteIssuances stored in
         /// _currentRemoteIssuance, so that method must have found one first; a selected economic
         /// unit and an active or hot card are also required, or this throws. AfterProcess is raised
-        /// after the finally block, so it is skipped when anything inside the try throws, while
-        /// BeforeProcess has already gone out.
+        /// in the finally block, so it follows BeforeProcess even when anything inside the try
+        /// throws.
         /// </summary>
         internal void CancelRemoteBenefits()
         {
@@ -1052,8 +1052,8 @@ namespace TALMEBEX.FoodBenefitsEBT
             finally
             {
                 this.UnLockMouse();
+                if (AfterProcess != null) AfterProcess(this, new System.EventArgs());
             }
-            if (AfterProcess != null) AfterProcess(this, new System.EventArgs());
         }
 
         /// <summary>

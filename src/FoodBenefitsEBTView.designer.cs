@@ -1180,7 +1180,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                 if (this._writeRemoteAccessible == true)
                 {
-                    this.btnWriteRemote.Enabled = !this.chkMailed.Checked;
+                    this.btnWriteRemote.Enabled = this._enableWriteRemote && !this.chkMailed.Checked;
                 }
                 if (this.btnWriteToCard.Enabled == true)
                 {

@@ -129,8 +129,8 @@ namespace TALMEBEX.FoodBenefitsEBT
                 DateTime currDate = DateTime.Now.Date;
                 // The day comes from CurrentIssueDay, which for a rolling cycle is the family's
                 // floating day; a floating day past the end of the current month (for example 31
-                // in a 30-day month) makes this constructor throw ArgumentOutOfRangeException.
-                return new DateTime(currDate.Year, currDate.Month, this.CurrentIssueDay);
+                // in a 30-day month) gives the month's last day.
+                return new DateTime(currDate.Year, currDate.Month, Math.Min(this.CurrentIssueDay, DateTime.DaysInMonth(currDate.Year, currDate.Month)));
             }
         }
 
@@ -679,9 +679,8 @@ namespace TALMEBEX.FoodBenefitsEBT
                 {
                     this.CaptureBenefitAcknowledgementSignature();
 
-                    // Needs an active card at this point; a null EUCurrentActiveCard throws before
-                    // the try block, so it is not caught by the print handler.
-                    EventArgs<String, List<BenefitsData>> eventArgs = new EventArgs<string, List<BenefitsData>>(this.EUCurrentActiveCard.CardNr.ToString(), _issueEBTService.LatestBenefits);
+                    // With no active card the receipt goes out without a card number.
+                    EventArgs<String, List<BenefitsData>> eventArgs = new EventArgs<string, List<BenefitsData>>(this.EUCurrentActiveCard?.CardNr.ToString(), _issueEBTService.LatestBenefits);
                     try
                     {
                         if (this.OnPrintJustIssuedBenefitsOnlineEvent != null)
@@ -1410,17 +1409,15 @@ namespace TALMEBEX.FoodBenefitsEBT
                                                 issueBen.LastUseDt = lastUseDate;
                                             }
                                             issueBen.LastUseDt = issueBen.LastUseDt.Value.AddMonths(1).AddDays(-1);
+                                            lastUseDate = issueBen.LastUseDtDate.Value;
                                         }
                                     }
 
 
                                     if (!this._benefitEBTService.IsParticipantUnavailable(part, firstUseDate))
                                     {
-                                        // lastUseDate still holds the first-use date here when the
-                                        // record had no last-use date, because the computed end is
-                                        // written to issueBen.LastUseDt and not back into
-                                        // lastUseDate, so the label then shows the same date on
-                                        // both sides.
+                                        // Without a last-use date, lastUseDate holds the computed
+                                        // end for a rolling cycle and the first-use date otherwise.
                                         string dateRange = firstUseDate.ToShortDateString() + " - " + lastUseDate.ToShortDateString();
                                         bool foundIt = false;
                                         // The first period with the same month key takes the
@@ -1642,8 +1639,6 @@ namespace TALMEBEX.FoodBenefitsEBT
 
         /// <summary>
         /// Orders members oldest first by birth date; a member with no birth date goes to the end.
-        /// Each existing entry being compared is expected to have a birth date, since BirthDt.Value
-        /// is read without a check.
         /// </summary>
         private void AddParticipant(ClientList<EBTParticipant> participants, EBTParticipant newParticipant)
         {
@@ -1658,9 +1653,8 @@ namespace TALMEBEX.FoodBenefitsEBT
                 {
                     if (newParticipant.BirthDt.HasValue)
                     {
-                        // Throws InvalidOperationException if an entry already in the list has no
-                        // birth date while the new one has one.
-                        if (newParticipant.BirthDt.Value < participant.BirthDt.Value)
+                        // A member with a birth date goes before the first one without.
+                        if (!participant.BirthDt.HasValue || newParticipant.BirthDt.Value < participant.BirthDt.Value)
                             break;
 
                         index++;

@@ -18,6 +18,18 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
     /// </summary>
     public class AuditTrailTests
     {
+        /// <summary>
+        /// A printer that fails as the print starts.
+        /// </summary>
+        public class FailingPrinter : PrintController
+        {
+            /// <summary>Fails.</summary>
+            public override void OnStartPrint(PrintDocument document, PrintEventArgs e)
+            {
+                throw new InvalidPrinterException(document.PrinterSettings);
+            }
+        }
+
         private static readonly DateTime ThisMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
 
         private static AuditTrailView Open(ShellForm shell, WorkItem root, string topic = "nodeClinicServicesFoodsEBTOnlyAuditTrail")
@@ -112,6 +124,9 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                 view.cboIssuanceDtRange.SelectedIndex = 2;
                 view.cmdPrintBalance.PerformClick();
                 Assert.Equal(balance.Select(line => ThisMonth.ToString("MM/dd") + " | " + line), lines());
+
+                view.PrintDocument1.PrintController = new FailingPrinter();
+                Assert.Equal(new[] { "There was an error printing the receipt. Please check your printer settings." }, Ui.AnsweringMessageBoxes(DialogResult.OK, view.cmdPrintBalance.PerformClick));
 
                 view.PrintDocument1.PrinterSettings.PrinterName = string.Empty;
                 Assert.Equal(new[] { "Can't find printer" }, Ui.AnsweringMessageBoxes(DialogResult.OK, view.cmdPrintBalance.PerformClick));
@@ -213,6 +228,33 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                 Assert.EndsWith(", Remote - Cancelled)", lastMonth[7]);
                 Assert.Equal(new[] { "BALANCE: (Calculated)" }, lastMonth.Skip(8));
                 Assert.Equal(Lines(view.treAudit.Nodes[0].Nodes[6]), Lines(view.treAudit.Nodes[0].Nodes[8]));
+            });
+        }
+
+        [Fact]
+        public void ARemoteAdjustmentThatOpensAPeriodStartsItsBalance()
+        {
+            Ui.Start((root, shell) =>
+            {
+                StandInData.Current.BenefitFamily.cParticipantList.ForEach(participant => participant.cReturnedFormulaList.Clear());
+                cEBTRemoteIssuance remote = new cEBTRemoteIssuance { ID = Guid.NewGuid(), IssueDt = new DateTimeOffset(DateTime.Today.AddHours(9)), EBTIssueTypeCd = "ISSU", StatusCd = "NOTS" };
+                remote.cEBTRemoteIssuedFoodList.Add(new cEBTRemoteIssuedFood { ID = Guid.NewGuid(), PCon_ID = new Guid("9c000000-0000-4000-8000-000000000003"), RecordTypeCd = "ADJU", Quantity = 16, FirstUseDt = ThisMonth, LastUseDt = ThisMonth.AddMonths(1).AddDays(-1) });
+                StandInData.Current.BenefitFamily.cIncomeFamilyList[0].cEBTCardList[0].cEBTRemoteIssuanceList.Add(remote);
+                AuditTrailView view = Open(shell, root);
+
+                Assert.Equal(Range(ThisMonth), view.treAudit.Nodes[0].Text);
+                Assert.Equal(new[] { "CREDIT", "BALANCE:" }, Lines(view.treAudit.Nodes[0]).Select(text => text.Split(' ')[0]));
+                Assert.Equal("02/001 Milk - Milk, Whole            16.00 GAL", Lines(view.treAudit.Nodes[0].Nodes[1])[1]);
+            });
+        }
+
+        [Fact]
+        public void ACopiedFoodLineKeepsWhetherItShipsDirect()
+        {
+            Ui.Run(() =>
+            {
+                Func<string, string> copied = direct => new AuditTrailView.cMyIssuedFoodList(null, string.Empty, 1, "CAN", ThisMonth, ThisMonth, 11, string.Empty, 1, string.Empty, direct, string.Empty, string.Empty).CloneMe().Direct;
+                Assert.Equal(new[] { "Yes", "No" }, new[] { copied("Yes"), copied("No") });
             });
         }
 

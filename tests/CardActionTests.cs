@@ -52,6 +52,10 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                 Assert.Equal("6103720000012345", receipt.First);
                 Assert.Equal(signatures + 1, family.cSignatureImageList.Count);
                 Assert.Equal("Head of Household", family.cSignatureImageList.Last().PersonType);
+
+                view.cboEconomicUnit.SelectedIndex = 1;
+                view.btnReadCard.PerformClick();
+                Assert.False(view.btnWriteRemote.Enabled);
             });
         }
 
@@ -274,6 +278,10 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                 presenter.OnAfterCardAccess(this, new EventArgs<CardAccess, bool, string>(CardAccess.Read, true, "A"));
                 presenter.OnAfterCardAccess(this, new EventArgs<CardAccess, bool, string>(CardAccess.Read, false, string.Empty));
                 Assert.Equal(signatures, family.cSignatureImageList.Count);
+
+                presenter.SelectedIncomeFamily.cEBTCardList.Clear();
+                presenter.OnAfterCardAccess(this, new EventArgs<CardAccess, bool, string>(CardAccess.Read, true, string.Empty));
+                Assert.Equal(signatures + 1, family.cSignatureImageList.Count);
             });
         }
 

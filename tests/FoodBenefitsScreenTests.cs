@@ -44,6 +44,11 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                 view.cboEconomicUnit.SelectedIndex = 1;
                 Assert.Equal(new[] { "Ana Ruiz", "Diego Ruiz" }, view.treBenefits.Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text.Substring(0, node.Text.IndexOf(" (", StringComparison.Ordinal))));
                 Assert.Contains(shell.SystemMessages.Cast<string>(), text => text.StartsWith("10128", StringComparison.Ordinal));
+
+                // A rolling cycle's floating day past the month's end stands for the month's last day.
+                StandInData.Current.SystemParameters.Find(parameter => parameter.Name == "FI.FoodIssuanceCycle").CharacterValue = "Rolling";
+                PresenterOf(view).CurrentBenefitFamily.FamilyFloatingDayToUse = 31;
+                Assert.True(PresenterOf(view).PendingRemoteIssuances());
             });
         }
 
@@ -71,6 +76,9 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
 
                 root.Services.Get<TALMEBEX.ClinicServicesDataModule.Interface.Services.IClinicServicesDataModuleService>().ShowingOverAgeAndDeceased = true;
                 Assert.Equal(new[] { "Maria", "Lucas", "Sofia", "Mateo" }, presenter.GetBenefitsFormattedForParticipant().Select(part => part.TheParticipant.FirstName));
+
+                presenter.CurrentBenefitFamily.cParticipantList.Find(part => part.FirstName == "Maria").BirthDt = null;
+                Assert.Equal(new[] { "Sofia", "Mateo", "Maria" }, presenter.GetBenefitsFormattedForIssuance()[0].Participants.Select(part => part.TheParticipant.FirstName));
             });
         }
 

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
+using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.Custom;
 using TALMEBEX.EBTServices.Interface.BusinessEntities.Custom;
 using TALMEBEX.EBTServices.Interface.Services;
 using TALMEBEX.FoodBenefitsEBT.Views;
@@ -60,6 +61,8 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                     Assert.Equal(string.Empty, Find<Label>(popup, "lblBaseStatus").Text);
                     Find<Button>(popup, "btnVerify").PerformClick();
                     Assert.Equal("    02/002" + "\n" + "        ●  02/002 Milk, Low Fat: 9 GAL is more than the balance to issue (8)." + "\n", Find<RichTextBox>(popup, "rtbFoodBenefitsAlerts").Text.Replace("\r", string.Empty));
+                    typeof(EUBalanceToIssuePopup).GetMethod("ShowAlerts", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(popup, new object[] { new ClientList<Alert> { new Alert { Title = "05/001", Alert = "Cereal: 2.5 OZ over. Count again" } } });
+                    Assert.Equal("    05/001" + "\n" + "        ●  Cereal: 2.5 OZ over." + "\n" + "        ●  Count again" + "\n", Find<RichTextBox>(popup, "rtbFoodBenefitsAlerts").Text.Replace("\r", string.Empty));
                     Find<Button>(popup, "btnWriteIssueCard").PerformClick();
                 });
 
@@ -115,6 +118,37 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
         }
 
         [Fact]
+        public void WithoutTheIssueBenefitsRightWriteIssueStaysOffWhenAnEditIsUndoneOrVerified()
+        {
+            Ui.Start((root, shell) =>
+            {
+                Open(shell);
+                StandInData.Current.Permissions.Find(unit => unit.UnitName == "FD Issue Benefits").CanExecute = false;
+                Ui.OnNextShown(root, "ModalWindows", smartPart =>
+                {
+                    EUBalanceToIssuePopup popup = (EUBalanceToIssuePopup)smartPart;
+                    Button write = Find<Button>(popup, "btnWriteIssueCard");
+                    DataGridViewRow milk = Find<WICDataGridView>(popup, "grdEUBalance0").Rows.Cast<DataGridViewRow>().Single(row => ((EUBalanceToIssueItem)row.DataBoundItem).FoodDescriptionShort == "02/002");
+                    Assert.False(write.Enabled);
+                    milk.Cells["colQuantityToBeIssued"].Value = "7";
+                    milk.Cells["colQuantityToBeIssued"].Value = "8";
+                    Assert.False(write.Enabled);
+
+                    milk.Cells["colQuantityToBeIssued"].Value = "7";
+                    Find<WICComboBox>(popup, "wicCboAdjReason").SelectedValue = "CARD";
+                    Find<Button>(popup, "btnVerify").PerformClick();
+                    Assert.False(Find<Button>(popup, "btnVerify").Enabled);
+                    Assert.False(write.Enabled);
+                    Find<TextBox>(popup, "txtComment").Text = "C";
+                    Assert.False(write.Enabled);
+                    Find<Button>(popup, "btnCancel").PerformClick();
+                });
+
+                root.EventTopics["EUBalanceToIssuePopup"].Fire(null, EventArgs.Empty, root, PublicationScope.Global);
+            });
+        }
+
+        [Fact]
         public void VerifyIssuanceShowsTheMismatchBeforeTheWriteAndTheMatchAfterAndAnswersTheClerksChoice()
         {
             Ui.Start((root, shell) =>
@@ -133,6 +167,9 @@ namespace TALMEBEX.FoodBenefitsEBT.Tests
                     DataGridView grid = Find<WICDataGridView>(popup, "dgvItems");
                     shown.Add(string.Join("|", grid.Rows.Cast<DataGridViewRow>().Take(3).Select(row => row.Cells[0].Value + "/" + row.Cells[1].Value)));
                     shown.Add(Find<Label>(popup, "lblResult").Text);
+                    List<object> firstColumn = grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value).ToList();
+                    int nextPeriod = firstColumn.FindLastIndex(text => text is string period && period.StartsWith("Issuance Period", StringComparison.Ordinal));
+                    Assert.Null(firstColumn[nextPeriod - 1]);
                     Find<Button>(popup, "btnAcceptReject").PerformClick();
                 };
 

@@ -169,8 +169,6 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 
             foreach (var item in lid)
             {
-                // NewRow may reset index to the row actually added, which keeps index equal to the
-                // row being written.
                 NewRow(ref index).Cells[column].Value = "Issuance Period: " + item.FirstDate.ToShortDateString() +
                                                         " - " + item.LastDate.ToShortDateString();
                 
@@ -188,7 +186,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 
                 // This leaves one blank row after each period. For example, a period with 2 items
                 // uses rows 0 to 2, row 3 stays blank, and the next period's header goes on row 4.
-                index++;
+                index += 2;
             }
         }
 
@@ -203,9 +201,9 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
         /// </returns>
         private DataGridViewRow NewRow(ref Int32 index)
         {
-            //Create row if necessary
-            if (dgvItems.Rows.Count <= index)
-                index = dgvItems.Rows.Add();
+            //Create rows up to index if necessary
+            while (dgvItems.Rows.Count <= index)
+                dgvItems.Rows.Add();
 
             //Return row created/already there
             return dgvItems.Rows[index];

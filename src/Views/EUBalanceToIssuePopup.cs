@@ -71,10 +71,10 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
             {
                 ShowAlerts(clientAlerts);
                 // Alerts do not block issuing for users who hold execute rights on this item.
-                // Without those rights, Write/Issue stays off.
+                // Without those rights, or without the issue-benefits right, Write/Issue stays off.
                 if (_presenter.GetSecurityAccess("FD EUBalance-to-Issue", true).CanExecute)
                 {
-                    btnWriteIssueCard.Enabled = string.IsNullOrWhiteSpace(lblBaseStatus.Text);
+                    btnWriteIssueCard.Enabled = string.IsNullOrWhiteSpace(lblBaseStatus.Text) && _canIssueBenefits;
                     btnVerify.Enabled = false;
                 }
                 else
@@ -86,7 +86,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
             {
                 ShowAlerts(null);
                 btnVerify.Enabled = false;
-                btnWriteIssueCard.Enabled = string.IsNullOrWhiteSpace(lblBaseStatus.Text);
+                btnWriteIssueCard.Enabled = string.IsNullOrWhiteSpace(lblBaseStatus.Text) && _canIssueBenefits;
             }
         }
 
@@ -109,9 +109,9 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
         {
             if (!_presenter.IsOriginalState(_euBalanceToIssueItems))
             {
-                // Issuing needs a valid reason and comment, and Verify must already have run,
-                // which disables its button.
-                btnWriteIssueCard.Enabled = _presenter.Validate(wicCboAdjReason.SelectedValue.ToString(), txtComment.Text) && !btnVerify.Enabled;
+                // Issuing needs a valid reason and comment and the issue-benefits right, and Verify
+                // must already have run, which disables its button.
+                btnWriteIssueCard.Enabled = _presenter.Validate(wicCboAdjReason.SelectedValue.ToString(), txtComment.Text) && !btnVerify.Enabled && _canIssueBenefits;
             }
         }
 
@@ -130,7 +130,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
             if (!_presenter.IsOriginalState(_euBalanceToIssueItems) && string.IsNullOrWhiteSpace(txtComment.Text) ||
                 comment.Length >= 1 && comment.Length < 2)
             {
-                btnWriteIssueCard.Enabled = _presenter.Validate(wicCboAdjReason.SelectedValue.ToString(), txtComment.Text) && !btnVerify.Enabled;
+                btnWriteIssueCard.Enabled = _presenter.Validate(wicCboAdjReason.SelectedValue.ToString(), txtComment.Text) && !btnVerify.Enabled && _canIssueBenefits;
             }
         }
 
@@ -206,8 +206,8 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
                 wicCboAdjReason.SelectedIndex = 0;
 
                 // With no change to issue, the original quantities can be issued without a verify
-                // step.
-                btnWriteIssueCard.Enabled = true;
+                // step by a user with the issue-benefits right.
+                btnWriteIssueCard.Enabled = _canIssueBenefits;
                 btnVerify.Enabled = false;
                 ShowAlerts(null);
                 SetStatusBarError(null);
@@ -413,7 +413,8 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 
             // The issue-benefits right overrides the enable above and the disable from
             // MakeReadOnly.
-            if (issueBenefitsItemSecurity != null && issueBenefitsItemSecurity.CanExecute)
+            _canIssueBenefits = issueBenefitsItemSecurity != null && issueBenefitsItemSecurity.CanExecute;
+            if (_canIssueBenefits)
             {
                 btnWriteIssueCard.Enabled = true;
             }
@@ -523,6 +524,12 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
                         }
                     }
                     while (currentPos > 0 && currentPos < alert.Alert.Length);
+
+                    // Text with no period, or after the last one, is the alert's last piece.
+                    if (!string.IsNullOrWhiteSpace(alert.Alert.Substring(startpos)))
+                    {
+                        commaDelimitingList.Add(alert.Alert.Substring(startpos).Trim() + Environment.NewLine);
+                    }
 
                     foreach (string cDeArray in commaDelimitingList)
                     {
@@ -731,6 +738,11 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
         /// </summary>
         private string _comment = string.Empty;
         private int _adjReasonIndex = -1;
+
+        /// <summary>
+        /// True when the user holds the execute right on issuing benefits; set in OnShown.
+        /// </summary>
+        private bool _canIssueBenefits;
 
         #endregion
 
