@@ -24,7 +24,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 
     [DesignerGenerated]
     [SmartPart]
-    public class FoodBenefitsEBTView : TALMEBEX.Infrastructure.Layout.BaseClass_Form, IFoodBenefitsEBTView
+    public class FoodBenefitsEBTView : BaseClass_Form, IFoodBenefitsEBTView
     {
         // Fields
         internal WICExtender extBase;
@@ -778,7 +778,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 string tmpMailReasonCd = "    ";
                 if (this.CardMailed)
                 {
-                    tmpMailReasonCd = Convert.ToString(this.cboReason.SelectedValue.ToString());
+                    tmpMailReasonCd = this.cboReason.SelectedValue.ToString();
                 }
 
                 return tmpMailReasonCd;
@@ -807,7 +807,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 var tmpOverrideReasonCd = String.Empty;
                 if (this.ProrationOverriden)
                 {
-                    tmpOverrideReasonCd = Convert.ToString(this.cboOverrideReason.SelectedValue.ToString());
+                    tmpOverrideReasonCd = this.cboOverrideReason.SelectedValue.ToString();
                 }
 
                 return tmpOverrideReasonCd;
@@ -896,16 +896,16 @@ namespace TALMEBEX.FoodBenefitsEBT
                 this._canDelete = false;
             }
 
-            this._writeAccessible = Convert.ToBoolean(this._canEdit);
-            this._transferAccessible = Convert.ToBoolean(this._canEdit);
+            this._writeAccessible = this._canEdit;
+            this._transferAccessible = this._canEdit;
 
-            string restrictedUnitNmX = Convert.ToString("FD Food Package");
+            string restrictedUnitNmX = "FD Food Package";
             IUnitAccess packageSecurityX = this._presenter.SetSecurity(restrictedUnitNmX, true);
-            this._changePkgAccessible = Convert.ToBoolean(packageSecurityX.CanAdd);
+            this._changePkgAccessible = packageSecurityX.CanAdd;
 
-            string remoteWriteUnitNmX = Convert.ToString("FD Remote Benefits Button");
+            string remoteWriteUnitNmX = "FD Remote Benefits Button";
             IUnitAccess remoteWriteUnitSecurityX = this._presenter.SetSecurity(remoteWriteUnitNmX, true);
-            this._writeRemoteAccessible = Convert.ToBoolean(remoteWriteUnitSecurityX.CanExecute);
+            this._writeRemoteAccessible = remoteWriteUnitSecurityX.CanExecute;
 
             base.SetSecurity();
         } //SetSecurity
@@ -928,7 +928,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 
         private void CheckIssuanceAccess()
         {
-            var issueBenefitsUnitNm = Convert.ToString("FD Issue Benefits");
+            var issueBenefitsUnitNm = "FD Issue Benefits";
             var issuanceUnitSecurity = this._presenter.SetSecurity(issueBenefitsUnitNm, true);
 
             if (this._canEdit == true && issuanceUnitSecurity.CanExecute == false)
@@ -1213,7 +1213,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                     this.ManAdjustReasonCode = null;
                     this.WriteNewBenefits();
                 }
-                catch (EBTServices.Interface.BusinessEntities.Custom.CardServiceReadCardException)
+                catch (CardServiceReadCardException)
                 {
                     //NOP
                 }
@@ -1477,12 +1477,12 @@ namespace TALMEBEX.FoodBenefitsEBT
                 {
                     if (theNode.Category == ((Int32)BenefitLevelToSee.PARTICIPANT).ToString())
                     { // Selected a Participant node - - - show participant detail popup 
-                        var participantNode = (EBTParticipant)(theNode.Value);
+                        var participant = (EBTParticipant)(theNode.Value);
 
                         var previousAutoSelectedNodesVal = this._autoSelectedTreeNodes;
                         this._autoSelectedTreeNodes = true; // Avoids treeview getting forced back to where it was before popup was displayed (due to a SelectNode call)
 
-                        this._presenter.CallParticipantPopup(participantNode.TheParticipant);
+                        this._presenter.CallParticipantPopup(participant.TheParticipant);
 
                         this._autoSelectedTreeNodes = previousAutoSelectedNodesVal;
                         e.Cancel = true;
@@ -1506,7 +1506,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                                 this.WriteNewBenefits();
                             }
-                            catch (EBTServices.Interface.BusinessEntities.Custom.CardServiceReadCardException)
+                            catch (CardServiceReadCardException)
                             {
                                 //NOP
                             }
@@ -1591,9 +1591,9 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
             else
             {
-                if (this.treBenefits.Cursor != System.Windows.Forms.Cursors.Default)
+                if (this.treBenefits.Cursor != Cursors.Default)
                 {
-                    this.treBenefits.Cursor = System.Windows.Forms.Cursors.Default;
+                    this.treBenefits.Cursor = Cursors.Default;
                 }
             }
         }
@@ -1996,7 +1996,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 }
                 else
                 {
-                    this.lblActiveCardValue.Text = Convert.ToString(this._presenter.EUCurrentActiveCard.DisplayCardNr);
+                    this.lblActiveCardValue.Text = this._presenter.EUCurrentActiveCard.DisplayCardNr;
                 }
 
                 // show hot card info
@@ -2006,7 +2006,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 }
                 else
                 {
-                    this.lblHotCardValue.Text = Convert.ToString(this._presenter.EUCurrentHotCard.DisplayCardNr);
+                    this.lblHotCardValue.Text = this._presenter.EUCurrentHotCard.DisplayCardNr;
                 }
                 if (this._presenter.SelectedIncomeFamily.cEBTCardList.Count == 0)
                 {
@@ -2028,20 +2028,20 @@ namespace TALMEBEX.FoodBenefitsEBT
                     {
                         if ((this._presenter.EUCurrentActiveCard != null && (this._presenter.EUCurrentActiveCard.IsAnActiveCard)))
                         {
-                            this.lblActiveCardValue.Text = Convert.ToString(this._presenter.EUCurrentActiveCard.DisplayCardNr);
+                            this.lblActiveCardValue.Text = this._presenter.EUCurrentActiveCard.DisplayCardNr;
                             this.lblHotCardValue.Text = string.Empty;
                         }
                         else if ((this._presenter.EUCurrentHotCard != null))
                         {
                             this.lblActiveCardValue.Text = string.Empty;
-                            this.lblHotCardValue.Text = Convert.ToString(this._presenter.EUCurrentHotCard.DisplayCardNr);
+                            this.lblHotCardValue.Text = this._presenter.EUCurrentHotCard.DisplayCardNr;
                         }
                     }
                     else
                     {
                         if ((this._presenter.EUCurrentActiveCard != null && (this._presenter.EUCurrentActiveCard.IsAnActiveCard)))
                         {
-                            this.lblActiveCardValue.Text = Convert.ToString(this._presenter.EUCurrentActiveCard.DisplayCardNr);
+                            this.lblActiveCardValue.Text = this._presenter.EUCurrentActiveCard.DisplayCardNr;
                             this.lblHotCardValue.Text = string.Empty;
                         }
                         else
@@ -2053,13 +2053,13 @@ namespace TALMEBEX.FoodBenefitsEBT
                                 if (this._presenter.EUCurrentHotCard != null &&
                                     (this._presenter.EUCurrentHotCard.HotCardedDate > DateTime.Now))
                                 {
-                                    this.lblActiveCardValue.Text = Convert.ToString(this._presenter.EUCurrentHotCard.DisplayCardNr);
+                                    this.lblActiveCardValue.Text = this._presenter.EUCurrentHotCard.DisplayCardNr;
                                     this.lblHotCardValue.Text = string.Empty;
                                 }
                                 else if (this._presenter.EUCurrentHotCard != null)
                                 {
                                     this.lblActiveCardValue.Text = string.Empty;
-                                    this.lblHotCardValue.Text = Convert.ToString(this._presenter.EUCurrentHotCard.DisplayCardNr);
+                                    this.lblHotCardValue.Text = this._presenter.EUCurrentHotCard.DisplayCardNr;
                                 }
                             }
                         }
@@ -2078,7 +2078,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                         //when online
                         if ((this._presenter.EUCurrentActiveCard != null && (this._presenter.EUCurrentActiveCard.IsAnActiveCard)))
                         {
-                            this.lblActiveCardValue.Text = Convert.ToString(this._presenter.EUCurrentActiveCard.DisplayCardNr);
+                            this.lblActiveCardValue.Text = this._presenter.EUCurrentActiveCard.DisplayCardNr;
                         }
                         else
                         {
@@ -2087,12 +2087,12 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                         if ((this._presenter.EUCurrentHotCard != null))
                         {
-                            this.lblHotCardValue.Text = Convert.ToString(this._presenter.EUCurrentHotCard.DisplayCardNr);
+                            this.lblHotCardValue.Text = this._presenter.EUCurrentHotCard.DisplayCardNr;
                         }
                     }
                     else if (this._presenter.EUCurrentActiveCard != null && (this._presenter.EUCurrentActiveCard.IsAnActiveCard))
                     {
-                        this.lblActiveCardValue.Text = Convert.ToString(this._presenter.EUCurrentActiveCard.DisplayCardNr);
+                        this.lblActiveCardValue.Text = this._presenter.EUCurrentActiveCard.DisplayCardNr;
                         if (this._presenter.EUCurrentActiveCard.IsAHotCard)
                         {
                             var tmpHotcards = this._presenter.SelectedIncomeFamily.SortedHotCardList;
@@ -2104,13 +2104,13 @@ namespace TALMEBEX.FoodBenefitsEBT
                                 }
                                 else
                                 {
-                                    this.lblHotCardValue.Text = Convert.ToString(tmpHotcards[1].DisplayCardNr);
+                                    this.lblHotCardValue.Text = tmpHotcards[1].DisplayCardNr;
                                 }
                             }
                         }
                         else if (this._presenter.EUCurrentHotCard != null)
                         {
-                            this.lblHotCardValue.Text = Convert.ToString(this._presenter.EUCurrentHotCard.DisplayCardNr);
+                            this.lblHotCardValue.Text = this._presenter.EUCurrentHotCard.DisplayCardNr;
                         }
                         else
                         {
@@ -2127,13 +2127,13 @@ namespace TALMEBEX.FoodBenefitsEBT
                             if (this._presenter.EUCurrentHotCard != null &&
                                 (this._presenter.EUCurrentHotCard.HotCardedDate > DateTime.Now))
                             {
-                                this.lblActiveCardValue.Text = Convert.ToString(this._presenter.EUCurrentHotCard.DisplayCardNr);
+                                this.lblActiveCardValue.Text = this._presenter.EUCurrentHotCard.DisplayCardNr;
                                 this.lblHotCardValue.Text = string.Empty;
                             }
                             else if (this._presenter.EUCurrentHotCard != null)
                             {
                                 this.lblActiveCardValue.Text = string.Empty;
-                                this.lblHotCardValue.Text = Convert.ToString(this._presenter.EUCurrentHotCard.DisplayCardNr);
+                                this.lblHotCardValue.Text = this._presenter.EUCurrentHotCard.DisplayCardNr;
                             }
                         }
                     }
@@ -2461,12 +2461,12 @@ namespace TALMEBEX.FoodBenefitsEBT
             {
                 if (lblHotCard.Text != "Deactivated PAN:")
                 {
-                    System.Drawing.Size sz = TextRenderer.MeasureText("Hot Card PAN:", new System.Drawing.Font("Tahoma", 8));
-                    System.Drawing.Size neww = TextRenderer.MeasureText("Deactivated PAN:", new System.Drawing.Font("Tahoma", 8));
+                    Size hotCardSize = TextRenderer.MeasureText("Hot Card PAN:", new Font("Tahoma", 8));
+                    Size deactivatedSize = TextRenderer.MeasureText("Deactivated PAN:", new Font("Tahoma", 8));
                     
-                    if (neww.Width > sz.Width)
+                    if (deactivatedSize.Width > hotCardSize.Width)
                     {
-                        int diff = neww.Width - sz.Width;
+                        int diff = deactivatedSize.Width - hotCardSize.Width;
                         lblHotCard.Left = lblHotCard.Left - diff;
                     }
 
@@ -2477,8 +2477,8 @@ namespace TALMEBEX.FoodBenefitsEBT
                 this.btnTransferBenefits.Visible = false;
                 this.btnReadCard.Visible = false;
                 this.btnWriteRemote.Visible = false;
-                this.grpIssuance.Location = new System.Drawing.Point(375, 28);
-                this.grpProration.Location = new System.Drawing.Point(572, 28);
+                this.grpIssuance.Location = new Point(375, 28);
+                this.grpProration.Location = new Point(572, 28);
                 this.grpMailOptions.Visible = false;
                 this.grpIssuance.Visible = true;
                 this.grpProration.Visible = true;
@@ -2530,7 +2530,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                 if (!this.grpIssuance.Visible && this.grpProration.Visible)
                 {
-                    this.grpProration.Location = new System.Drawing.Point(this.grpIssuance.Location.X, this.grpIssuance.Location.Y);
+                    this.grpProration.Location = new Point(this.grpIssuance.Location.X, this.grpIssuance.Location.Y);
                 }
             }
             else

@@ -114,11 +114,11 @@ namespace TALMEBEX.FoodBenefitsEBT
         #endregion //Services
         #region -- Local Services --
 
-        private ClientList<CodeController.Interface.BusinessEntities.cCode> _activeProrationOverrideReasonCodes = null;
+        private ClientList<cCode> _activeProrationOverrideReasonCodes = null;
 
-        private ClientList<CodeController.Interface.BusinessEntities.cCode> _activeReissueProrationOverrideReasonCodes = null;
+        private ClientList<cCode> _activeReissueProrationOverrideReasonCodes = null;
 
-        private ClientList<CodeController.Interface.BusinessEntities.cCode> _activeMailReasonCodes = null;
+        private ClientList<cCode> _activeMailReasonCodes = null;
 
         #endregion // Local Services
 
@@ -146,7 +146,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 int issuance_day = 1;
                 if (_benefitEBTService.IsRollingCycle)
                 {
-                    int floatingDayToUse = Convert.ToInt32(this._service.BenefitFamily.FamilyFloatingDayToUse);
+                    int floatingDayToUse = this._service.BenefitFamily.FamilyFloatingDayToUse;
                     if (floatingDayToUse > 0)
                     {
                         issuance_day = floatingDayToUse;
@@ -234,7 +234,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        internal ClientList<CodeController.Interface.BusinessEntities.cCode> MailReasonCodes
+        internal ClientList<cCode> MailReasonCodes
         {
             get
             {
@@ -242,7 +242,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        internal ClientList<CodeController.Interface.BusinessEntities.cCode> ActiveMailReasonCodes
+        internal ClientList<cCode> ActiveMailReasonCodes
         {
 
             get
@@ -253,8 +253,8 @@ namespace TALMEBEX.FoodBenefitsEBT
                 // presenter.
                 if (this._activeMailReasonCodes == null)
                 {
-                    ClientList<CodeController.Interface.BusinessEntities.cCode> mailReasonList = this.MailReasonCodes;
-                    ClientList<CodeController.Interface.BusinessEntities.cCode> activeCodeList = new ClientList<CodeController.Interface.BusinessEntities.cCode>();
+                    ClientList<cCode> mailReasonList = this.MailReasonCodes;
+                    ClientList<cCode> activeCodeList = new ClientList<cCode>();
                     Hashtable whereParameters = new Hashtable();
                     whereParameters.Add("Status", "A");
                     mailReasonList.FindIntheList(whereParameters, activeCodeList);
@@ -264,7 +264,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        internal ClientList<CodeController.Interface.BusinessEntities.cCode> FILevelToSeeCodes
+        internal ClientList<cCode> FILevelToSeeCodes
         {
             get
             {
@@ -273,7 +273,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 // removal is done after the loop so the list is not changed while it is being
                 // enumerated.
                 var codeServiceCodes = this._codeService.GetCodeList(58, true).cCodeList;
-                var codeToRemoveSvcCodes = new ClientList<CodeController.Interface.BusinessEntities.cCode>();
+                var codeToRemoveSvcCodes = new ClientList<cCode>();
                 foreach (var codeSvc in codeServiceCodes)
                 {
                     if (codeSvc.AssignedCd.IsEqual("4"))
@@ -294,24 +294,24 @@ namespace TALMEBEX.FoodBenefitsEBT
         }
 
 
-        internal ClientList<CodeController.Interface.BusinessEntities.cCode> ActiveFILevelToSeeCodes
+        internal ClientList<cCode> ActiveFILevelToSeeCodes
         {
 
             get
             {
 
-                ClientList<CodeController.Interface.BusinessEntities.cCode> filTSToURL = this.FILevelToSeeCodes;
-                ClientList<CodeController.Interface.BusinessEntities.cCode> activeCodeList =
+                ClientList<cCode> fiLevelToSeeList = this.FILevelToSeeCodes;
+                ClientList<cCode> activeCodeList =
                     new ClientList<cCode>();
                 Hashtable whereParameters = new Hashtable();
                 whereParameters.Add("Status", "A");
-                filTSToURL.FindIntheList(whereParameters, activeCodeList);
+                fiLevelToSeeList.FindIntheList(whereParameters, activeCodeList);
                 return activeCodeList;
             }
         }
 
 
-        internal ClientList<CodeController.Interface.BusinessEntities.cCode>
+        internal ClientList<cCode>
  ProrationOverrideReasonCodes
         {
             get
@@ -320,7 +320,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        internal ClientList<CodeController.Interface.BusinessEntities.cCode>
+        internal ClientList<cCode>
  ActiveProrationOverrideReasonCodes
         {
 
@@ -329,9 +329,9 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                 if (this._activeProrationOverrideReasonCodes == null)
                 {
-                    ClientList<CodeController.Interface.BusinessEntities.cCode> overrideReasonList = this.ProrationOverrideReasonCodes;
-                    ClientList<CodeController.Interface.BusinessEntities.cCode> activeCodeList =
-                        new ClientList<CodeController.Interface.BusinessEntities.cCode>();
+                    ClientList<cCode> overrideReasonList = this.ProrationOverrideReasonCodes;
+                    ClientList<cCode> activeCodeList =
+                        new ClientList<cCode>();
                     Hashtable whereParameters = new Hashtable();
                     whereParameters.Add("Status", "A");
                     overrideReasonList.FindIntheList(whereParameters, activeCodeList);
@@ -342,7 +342,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        internal ClientList<CodeController.Interface.BusinessEntities.cCode> ReissueProrationOverrideReasonCodes
+        internal ClientList<cCode> ReissueProrationOverrideReasonCodes
         {
             get
             {
@@ -350,7 +350,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        internal ClientList<CodeController.Interface.BusinessEntities.cCode> ActiveReissueProrationOverrideReasonCodes
+        internal ClientList<cCode> ActiveReissueProrationOverrideReasonCodes
         {
 
             get
@@ -358,9 +358,9 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                 if (this._activeReissueProrationOverrideReasonCodes == null)
                 {
-                    ClientList<CodeController.Interface.BusinessEntities.cCode> overrideReasonList = this.ReissueProrationOverrideReasonCodes;
-                    ClientList<CodeController.Interface.BusinessEntities.cCode> activeCodeList =
-                        new ClientList<CodeController.Interface.BusinessEntities.cCode>();
+                    ClientList<cCode> overrideReasonList = this.ReissueProrationOverrideReasonCodes;
+                    ClientList<cCode> activeCodeList =
+                        new ClientList<cCode>();
                     Hashtable whereParameters = new Hashtable();
                     whereParameters.Add("Status", "A");
                     overrideReasonList.FindIntheList(whereParameters, activeCodeList);
@@ -438,7 +438,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 //otherwise (aka proration always original/full) default to current issuance
                 if (this._benefitEBTService.IsProrationAllowed)
                 {
-                    issueVisibile = Convert.ToBoolean(_benefitEBTService.ProrationOverride);
+                    issueVisibile = _benefitEBTService.ProrationOverride;
                 }
                 return issueVisibile;
 
@@ -455,7 +455,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                 if (this._benefitEBTService.IsProrationAllowed)
                 {
-                    reissueVisbile = Convert.ToBoolean(this._benefitEBTService.IsReIssueProrationCurrent);
+                    reissueVisbile = this._benefitEBTService.IsReIssueProrationCurrent;
                 }
 
                 if (reissueVisbile)
@@ -1049,10 +1049,10 @@ namespace TALMEBEX.FoodBenefitsEBT
                 // picked override; full amounts are shown when the setting is always original, or
                 // when the user picked original.
                 bool showProrateTransfers =
-                    !Convert.ToBoolean(_benefitEBTService.IsProrationAllowed)
+                    !_benefitEBTService.IsProrationAllowed
                     || this.View.selectedOverride;
 
-                bool showFullAmount = Convert.ToBoolean(_benefitEBTService.IsProrationAlwaysOriginal)
+                bool showFullAmount = _benefitEBTService.IsProrationAlwaysOriginal
                     || this.View.SelectedOriginal;
 
                 ClientList<Alert> alerts = null;
@@ -1308,9 +1308,8 @@ namespace TALMEBEX.FoodBenefitsEBT
         /// </summary>
         internal void ShowErrorMessagebox(int err, List<String> parms)
         {
-            string msg = Convert.ToString(this._errorService.GetErrorMessage(err).PublicErrorDc);
-            var tmp = parms.ToArray();
-            MessageBox.Show(string.Format(msg, tmp), "Food Benefits Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            string msg = this._errorService.GetErrorMessage(err).PublicErrorDc;
+            MessageBox.Show(string.Format(msg, parms.ToArray()), "Food Benefits Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -1322,13 +1321,12 @@ namespace TALMEBEX.FoodBenefitsEBT
             string errStr = "";
             if (parms != null)
             {
-                string msg = Convert.ToString(errMsg.PublicErrorDc);
-                var tmp = parms.ToArray();
-                errStr = string.Format(msg, tmp);
+                string msg = errMsg.PublicErrorDc;
+                errStr = string.Format(msg, parms.ToArray());
             }
             else
             {
-                errStr = Convert.ToString(errMsg.PublicErrorDc);
+                errStr = errMsg.PublicErrorDc;
             }
 
             return MessageBox.Show(errStr, "Food Benefits", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -1365,11 +1363,11 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                             if (issueBen.FirstUseDtDate.HasValue)
                             {
-                                firstUseDate = Convert.ToDateTime(issueBen.FirstUseDtDate.Value.Date);
+                                firstUseDate = issueBen.FirstUseDtDate.Value.Date;
                             }
                             if (issueBen.LastUseDtDate.HasValue)
                             {
-                                lastUseDate = Convert.ToDateTime(issueBen.LastUseDtDate.Value.Date);
+                                lastUseDate = issueBen.LastUseDtDate.Value.Date;
                             }
 
                             // An issuance is kept when it has no first-use date, when it began no
@@ -1531,11 +1529,11 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                             if (issueBen.FirstUseDtDate.HasValue)
                             {
-                                firstUseDate = Convert.ToDateTime(issueBen.FirstUseDtDate.Value.Date);
+                                firstUseDate = issueBen.FirstUseDtDate.Value.Date;
                             }
                             if (issueBen.LastUseDtDate.HasValue)
                             {
-                                lastUseDate = Convert.ToDateTime(issueBen.LastUseDtDate.Value.Date);
+                                lastUseDate = issueBen.LastUseDtDate.Value.Date;
                             }
 
                             // In this per-member view the availability check runs before the
@@ -1704,13 +1702,13 @@ namespace TALMEBEX.FoodBenefitsEBT
             SignatureResponse response = new SignatureResponse();
             string langCD = "";
             // An empty output language falls back to "ENGL".
-            if (string.IsNullOrEmpty(Convert.ToString(this.CurrentBenefitFamily.OutputLanguageCd)))
+            if (string.IsNullOrEmpty(this.CurrentBenefitFamily.OutputLanguageCd))
             {
-                langCD = Convert.ToString("ENGL");
+                langCD = "ENGL";
             }
             else
             {
-                langCD = Convert.ToString(this.CurrentBenefitFamily.OutputLanguageCd);
+                langCD = this.CurrentBenefitFamily.OutputLanguageCd;
             }
             // The mouse lock is lifted while the signature pad dialog runs, so the user can work
             // with it, then put back.
@@ -1718,7 +1716,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             response = GetSignatureFromPad(GetSignatureRequest("FI  ", langCD));
             this.TempReLockMouse();
             // The signature is stored only when a response came back with no error text.
-            if (response != null && string.IsNullOrWhiteSpace(Convert.ToString(response.ErrorMessage)))
+            if (response != null && string.IsNullOrWhiteSpace(response.ErrorMessage))
             {
                 this.SaveSignature(response);
             }
