@@ -1,6 +1,7 @@
 namespace TALMEBEX.FoodBenefitsEBT
 {
 	using TALMEBEX.Infrastructure.Interface;
+	using TALMEBEX.FoodBenefitsEBT.Constants;
 	using Microsoft.Practices.CompositeUI.EventBroker;
 	using System;
     using System.Windows.Forms;
@@ -19,7 +20,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             base.OnViewReady();
             // Convert.ToString turns a missing state entry into an empty string, not null, so
             // LoadXml still runs on it.
-            this.View.CardXML = Convert.ToString(this.WorkItem.State["CardXML"]);
+            this.View.CardXML = Convert.ToString(this.WorkItem.State[WorkItemStateNames.CardXML]);
 			
             this.View.BindData();
         }
@@ -28,9 +29,9 @@ namespace TALMEBEX.FoodBenefitsEBT
 		{
 			this.CloseView();
 			// The card data is removed so a later popup does not show stale contents.
-			if (this.WorkItem.State["CardXML"] != null)
+			if (this.WorkItem.State[WorkItemStateNames.CardXML] != null)
 			{
-				this.WorkItem.State.Remove("CardXML");
+				this.WorkItem.State.Remove(WorkItemStateNames.CardXML);
 			}
 
 			// The view is disposed here because closing it does not release the form.
@@ -42,7 +43,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 			this.Dispose();
 		}
 
-		private void CloseMyView(TALMEBEX.Infrastructure.Interface.EventArgs<bool> e)
+		private void CloseMyView(EventArgs<bool> e)
 		{
 			this.OnCloseView();
 		}
@@ -51,13 +52,13 @@ namespace TALMEBEX.FoodBenefitsEBT
 		/// Both broker events close the same way, with the Boolean argument ignored.
 		/// </summary>
 		[EventSubscription("CloseYourView", Thread = ThreadOption.UserInterface)]
-		public void OnCloseMyView(object sender, TALMEBEX.Infrastructure.Interface.EventArgs<bool> e)
+		public void OnCloseMyView(object sender, EventArgs<bool> e)
 		{
 			this.CloseMyView(e);
 		}
 
 		[EventSubscription("Close", Thread = ThreadOption.UserInterface)]
-		public void OnClose(object sender, TALMEBEX.Infrastructure.Interface.EventArgs<bool> e)
+		public void OnClose(object sender, EventArgs<bool> e)
 		{
 			this.CloseMyView(e);
 		}

@@ -5,6 +5,7 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.WinForms;
 using TALMEBEX.Infrastructure.Library.UI;
+using TALMEBEX.FoodBenefitsEBT.Constants;
 using TALMEBEX.FoodBenefitsEBT.EntityTranslators;
 using TALMEBEX.FoodBenefitsEBT.Views;
 using TALMEBEX.Infrastructure.Library;
@@ -78,7 +79,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 		/// using the Guid or int carried by the event.
 		/// </summary>
 		[EventSubscription("Get Family Audit Trail", Thread = ThreadOption.UserInterface)]
-		public void OnShowAuditTrailEBT(object sender, TALMEBEX.Infrastructure.Interface.EventArgs<Guid, int> e)
+		public void OnShowAuditTrailEBT(object sender, EventArgs<Guid, int> e)
 		{
 			try
 			{
@@ -98,8 +99,8 @@ namespace TALMEBEX.FoodBenefitsEBT
             WindowSmartPartInfo l_info = new DialogSmartPartInfo();
             l_info.Title = "Card Contents";
             // The card XML is placed in work item state before the dialog is shown, so the view
-            // can read it under the "CardXML" key.
-            WorkItem.State["CardXML"] = e.Data;
+            // can read it under the same key.
+            WorkItem.State[WorkItemStateNames.CardXML] = e.Data;
 
 
             CardContentsXML l_view = ShowViewInWorkspace<CardContentsXML>(l_info, "ModalWindows");

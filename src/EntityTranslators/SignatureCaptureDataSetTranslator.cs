@@ -128,13 +128,13 @@ namespace TALMEBEX.FoodBenefitsEBT.EntityTranslators
             // The business entity does not carry the session id back; only the two image lists are
             // restored.
             cSignatureCaptureDataSetEntity BOEntity = new cSignatureCaptureDataSetEntity();
-            cSignatureImage[] temp = service.Translate<cSignatureImage[]>(value.SignatureImageList);
+            cSignatureImage[] images = service.Translate<cSignatureImage[]>(value.SignatureImageList);
             // The translated arrays are wrapped in new ClientList instances, so the business
             // object gets its own list objects rather than the DTO arrays.
-            BOEntity.cSignatureImageList = new ClientList<cSignatureImage>(temp);
+            BOEntity.cSignatureImageList = new ClientList<cSignatureImage>(images);
 
-            cSignatureImage[] temp2 = service.Translate<cSignatureImage[]>(value.SignatureImageDeletedList);
-            BOEntity.cSignatureImageDeletedList = new ClientList<cSignatureImage>(temp2);
+            cSignatureImage[] deletedImages = service.Translate<cSignatureImage[]>(value.SignatureImageDeletedList);
+            BOEntity.cSignatureImageDeletedList = new ClientList<cSignatureImage>(deletedImages);
             return BOEntity;
         }
         #endregion Translator Methods

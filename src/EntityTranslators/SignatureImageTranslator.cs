@@ -49,8 +49,8 @@ namespace TALMEBEX.FoodBenefitsEBT.EntityTranslators
             Guid stfpId = Guid.Empty;
             if (_stfpId.Equals(null) || _stfpId.Equals(Guid.Empty))
             {
-                ILoginService _loginSvc = new LoginService();
-                stfpId = _loginSvc.GetStfpID();
+                ILoginService loginSvc = new LoginService();
+                stfpId = loginSvc.GetStfpID();
             }
             else
             {
@@ -66,7 +66,7 @@ namespace TALMEBEX.FoodBenefitsEBT.EntityTranslators
         private string GetUserName(Guid id)
         {
             string userName = string.Empty;
-            return Convert.ToString((new LoginService() as ILoginService).GetUserName(id));
+            return (new LoginService() as ILoginService).GetUserName(id);
         }
 
         #endregion

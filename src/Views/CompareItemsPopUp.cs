@@ -7,6 +7,7 @@ using System.Windows.Forms;
 
 using Microsoft.Practices.ObjectBuilder;
 
+using TALMEBEX.Infrastructure.Interface.BusinessEntities;
 using TALMEBEX.Infrastructure.Layout;
 
 using TALMEBEX.EBTServices.Interface.BusinessEntities.Custom;
@@ -156,7 +157,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
         /// <param name="column">
         ///     Number of column where items will be added
         /// </param>       
-        private void AddToGrid(Dictionary<IssuanceDates, TALMEBEX.Infrastructure.Interface.BusinessEntities.ClientList<IssuanceItem>> itemList, Int32 column)
+        private void AddToGrid(Dictionary<IssuanceDates, ClientList<IssuanceItem>> itemList, Int32 column)
         {
             // Both columns share the same rows and start at row 0. The second call writes into
             // rows the first call created and adds rows only when its list runs longer.
@@ -164,10 +165,10 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 
             // Periods are sorted using an IssuanceDates instance as the comparer, so both columns
             // list periods in the same order.
-            List<IssuanceDates> lid = itemList.Keys.ToList();
-            lid.Sort(new IssuanceDates());
+            List<IssuanceDates> periods = itemList.Keys.ToList();
+            periods.Sort(new IssuanceDates());
 
-            foreach (var item in lid)
+            foreach (var item in periods)
             {
                 NewRow(ref index).Cells[column].Value = "Issuance Period: " + item.FirstDate.ToShortDateString() +
                                                         " - " + item.LastDate.ToShortDateString();

@@ -349,7 +349,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 
             if(wicDataGridView != null)
             {
-                wicDataGridView.Columns["colQuantityToBeIssued"].ReadOnly = true;
+                wicDataGridView.Columns[GridColumns.colQuantityToBeIssued].ReadOnly = true;
             }
         }
 
@@ -493,7 +493,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
                     rtbFoodBenefitsAlerts.SelectionFont = new Font(rtbFoodBenefitsAlerts.Font, FontStyle.Regular);
                     rtbFoodBenefitsAlerts.SelectionColor = Color.Red;
 
-                    List<string> commaDelimitingList = new List<string>();
+                    List<string> sentences = new List<string>();
 
                     var currentPos = 0;
                     var startpos = 0;
@@ -506,16 +506,16 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
                         currentPos = alert.Alert.IndexOf('.', currentPos);
                         if (currentPos >= 0)
                         {
-                            char y;
+                            char nextChar;
 
                             if ((currentPos + 1) < alert.Alert.Length)
-                                y = Convert.ToChar(alert.Alert.Substring(currentPos + 1, 1));
+                                nextChar = Convert.ToChar(alert.Alert.Substring(currentPos + 1, 1));
                             else
-                                y = Convert.ToChar(alert.Alert.Substring(currentPos, 1));
+                                nextChar = Convert.ToChar(alert.Alert.Substring(currentPos, 1));
 
-                            if (!char.IsNumber(y))
+                            if (!char.IsNumber(nextChar))
                             {
-                                commaDelimitingList.Add(alert.Alert.Substring(startpos, currentPos - startpos + 1).Trim() 
+                                sentences.Add(alert.Alert.Substring(startpos, currentPos - startpos + 1).Trim()
                                     + Environment.NewLine);
                                 startpos = currentPos + 1;
                             }
@@ -528,17 +528,17 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
                     // Text with no period, or after the last one, is the alert's last piece.
                     if (!string.IsNullOrWhiteSpace(alert.Alert.Substring(startpos)))
                     {
-                        commaDelimitingList.Add(alert.Alert.Substring(startpos).Trim() + Environment.NewLine);
+                        sentences.Add(alert.Alert.Substring(startpos).Trim() + Environment.NewLine);
                     }
 
-                    foreach (string cDeArray in commaDelimitingList)
+                    foreach (string sentence in sentences)
                     {
                         
                         rtbFoodBenefitsAlerts.SelectionHangingIndent = 37;
 
                         rtbFoodBenefitsAlerts.SelectionFont = new Font(rtbFoodBenefitsAlerts.Font, FontStyle.Regular);
                         rtbFoodBenefitsAlerts.SelectionColor = Color.Red;
-                        rtbFoodBenefitsAlerts.SelectedText = "        " + "●  " + cDeArray.ToString();
+                        rtbFoodBenefitsAlerts.SelectedText = "        " + "●  " + sentence;
                     }
                 }
             }
@@ -581,7 +581,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
                 dataGridView.CellFormatting += Grid_CellFormatting;
 
                 // Grab the first year
-                var firstYear = _euBalanceToIssueItems.Keys.ElementAt(listIndex);
+                var period = _euBalanceToIssueItems.Keys.ElementAt(listIndex);
 
                 dataGridView.CloneStyles(ref wicDataGridView1);
 
@@ -639,7 +639,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
                 dataGridView.Columns[GridColumns.colCurrentBalance].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
                 dataGridView.Columns[GridColumns.colQuantityToBeIssued].Width = 60;
                 // Only the grid whose period starts on the current issuance date can be edited.
-                dataGridView.Columns[GridColumns.colQuantityToBeIssued].ReadOnly = firstYear.FirstDate != _presenter.CurrentPeriodIssuanceDate;
+                dataGridView.Columns[GridColumns.colQuantityToBeIssued].ReadOnly = period.FirstDate != _presenter.CurrentPeriodIssuanceDate;
                 dataGridView.Columns[GridColumns.colQuantityToBeIssued].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
                 dataGridView.Visible = true;
@@ -659,7 +659,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 
                 var issuanceLabel = new Label
                 {
-                    Text = "Issuance Period: " + firstYear.FirstDate.ToShortDateString() + " - " + firstYear.LastDate.ToShortDateString(),
+                    Text = "Issuance Period: " + period.FirstDate.ToShortDateString() + " - " + period.LastDate.ToShortDateString(),
                     BackColor = SystemColors.GradientActiveCaption,                    
                     Font = new Font(ffam, 8.0F, FontStyle.Bold, GraphicsUnit.Point, Convert.ToByte(0))
                 };
@@ -677,9 +677,9 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 
                 // The gap adds 3/7 of the template height. With the template at 167 that is 71, so
                 // the next grid starts 203+15+71 = 289 below this one for 22px rows.
-                nextLocationY = nextLocationY + DataGridSise.Height + issuanceLabel.Height + Convert.ToInt32(3 * wicDataGridView1.Height / 7);
+                nextLocationY = nextLocationY + DataGridSise.Height + issuanceLabel.Height + 3 * wicDataGridView1.Height / 7;
 
-                if (firstYear.FirstDate == _presenter.CurrentPeriodIssuanceDate)
+                if (period.FirstDate == _presenter.CurrentPeriodIssuanceDate)
                 {
                     VerifyEditableQuantity(dataGridView);
                 }
@@ -688,7 +688,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 
         private void VerifyEditableQuantity(WICDataGridView theGrid)
         {
-            if (!theGrid.Columns["colQuantityToBeIssued"].ReadOnly)
+            if (!theGrid.Columns[GridColumns.colQuantityToBeIssued].ReadOnly)
             {
                 foreach (DataGridViewRow aRow in theGrid.Rows)
                 {
@@ -696,11 +696,11 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 
                     // A row with a zero food-package quantity cannot be issued, so its To Be
                     // Issued cell is locked. A null value throws on ToString here.
-                    if (decimal.TryParse(aRow.Cells["colFoodPackageQuantity"].Value.ToString(), out foodpackageQuantity))
+                    if (decimal.TryParse(aRow.Cells[GridColumns.colFoodPackageQuantity].Value.ToString(), out foodpackageQuantity))
                     {
                         if (foodpackageQuantity == 0m)
                         {
-                            aRow.Cells["colQuantityToBeIssued"].ReadOnly = true;
+                            aRow.Cells[GridColumns.colQuantityToBeIssued].ReadOnly = true;
                         }
                     }
                 }

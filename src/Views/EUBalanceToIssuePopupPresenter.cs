@@ -221,7 +221,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 			ClientList<EUBalanceToIssueItem> items = null;
 			// Only the items for the period starting on the current issuance date are validated;
 			// with no such period, quantity checks are skipped and only the reason rules apply.
-			var curIssueDates = EUBalanceToIssueItems.Keys.Cast<IssuanceDates>().Where(period => period.FirstDate == CurrentPeriodIssuanceDate).FirstOrDefault();
+			var curIssueDates = EUBalanceToIssueItems.Keys.Where(period => period.FirstDate == CurrentPeriodIssuanceDate).FirstOrDefault();
 			if (curIssueDates != null)
 			{
 				items = EUBalanceToIssueItems[curIssueDates];
@@ -229,7 +229,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 			if (items != null && items.Count > 0)
 			{
 				cErrorMessage errorDC = null;
-				List<string> trackingIds = null;
+				List<string> messageArgs = null;
 				foreach (EUBalanceToIssueItem item in items)
 				{
 					// Only items whose entered quantity differs from its rounded value are
@@ -241,7 +241,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 							case "QRTR":
 								isValid = false;
 								errorDC = WorkItem.Services.Get<IErrorMessageService>(true).GetErrorMessage(31043);
-								trackingIds = new List<string>
+								messageArgs = new List<string>
 											  {
 												"Qty",
 												item.QuantityToBeIssued.ToString("##0.00") + " for Cat/SubCat " + item.FoodDescriptionShort,
@@ -250,7 +250,7 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 								// Message 31043 takes three placeholders: field, quantity with
 								// food description, and unit. Quarter amounts print with two
 								// decimals, for example 1.30 renders as "1.30".
-								errorDC.PublicErrorDc = string.Format(errorDC.PublicErrorDc, trackingIds.ToArray());
+								errorDC.PublicErrorDc = string.Format(errorDC.PublicErrorDc, messageArgs.ToArray());
 								View.SetStatusBarError(errorDC);
 								break;
 							case "HALF":
@@ -260,12 +260,12 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 								{
 									isValid = false;
 									errorDC = WorkItem.Services.Get<IErrorMessageService>(true).GetErrorMessage(31043);
-									trackingIds = new List<string>
+									messageArgs = new List<string>
 								  			{
 											    "Qty", item.QuantityToBeIssued.ToString("##0.0") + " for Cat/SubCat " + item.FoodDescriptionShort,
 								   				"Half"
 								  			};
-									errorDC.PublicErrorDc = string.Format(errorDC.PublicErrorDc, trackingIds.ToArray());
+									errorDC.PublicErrorDc = string.Format(errorDC.PublicErrorDc, messageArgs.ToArray());
 									View.SetStatusBarError(errorDC);
 								}
 								break;
@@ -279,12 +279,12 @@ namespace TALMEBEX.FoodBenefitsEBT.Views
 		internal bool IsOriginalState(Dictionary<IssuanceDates, ClientList<EUBalanceToIssueItem>> euBalanceToIssueItems)
 		{
 			var isOriginalState = true;
-			var curIssueDates = euBalanceToIssueItems.Keys.Cast<IssuanceDates>().Where(period => period.FirstDate == CurrentPeriodIssuanceDate).FirstOrDefault();
+			var curIssueDates = euBalanceToIssueItems.Keys.Where(period => period.FirstDate == CurrentPeriodIssuanceDate).FirstOrDefault();
 			if (curIssueDates != null)
 			{
 				// The state counts as original when no item of the current period has a changed
 				// quantity; no current period also counts as original.
-				isOriginalState = euBalanceToIssueItems[curIssueDates].Cast<EUBalanceToIssueItem>().Where(item => item.HasQuantityToBeIssuedChanged).FirstOrDefault() == null;
+				isOriginalState = euBalanceToIssueItems[curIssueDates].Where(item => item.HasQuantityToBeIssuedChanged).FirstOrDefault() == null;
 			}
 			return isOriginalState;
 		}
