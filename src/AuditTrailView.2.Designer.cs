@@ -1,30 +1,32 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
 using Microsoft.VisualBasic;
 using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities;
+using TALMEBEX.Infrastructure.Interface.BusinessEntities;
 using TALMEBEX.Infrastructure.Interface.WICExtensions;
 
 namespace TALMEBEX.FoodBenefitsEBT
 {
-    public partial class AuditTrailView : Infrastructure.Layout.BaseClass_Form, IAuditTrialView
+    public partial class AuditTrailView
     {
-        private void GetMostRecentIssueOrReIssueList(TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTCard card, DateTime startdt, DateTime endDt, System.Collections.Hashtable input_hIssueFoodList, ref DateTime IssueReIssueDt)
+        private void GetMostRecentIssueOrReIssueList(cEBTCard card, DateTime startdt, DateTime endDt, Hashtable input_hIssueFoodList, ref DateTime IssueReIssueDt)
         {
-            TALMEBEX.Infrastructure.Interface.BusinessEntities.ClientList<cMyCardTransactionsInfo> cardinfos = new();
-            var x = new DateTime();
-            string categoryTypeCd = string.Empty;
-            string categoryNm = string.Empty;
-            int categoryCount = 0;
-            string defCatgNm = string.Empty;
-            int defCatgOrder = 0;
-            string defSubcatgNm = string.Empty;
-            string displayUnitDesc = string.Empty;
+            ClientList<cMyCardTransactionsInfo> cardinfos = new();
+            var benefitMonth = new DateTime();
+            string uom = string.Empty;
+            string categorySubCategoryDesc = string.Empty;
+            int categoryNr = 0;
+            string categoryName = string.Empty;
+            int subCategoryNr = 0;
+            string subCategoryName = string.Empty;
+            string upcName = string.Empty;
             cMyIssuedFoodList cmyissuedfoodlist = null;
-            TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTIssuance issuance = _presenter.GetLatestIssuance(startdt, false);
-            foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTIssuedFood issuedfoods in issuance.cEBTIssuedFoodList)
+            cEBTIssuance issuance = _presenter.GetLatestIssuance(startdt, false);
+            foreach (cEBTIssuedFood issuedfoods in issuance.cEBTIssuedFoodList)
             {
-                x = new DateTime(System.Convert.ToInt32(issuedfoods.FirstUseDtDate.Year), System.Convert.ToInt32(issuedfoods.FirstUseDtDate.Month), this._issueDay);
-                if (x >= startdt & x <= endDt)
+                benefitMonth = new DateTime(issuedfoods.FirstUseDtDate.Year, issuedfoods.FirstUseDtDate.Month, this._issueDay);
+                if (benefitMonth >= startdt & benefitMonth <= endDt)
                 {
                     if (WICExtensions.IsEqual(issuance.EBTIssueTypeCd, "ISSU") || WICExtensions.IsEqual(issuance.EBTIssueTypeCd, "REIS") || WICExtensions.IsEqual(issuance.EBTIssueTypeCd, "RELO") || WICExtensions.IsEqual(issuance.EBTIssueTypeCd, "TRAN"))
                     {
@@ -33,36 +35,36 @@ namespace TALMEBEX.FoodBenefitsEBT
                 }
             }
 
-            foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTRemoteIssuance remoteIssuance in card.cEBTRemoteIssuanceList)
+            foreach (cEBTRemoteIssuance remoteIssuance in card.cEBTRemoteIssuanceList)
             {
                 if (remoteIssuance.StatusCd == "NOTS" || remoteIssuance.StatusCd == "AVAL" || remoteIssuance.StatusCd == "CANC")
                 {
-                    foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTRemoteIssuedFood issuedfoods in remoteIssuance.cEBTRemoteIssuedFoodList)
+                    foreach (cEBTRemoteIssuedFood issuedfoods in remoteIssuance.cEBTRemoteIssuedFoodList)
                     {
-                        x = new DateTime(System.Convert.ToInt32(issuedfoods.FirstUseDtDate.Year), System.Convert.ToInt32(issuedfoods.FirstUseDtDate.Month), this._issueDay);
-                        if (x >= startdt & x <= endDt)
+                        benefitMonth = new DateTime(issuedfoods.FirstUseDtDate.Year, issuedfoods.FirstUseDtDate.Month, this._issueDay);
+                        if (benefitMonth >= startdt & benefitMonth <= endDt)
                         {
                             if (WICExtensions.IsEqual(remoteIssuance.EBTIssueTypeCd, "ISSU") || WICExtensions.IsEqual(remoteIssuance.EBTIssueTypeCd, "REIS") || WICExtensions.IsEqual(remoteIssuance.EBTIssueTypeCd, "RELO") || WICExtensions.IsEqual(remoteIssuance.EBTIssueTypeCd, "TRAN"))
                             {
                                 var localTime = new DateTime();
                                 if (remoteIssuance.StatusCd == "NOTS")
-                                    localTime = System.Convert.ToDateTime(remoteIssuance.IssueDt.DateTime);
+                                    localTime = remoteIssuance.IssueDt.DateTime;
                                 else if (remoteIssuance.StatusCd == "AVAL")
                                 {
                                     if (remoteIssuance.SentAvailableDt.HasValue)
-                                        localTime = System.Convert.ToDateTime(remoteIssuance.SentAvailableDt.Value.DateTime);
+                                        localTime = remoteIssuance.SentAvailableDt.Value.DateTime;
                                     else
-                                        localTime = System.Convert.ToDateTime(remoteIssuance.IssueDt.DateTime);
+                                        localTime = remoteIssuance.IssueDt.DateTime;
                                 }
                                 else if (remoteIssuance.StatusCd == "CANC")
                                 {
                                     if (remoteIssuance.CancelDt.HasValue)
-                                        localTime = System.Convert.ToDateTime(remoteIssuance.CancelDt.Value.DateTime);
+                                        localTime = remoteIssuance.CancelDt.Value.DateTime;
                                     else
-                                        localTime = System.Convert.ToDateTime(remoteIssuance.IssueDt.DateTime);
+                                        localTime = remoteIssuance.IssueDt.DateTime;
                                 }
                                 else
-                                    localTime = System.Convert.ToDateTime(remoteIssuance.IssueDt.DateTime);
+                                    localTime = remoteIssuance.IssueDt.DateTime;
                                 cardinfos.Add(new cMyCardTransactionsInfo(startdt, endDt, localTime, remoteIssuance.EBTIssueTypeCd.ToUpper(), card));
                             }
                         }
@@ -81,24 +83,24 @@ namespace TALMEBEX.FoodBenefitsEBT
             bool bIsIssueFound = false;
             if (lastIssueOrReissueInfo is not null)
             {
-                foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTIssuance issuance1 in card.cEBTIssuanceList)
+                foreach (cEBTIssuance cardIssuance in card.cEBTIssuanceList)
                 {
-                    if (issuance1.IssueDt.DateTime == lastIssueOrReissueInfo.TransactionDt)
+                    if (cardIssuance.IssueDt.DateTime == lastIssueOrReissueInfo.TransactionDt)
                     {
                         bIsIssueFound = true;
-                        IssueReIssueDt = System.Convert.ToDateTime(issuance1.IssueDt.DateTime);
-                        foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTIssuedFood issuedfoods in issuance1.cEBTIssuedFoodList)
+                        IssueReIssueDt = cardIssuance.IssueDt.DateTime;
+                        foreach (cEBTIssuedFood issuedfoods in cardIssuance.cEBTIssuedFoodList)
                         {
-                            x = new DateTime(System.Convert.ToInt32(issuedfoods.FirstUseDtDate.Year), System.Convert.ToInt32(issuedfoods.FirstUseDtDate.Month), this._issueDay);
-                            if (x >= startdt & x <= endDt)
+                            benefitMonth = new DateTime(issuedfoods.FirstUseDtDate.Year, issuedfoods.FirstUseDtDate.Month, this._issueDay);
+                            if (benefitMonth >= startdt & benefitMonth <= endDt)
                             {
                                 if (issuedfoods.PCon_ID is not null && issuedfoods.PCon_ID.Value != Guid.Empty)
                                 {
-                                    GetCategorySubcategoryByPCON_ID(issuedfoods.PCon_ID.Value, ref categoryTypeCd, ref categoryNm, ref categoryCount, ref defCatgNm, ref defCatgOrder, ref defSubcatgNm, displayUnitDesc, Guid.Empty);
+                                    GetCategorySubcategoryByPCON_ID(issuedfoods.PCon_ID.Value, ref uom, ref categorySubCategoryDesc, ref categoryNr, ref categoryName, ref subCategoryNr, ref subCategoryName, upcName, Guid.Empty);
                                 }
                                 else
                                 {
-                                    categoryNm = "No Foods With This Issuance";
+                                    categorySubCategoryDesc = "No Foods With This Issuance";
                                 }
 
                                 string DirectShipIn;
@@ -106,7 +108,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                                     DirectShipIn = "Yes";
                                 else
                                     DirectShipIn = "No";
-                                cmyissuedfoodlist = new cMyIssuedFoodList(issuedfoods.PCon_ID, categoryNm, issuedfoods.Quantity, categoryTypeCd, startdt, endDt, categoryCount, defCatgNm, defCatgOrder, defSubcatgNm, DirectShipIn, issuedfoods.FirstUseDtDate.ToShortDateString(), issuedfoods.LastUseDt.DateTime.ToShortDateString());
+                                cmyissuedfoodlist = new cMyIssuedFoodList(issuedfoods.PCon_ID, categorySubCategoryDesc, issuedfoods.Quantity, uom, startdt, endDt, categoryNr, categoryName, subCategoryNr, subCategoryName, DirectShipIn, issuedfoods.FirstUseDtDate.ToShortDateString(), issuedfoods.LastUseDt.DateTime.ToShortDateString());
                                 input_hIssueFoodList.Add(Guid.NewGuid(), cmyissuedfoodlist);
                             }
                         }
@@ -116,26 +118,26 @@ namespace TALMEBEX.FoodBenefitsEBT
 
             if (!bIsIssueFound && lastIssueOrReissueInfo is not null)
             {
-                foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTRemoteIssuance remoteIssuance1 in card.cEBTRemoteIssuanceList)
+                foreach (cEBTRemoteIssuance remoteIssuance in card.cEBTRemoteIssuanceList)
                 {
                     // The transaction date is the one listed above for the remote issuance's status.
-                    if (((remoteIssuance1.StatusCd == "AVAL" ? remoteIssuance1.SentAvailableDt : remoteIssuance1.StatusCd == "CANC" ? remoteIssuance1.CancelDt : null) ?? remoteIssuance1.IssueDt).DateTime == lastIssueOrReissueInfo.TransactionDt)
+                    if (((remoteIssuance.StatusCd == "AVAL" ? remoteIssuance.SentAvailableDt : remoteIssuance.StatusCd == "CANC" ? remoteIssuance.CancelDt : null) ?? remoteIssuance.IssueDt).DateTime == lastIssueOrReissueInfo.TransactionDt)
                     {
-                        IssueReIssueDt = System.Convert.ToDateTime(remoteIssuance1.IssueDt.DateTime);
-                        foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTRemoteIssuedFood issuedfoods in remoteIssuance1.cEBTRemoteIssuedFoodList)
+                        IssueReIssueDt = remoteIssuance.IssueDt.DateTime;
+                        foreach (cEBTRemoteIssuedFood issuedfoods in remoteIssuance.cEBTRemoteIssuedFoodList)
                         {
                             if (issuedfoods.RecordTypeCd == "RMAV")
                             {
-                                x = new DateTime(System.Convert.ToInt32(issuedfoods.FirstUseDtDate.Year), System.Convert.ToInt32(issuedfoods.FirstUseDtDate.Month), this._issueDay);
-                                if (x >= startdt & x <= endDt)
+                                benefitMonth = new DateTime(issuedfoods.FirstUseDtDate.Year, issuedfoods.FirstUseDtDate.Month, this._issueDay);
+                                if (benefitMonth >= startdt & benefitMonth <= endDt)
                                 {
                                     if (issuedfoods.PCon_ID is not null && issuedfoods.PCon_ID.Value != Guid.Empty)
                                     {
-                                        GetCategorySubcategoryByPCON_ID(issuedfoods.PCon_ID.Value, ref categoryTypeCd, ref categoryNm, ref categoryCount, ref defCatgNm, ref defCatgOrder, ref defSubcatgNm, displayUnitDesc, Guid.Empty);
+                                        GetCategorySubcategoryByPCON_ID(issuedfoods.PCon_ID.Value, ref uom, ref categorySubCategoryDesc, ref categoryNr, ref categoryName, ref subCategoryNr, ref subCategoryName, upcName, Guid.Empty);
                                     }
                                     else
                                     {
-                                        categoryNm = "No Foods With This Issuance";
+                                        categorySubCategoryDesc = "No Foods With This Issuance";
                                     }
 
                                     string DirectShipIn;
@@ -143,7 +145,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                                         DirectShipIn = "Yes";
                                     else
                                         DirectShipIn = "No";
-                                    cmyissuedfoodlist = new cMyIssuedFoodList(issuedfoods.PCon_ID, categoryNm, issuedfoods.Quantity, categoryTypeCd, startdt, endDt, categoryCount, defCatgNm, defCatgOrder, defSubcatgNm, DirectShipIn, issuedfoods.FirstUseDtDate.ToShortDateString(), issuedfoods.LastUseDt.DateTime.ToShortDateString());
+                                    cmyissuedfoodlist = new cMyIssuedFoodList(issuedfoods.PCon_ID, categorySubCategoryDesc, issuedfoods.Quantity, uom, startdt, endDt, categoryNr, categoryName, subCategoryNr, subCategoryName, DirectShipIn, issuedfoods.FirstUseDtDate.ToShortDateString(), issuedfoods.LastUseDt.DateTime.ToShortDateString());
                                     input_hIssueFoodList.Add(Guid.NewGuid(), cmyissuedfoodlist);
                                 }
                             }
@@ -178,13 +180,13 @@ namespace TALMEBEX.FoodBenefitsEBT
             if (validMessage)
             {
                 var i = 0;
-                foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cParticipant participant in _presenter.CurrentBenefitFamily.CurrentParticipants)
+                foreach (cParticipant participant in _presenter.CurrentBenefitFamily.CurrentParticipants)
                 {
                     // ** Only get participants for selected income family...
                     if (participant.CurrentParticipantIncFamily is not null && participant.CurrentParticipantIncFamily.IncF_ID == _presenter.SelectedEconomicUnit)
                     {
                         i += 1;
-                        TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cCertificationTermination certTermin = participant.LatestCertificationTermination;
+                        cCertificationTermination certTermin = participant.LatestCertificationTermination;
                         var sbCertificationEnding = new System.Text.StringBuilder();
                         var certEndingDt = "";
 
@@ -193,16 +195,16 @@ namespace TALMEBEX.FoodBenefitsEBT
                         {
                             if (certTermin.ReinstateDt.HasValue)
                             {
-                                certEndingDt = Convert.ToString(participant.LatestCertificationEndDateString);
+                                certEndingDt = participant.LatestCertificationEndDateString;
                             }
                             else
                             {
-                                certEndingDt = Convert.ToString(certTermin.EffectiveDt.ToString("MM/dd/yyyy"));
+                                certEndingDt = certTermin.EffectiveDt.ToString("MM/dd/yyyy");
                             }
                         }
                         else
                         {
-                            certEndingDt = Convert.ToString(participant.LatestCertificationEndDateString);
+                            certEndingDt = participant.LatestCertificationEndDateString;
                         }
 
                         sbCertificationEnding.Append(participant.FullNameFirstNameFirst + ": ");
@@ -218,14 +220,14 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        private TALMEBEX.Infrastructure.Interface.BusinessEntities.ClientList<cMyBucketDateRange> BuildBuckets(int incomeFamilyIndex)
+        private ClientList<cMyBucketDateRange> BuildBuckets(int incomeFamilyIndex)
         {
-            var buckets = new TALMEBEX.Infrastructure.Interface.BusinessEntities.ClientList<cMyBucketDateRange>();
-            int isEarliestIssueFoodMonth = 1;
+            var buckets = new ClientList<cMyBucketDateRange>();
+            int bucketStartDay = 1;
             int j = 0;
             bool bFound = false;
             int numOfDays = this._presenter.NumberofDaysBeforeArchivingEBT;
-            foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTCard card in _presenter.CurrentBenefitFamily.cIncomeFamilyList[incomeFamilyIndex].cEBTCardList)
+            foreach (cEBTCard card in _presenter.CurrentBenefitFamily.cIncomeFamilyList[incomeFamilyIndex].cEBTCardList)
             {
                 if (card.cEBTIssuanceList.Count > 0)
                 {
@@ -234,27 +236,27 @@ namespace TALMEBEX.FoodBenefitsEBT
                     {
                         if (card.cEBTIssuanceList[0].cEBTIssuedFoodList[0].FirstUseDtDate.Day.ToString() is not null)
                         {
-                            isEarliestIssueFoodMonth = System.Convert.ToInt32(card.cEBTIssuanceList[0].cEBTIssuedFoodList[0].FirstUseDtDate.Day);
+                            bucketStartDay = card.cEBTIssuanceList[0].cEBTIssuedFoodList[0].FirstUseDtDate.Day;
                         }
                     }
                 }
                 else
                 {
-                    isEarliestIssueFoodMonth = 1;
+                    bucketStartDay = 1;
                 }
 
-                foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTIssuance issuance in card.cEBTIssuanceList)
+                foreach (cEBTIssuance issuance in card.cEBTIssuanceList)
                 {
                     issuance.cEBTIssuedFoodList.SortList("FirstUseDt", ListSortDirection.Ascending);
-                    foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTIssuedFood issuedfood in issuance.cEBTIssuedFoodList)
+                    foreach (cEBTIssuedFood issuedfood in issuance.cEBTIssuedFoodList)
                     {
                         var tmpstartDate = new DateTime();
                         var tmpendDate = new DateTime();
-                        DateTime currentDate = System.DateTime.Now.Date;
+                        DateTime currentDate = DateTime.Now.Date;
                         var curmonth = new DateTime(currentDate.Year, currentDate.Month, this._issueDay);
                         var excludeThisIssueFood = false;
-                        tmpstartDate = new DateTime(System.Convert.ToInt32(issuedfood.FirstUseDtDate.Year), System.Convert.ToInt32(issuedfood.FirstUseDtDate.Month), isEarliestIssueFoodMonth);
-                        tmpendDate = System.Convert.ToDateTime(tmpstartDate.AddMonths(1).AddDays(-1d));
+                        tmpstartDate = new DateTime(issuedfood.FirstUseDtDate.Year, issuedfood.FirstUseDtDate.Month, bucketStartDay);
+                        tmpendDate = tmpstartDate.AddMonths(1).AddDays(-1d);
                         if (!chkIncludeArchive.Checked && tmpstartDate < curmonth && DateAndTime.DateDiff(DateInterval.Day, tmpstartDate, DateTime.Now, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1) > numOfDays)
                         {
                             excludeThisIssueFood = true;
@@ -283,18 +285,18 @@ namespace TALMEBEX.FoodBenefitsEBT
                     }
                 }
 
-                foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTRemoteIssuance remoteIssuance in card.cEBTRemoteIssuanceList)
+                foreach (cEBTRemoteIssuance remoteIssuance in card.cEBTRemoteIssuanceList)
                 {
                     if (remoteIssuance.StatusCd == "NOTS" || remoteIssuance.StatusCd == "AVAL" || remoteIssuance.StatusCd == "CANC")
                     {
                         remoteIssuance.cEBTRemoteIssuedFoodList.SortList("FirstUseDt", ListSortDirection.Ascending);
-                        foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTRemoteIssuedFood remoteIssuedFood in remoteIssuance.cEBTRemoteIssuedFoodList)
+                        foreach (cEBTRemoteIssuedFood remoteIssuedFood in remoteIssuance.cEBTRemoteIssuedFoodList)
                         {
                             var tmpstartDate = new DateTime();
                             var tmpendDate = new DateTime();
                             var excludeThisIssueFood = false;
-                            tmpstartDate = new DateTime(System.Convert.ToInt32(remoteIssuedFood.FirstUseDtDate.Year), System.Convert.ToInt32(remoteIssuedFood.FirstUseDtDate.Month), isEarliestIssueFoodMonth);
-                            tmpendDate = System.Convert.ToDateTime(tmpstartDate.AddMonths(1).AddDays(-1d));
+                            tmpstartDate = new DateTime(remoteIssuedFood.FirstUseDtDate.Year, remoteIssuedFood.FirstUseDtDate.Month, bucketStartDay);
+                            tmpendDate = tmpstartDate.AddMonths(1).AddDays(-1d);
                             if (!chkIncludeArchive.Checked && DateAndTime.DateDiff(DateInterval.Day, tmpstartDate, DateTime.Now, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1) > numOfDays)
                             {
                                 excludeThisIssueFood = true;
@@ -324,21 +326,21 @@ namespace TALMEBEX.FoodBenefitsEBT
                     }
                 }
 
-                foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTCardTransaction cardTrans in card.cEBTCardTransactionList)
+                foreach (cEBTCardTransaction cardTrans in card.cEBTCardTransactionList)
                 {
                     var tmpstartDate = new DateTime();
                     var tmpendDate = new DateTime();
                     var excludeThisIssueFood = false;
                     if (cardTrans.TransactionDtDate.HasValue)
                     {
-                        tmpstartDate = new DateTime(System.Convert.ToInt32(cardTrans.TransactionDtDate.Value.Year), System.Convert.ToInt32(cardTrans.TransactionDtDate.Value.Month), isEarliestIssueFoodMonth);
+                        tmpstartDate = new DateTime(cardTrans.TransactionDtDate.Value.Year, cardTrans.TransactionDtDate.Value.Month, bucketStartDay);
                     }
                     else
                     {
-                        tmpstartDate = new DateTime(System.Convert.ToInt32(cardTrans.TransactionDt.Value.ToLocalTime().Year), System.Convert.ToInt32(cardTrans.TransactionDt.Value.ToLocalTime().Month), isEarliestIssueFoodMonth);
+                        tmpstartDate = new DateTime(cardTrans.TransactionDt.Value.ToLocalTime().Year, cardTrans.TransactionDt.Value.ToLocalTime().Month, bucketStartDay);
                     }
 
-                    tmpendDate = System.Convert.ToDateTime(tmpstartDate.AddMonths(1).AddDays(-1d));
+                    tmpendDate = tmpstartDate.AddMonths(1).AddDays(-1d);
                     if (!chkIncludeArchive.Checked && DateAndTime.DateDiff(DateInterval.Day, tmpstartDate, DateTime.Now, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1) > numOfDays)
                     {
                         excludeThisIssueFood = true;
@@ -399,13 +401,13 @@ namespace TALMEBEX.FoodBenefitsEBT
                     }
                 }
 
-                foreach (TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cARFD4 arfd4 in card.cARFD4List)
+                foreach (cARFD4 arfd4 in card.cARFD4List)
                 {
                     var tmpstartDate = new DateTime();
                     var tmpendDate = new DateTime();
                     var excludeARFD4 = false;
-                    tmpstartDate = new DateTime(System.Convert.ToInt32(arfd4.LocalTxnDtTime.Year), System.Convert.ToInt32(arfd4.LocalTxnDtTime.Month), isEarliestIssueFoodMonth);
-                    tmpendDate = Convert.ToDateTime(tmpstartDate.AddMonths(1).AddDays(-1D));
+                    tmpstartDate = new DateTime(arfd4.LocalTxnDtTime.Year, arfd4.LocalTxnDtTime.Month, bucketStartDay);
+                    tmpendDate = tmpstartDate.AddMonths(1).AddDays(-1D);
                     if (arfd4.cARFE2List.Count != 0)
                     {
                         if (!chkIncludeArchive.Checked && DateAndTime.DateDiff(DateInterval.Day, tmpstartDate, DateTime.Now, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1) > numOfDays)

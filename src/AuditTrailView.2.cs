@@ -20,7 +20,7 @@ using Microsoft.VisualBasic;
  namespace TALMEBEX.FoodBenefitsEBT
 {
 
-    public partial class AuditTrailView : BaseClass_Form, IAuditTrialView
+    public partial class AuditTrailView
     {
 
         //added 1/17/2012 patch 24  
@@ -63,8 +63,8 @@ using Microsoft.VisualBasic;
                 for (I = 0; I <= bktList.Count - 1; I++)
                 {
                     cardtransactianList.Clear();
-                    DateTime bktStartDate = Convert.ToDateTime(bktList[I].StartDt);
-                    DateTime bktEndDate = Convert.ToDateTime(bktList[I].EndtDt);
+                    DateTime bktStartDate = bktList[I].StartDt;
+                    DateTime bktEndDate = bktList[I].EndtDt;
 
                     //if bktList have 12 bucket + 1 "All Remaining" bucket, skip the "All Remaining" bucket
                     if (bktList[I].DateRange == "All Remaining")
@@ -318,7 +318,7 @@ using Microsoft.VisualBasic;
                             // An issuance falls in a period when its first-use month, set to day
                             // _issueDay, lies in the period. The break adds at most one "ISSU" per
                             // issuance, even if several foods match.
-                            issueDate = new DateTime(Convert.ToInt32(issuetFood.FirstUseDtDate.Year), Convert.ToInt32(issuetFood.FirstUseDtDate.Month), _issueDay);
+                            issueDate = new DateTime(issuetFood.FirstUseDtDate.Year, issuetFood.FirstUseDtDate.Month, _issueDay);
                             if (issueDate.Date >= startdt.Date && issueDate.Date <= enddt.Date)
                             {
                                 cMyCardTransactionsInfo info = new cMyCardTransactionsInfo(startdt, enddt, issuance.IssueDt.DateTime, "ISSU", card);
@@ -334,7 +334,7 @@ using Microsoft.VisualBasic;
                 {
                     foreach (cEBTUniqueIssuance uniqueIssuance in issuance.cEBTUniqueIssuanceList)
                     {
-                        issueDate = new DateTime(Convert.ToInt32(uniqueIssuance.FirstUseDtDate.Year), Convert.ToInt32(uniqueIssuance.FirstUseDtDate.Month), _issueDay);
+                        issueDate = new DateTime(uniqueIssuance.FirstUseDtDate.Year, uniqueIssuance.FirstUseDtDate.Month, _issueDay);
                         if (issueDate.Date >= startdt.Date && issueDate.Date <= enddt.Date)
                         {
                             cardTransactionList.Add(new cMyCardTransactionsInfo(startdt, enddt, issuance.IssueDt.DateTime, "ISSU", card));
@@ -357,7 +357,7 @@ using Microsoft.VisualBasic;
                 {
                     foreach (cEBTRemoteIssuedFood remoteIssuetFood in remoteIssue.cEBTRemoteIssuedFoodList)
                     {
-                        issueDate = new DateTime(Convert.ToInt32(remoteIssuetFood.FirstUseDtDate.Year), Convert.ToInt32(remoteIssuetFood.FirstUseDtDate.Month), _issueDay);
+                        issueDate = new DateTime(remoteIssuetFood.FirstUseDtDate.Year, remoteIssuetFood.FirstUseDtDate.Month, _issueDay);
                         if (issueDate.Date >= startdt.Date && issueDate.Date <= enddt.Date && remoteIssuetFood.RecordTypeCd == "RMAV")
                         {
                             DateTime dtTime;
@@ -366,17 +366,17 @@ using Microsoft.VisualBasic;
                             //check status
                             if (remoteIssue.StatusCd == "NOTS")
                             {
-                                dtTime = Convert.ToDateTime(remoteIssue.IssueDt.DateTime);
+                                dtTime = remoteIssue.IssueDt.DateTime;
                             }
                             else if(remoteIssue.StatusCd == "AVAL")
                             {
                                 if (remoteIssue.SentAvailableDt != null)
                                 {
-                                    dtTime = Convert.ToDateTime(remoteIssue.SentAvailableDt.Value.DateTime);
+                                    dtTime = remoteIssue.SentAvailableDt.Value.DateTime;
                                 }
                                 else
                                 {
-                                    dtTime = Convert.ToDateTime(remoteIssue.IssueDt.DateTime);
+                                    dtTime = remoteIssue.IssueDt.DateTime;
                                 }
 
                             }
@@ -385,16 +385,16 @@ using Microsoft.VisualBasic;
                             {
                                 if (remoteIssue.CancelDt != null)
                                 {
-                                    dtTime = Convert.ToDateTime(remoteIssue.CancelDt.Value.DateTime);
+                                    dtTime = remoteIssue.CancelDt.Value.DateTime;
                                 }
                                 else
                                 {
-                                    dtTime = Convert.ToDateTime(remoteIssue.IssueDt.DateTime);
+                                    dtTime = remoteIssue.IssueDt.DateTime;
                                 }
                             }
                             else
                             {
-                                dtTime = Convert.ToDateTime(remoteIssue.IssueDt.DateTime);
+                                dtTime = remoteIssue.IssueDt.DateTime;
                             }
 
                             cMyCardTransactionsInfo info = new cMyCardTransactionsInfo(startdt, enddt, dtTime, "RMOT", card);
@@ -425,7 +425,7 @@ using Microsoft.VisualBasic;
                 {
                     foreach (cEBTRemoteIssuedFood remoteIssuetFood in remoteIssue.cEBTRemoteIssuedFoodList)
                     {
-                        issueDate = new DateTime(Convert.ToInt32(remoteIssuetFood.FirstUseDtDate.Year), Convert.ToInt32(remoteIssuetFood.FirstUseDtDate.Month), _issueDay);
+                        issueDate = new DateTime(remoteIssuetFood.FirstUseDtDate.Year, remoteIssuetFood.FirstUseDtDate.Month, _issueDay);
                         if (issueDate.Date >= startdt.Date && issueDate.Date <= enddt.Date && remoteIssuetFood.RecordTypeCd == "ADJU")
                         {
                             DateTime dtTime;
@@ -434,17 +434,17 @@ using Microsoft.VisualBasic;
                             //check status
                             if (remoteIssue.StatusCd == "NOTS")
                             {
-                                dtTime = Convert.ToDateTime(remoteIssue.IssueDt.DateTime);
+                                dtTime = remoteIssue.IssueDt.DateTime;
                             }
                             else if (remoteIssue.StatusCd == "AVAL")
                             {
                                 if (remoteIssue.SentAvailableDt != null)
                                 {
-                                    dtTime = Convert.ToDateTime(remoteIssue.SentAvailableDt.Value.DateTime);
+                                    dtTime = remoteIssue.SentAvailableDt.Value.DateTime;
                                 }
                                 else
                                 {
-                                    dtTime = Convert.ToDateTime(remoteIssue.IssueDt.DateTime);
+                                    dtTime = remoteIssue.IssueDt.DateTime;
                                 }
 
                             }
@@ -453,16 +453,16 @@ using Microsoft.VisualBasic;
                             {
                                 if (remoteIssue.CancelDt != null)
                                 {
-                                    dtTime = Convert.ToDateTime(remoteIssue.CancelDt.Value.DateTime);
+                                    dtTime = remoteIssue.CancelDt.Value.DateTime;
                                 }
                                 else
                                 {
-                                    dtTime = Convert.ToDateTime(remoteIssue.IssueDt.DateTime);
+                                    dtTime = remoteIssue.IssueDt.DateTime;
                                 }
                             }
                             else
                             {
-                                dtTime = Convert.ToDateTime(remoteIssue.IssueDt.DateTime);
+                                dtTime = remoteIssue.IssueDt.DateTime;
                             }
 
                             //minus 1 minute
@@ -543,13 +543,13 @@ using Microsoft.VisualBasic;
             //rows, only need to show for this bucket's ending date
             if (firstTime)
             {
-                foreach (cParticipant serch in participants)
+                foreach (cParticipant participant in participants)
                 {
-                    if (serch.CurrentParticipantIncFamily != null)
+                    if (participant.CurrentParticipantIncFamily != null)
                     {
-                        if (serch.CurrentParticipantIncFamily.IncF_ID == card.IncF_ID &&  serch.cReturnedFormulaList.Count > 0)
+                        if (participant.CurrentParticipantIncFamily.IncF_ID == card.IncF_ID &&  participant.cReturnedFormulaList.Count > 0)
                         {
-                            foreach (cReturnedFormula returnedFormula in serch.cReturnedFormulaList)
+                            foreach (cReturnedFormula returnedFormula in participant.cReturnedFormulaList)
                             {
                                 // The formula's first-use and last-use dates must match this
                                 // period exactly. Each return date is added only once, even when

@@ -8,7 +8,7 @@ using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities;
 
 namespace TALMEBEX.FoodBenefitsEBT
 {
-    public partial class AuditTrailView : TALMEBEX.Infrastructure.Layout.BaseClass_Form, IAuditTrialView
+    public partial class AuditTrailView
     {
         /// <summary>
         /// Adds one header node per matching issuance under the last top-level node of treAudit,
@@ -40,7 +40,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                     // The returned description is discarded; the call is made only for whatever it
                     // does inside the presenter.
                     if (loopIssuanceChoice.ProrationOverrideCd != null && loopIssuanceChoice.ProrationOverrideCd.Trim() != "")
-                        _presenter.ProrationCodeDescription(Convert.ToString(loopIssuanceChoice.ProrationOverrideCd));
+                        _presenter.ProrationCodeDescription(loopIssuanceChoice.ProrationOverrideCd);
 
                     if (loopIssuanceChoice.OfflineLoadIn)
                     {
@@ -48,7 +48,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                     }
                     else if (loopIssuanceChoice.EBTMailedReasonCd != null && loopIssuanceChoice.EBTMailedReasonCd.Trim() != "")
                     {
-                        sReason = ", Mailed," + _presenter.MailReasonDescription(Convert.ToString(loopIssuanceChoice.EBTMailedReasonCd));
+                        sReason = ", Mailed," + _presenter.MailReasonDescription(loopIssuanceChoice.EBTMailedReasonCd);
                     }
 
                     // Header shows the benefit period, for example 03/01/2020-03/31/2020 for a
@@ -68,12 +68,12 @@ namespace TALMEBEX.FoodBenefitsEBT
                     }
                     else if (loopIssuanceChoice.EBTIssueTypeCd.IsEqual("REIS"))
                     {
-                        sTransType = Convert.ToString("RE-ISSUE");
+                        sTransType = "RE-ISSUE";
                         // Only a reissue with saved card contents gets a benefit month, pinned to
                         // _issueDay, so the card-read link can be matched to that month further
                         // down.
-                        if (!string.IsNullOrWhiteSpace(Convert.ToString(loopIssuanceChoice.ReadCardContentsXML)))
-                            dtReIssue = new DateTime(Convert.ToInt32(loopIssuanceChoice.IssueDtDate.Year), Convert.ToInt32(loopIssuanceChoice.IssueDtDate.Month), _issueDay);
+                        if (!string.IsNullOrWhiteSpace(loopIssuanceChoice.ReadCardContentsXML))
+                            dtReIssue = new DateTime(loopIssuanceChoice.IssueDtDate.Year, loopIssuanceChoice.IssueDtDate.Month, _issueDay);
                     }
                     else if (loopIssuanceChoice.EBTIssueTypeCd.IsEqual("RELO"))
                     {
@@ -85,7 +85,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                     }
                     else if (loopIssuanceChoice.EBTIssueTypeCd.IsEqual("TRAN"))
                     {
-                        sTransType = Convert.ToString("TRANSFER");
+                        sTransType = "TRANSFER";
                     }
 
                     sUserName = _presenter.GetUserName(loopIssuanceChoice.InsertStfpID).ToString();
@@ -99,10 +99,10 @@ namespace TALMEBEX.FoodBenefitsEBT
                             // the day set to _issueDay, for example first use 2020-03-17 with
                             // _issueDay 1 gives 2020-03-01. Comparing startdt and enddt against
                             // this keeps days within a month from splitting results.
-                            dtStart = new DateTime(Convert.ToInt32(loopItem2.FirstUseDtDate.Year), Convert.ToInt32(loopItem2.FirstUseDtDate.Month), _issueDay);
+                            dtStart = new DateTime(loopItem2.FirstUseDtDate.Year, loopItem2.FirstUseDtDate.Month, _issueDay);
                             if (dtStart >= startdt && dtStart <= enddt)
                             {
-                                sOut = (sTransType + ": ").PadRight(9) + loopIssuanceChoice.IssueDt.LocalDateTime + " (" + FormatCardNumber(Convert.ToString(cardItemInfo.Card.CardNr.ToString())) + ", " + strDatesHeader + ", " + sUserName + ", " + strClinic + sReason + ")";
+                                sOut = (sTransType + ": ").PadRight(9) + loopIssuanceChoice.IssueDt.LocalDateTime + " (" + FormatCardNumber(cardItemInfo.Card.CardNr.ToString()) + ", " + strDatesHeader + ", " + sUserName + ", " + strClinic + sReason + ")";
                                 treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Add(CreateNode(sOut));
                                 // First child of the new header is the column-heading row, passed
                                 // as true with empty cells.
@@ -163,10 +163,10 @@ namespace TALMEBEX.FoodBenefitsEBT
                         {
                             foreach (cEBTUniqueIssuance loopItem2 in loopIssuanceChoice.cEBTUniqueIssuanceList)
                             {
-                                dtStart = new DateTime(Convert.ToInt32(loopItem2.FirstUseDtDate.Year), Convert.ToInt32(loopItem2.FirstUseDtDate.Month), _issueDay);
+                                dtStart = new DateTime(loopItem2.FirstUseDtDate.Year, loopItem2.FirstUseDtDate.Month, _issueDay);
                                 if (dtStart >= startdt && dtStart <= enddt)
                                 {
-                                    sOut = (sTransType + ": ").PadRight(9) + loopIssuanceChoice.IssueDt.LocalDateTime + " (" + FormatCardNumber(Convert.ToString(cardItemInfo.Card.CardNr.ToString())) + ", " + strDatesHeader + ", " + sUserName + ", " + strClinic + sReason + ")";
+                                    sOut = (sTransType + ": ").PadRight(9) + loopIssuanceChoice.IssueDt.LocalDateTime + " (" + FormatCardNumber(cardItemInfo.Card.CardNr.ToString()) + ", " + strDatesHeader + ", " + sUserName + ", " + strClinic + sReason + ")";
 
                                     treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Add(CreateNode(sOut));
                                     (this.treAudit).Nodes[(this.treAudit).Nodes.Count - 1].Nodes[(this.treAudit).Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Count - 1].Nodes.Add(this.GetGridBalance(false, false, "No Foods were Transferred", "", string.Empty));
@@ -193,10 +193,10 @@ namespace TALMEBEX.FoodBenefitsEBT
                             // period matters, because the break below ends the loop.
                             foreach (cEBTIssuedFood loopItem2 in loopIssuanceChoice.cEBTIssuedFoodList)
                             {
-                                dtStart = new DateTime(Convert.ToInt32(loopItem2.FirstUseDtDate.Year), Convert.ToInt32(loopItem2.FirstUseDtDate.Month), _issueDay);
+                                dtStart = new DateTime(loopItem2.FirstUseDtDate.Year, loopItem2.FirstUseDtDate.Month, _issueDay);
                                 if (dtStart >= startdt && dtStart <= enddt)
                                 {
-                                    sOut = (sTransType + ": ").PadRight(9) + loopIssuanceChoice.IssueDt.LocalDateTime + " (" + FormatCardNumber(Convert.ToString(cardItemInfo.Card.CardNr.ToString())) + ", " + strDatesHeader + ", " + sUserName + ", " + strClinic + sReason + ")";
+                                    sOut = (sTransType + ": ").PadRight(9) + loopIssuanceChoice.IssueDt.LocalDateTime + " (" + FormatCardNumber(cardItemInfo.Card.CardNr.ToString()) + ", " + strDatesHeader + ", " + sUserName + ", " + strClinic + sReason + ")";
                                     treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Add(CreateNode(sOut));
                                     treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes[treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Count - 1].Nodes.Add(GetIssuanceGridLines(true, "", "", "", "", "", ""));
                                     if (dtReIssue.HasValue && dtReIssue.Value == dtStart)
@@ -241,12 +241,12 @@ namespace TALMEBEX.FoodBenefitsEBT
         private void BuildIssueContent(cEBTCard card, cEBTIssuance issuanceitem, DateTime startdt, DateTime enddt, ClientList<cMyIssuedFoodList> gIssuedFoodList, Hashtable hashFoodList, bool forRemove = false)
         {
             string categorySubCategoryDesc = string.Empty;
-            decimal Qty = new decimal(0, 0, 0, false, 1);
-            string category = string.Empty;
-            int SubCategoryment = 0;
-            string UOM = string.Empty;
-            int Direct = 0;
-            string strFoodListIndex = string.Empty;
+            decimal Qty = 0.0M;
+            string uom = string.Empty;
+            int categoryNr = 0;
+            string categoryName = string.Empty;
+            int subCategoryNr = 0;
+            string subCategoryName = string.Empty;
             string strDirectShip = string.Empty;
             bool blnWriteRecord = false;
             var hashIssuedFood = new Hashtable();
@@ -255,7 +255,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             {
                 // Same month rule as the header: the first-use month with the day set to
                 // _issueDay.
-                var dtReferenceMonth = new DateTime(Convert.ToInt32(loopItem.FirstUseDtDate.Year), Convert.ToInt32(loopItem.FirstUseDtDate.Month), _issueDay);
+                var dtReferenceMonth = new DateTime(loopItem.FirstUseDtDate.Year, loopItem.FirstUseDtDate.Month, _issueDay);
                 if (dtReferenceMonth >= startdt && dtReferenceMonth <= enddt)
                 {
                     // The shared list is cleared only once any food is in the period, so an
@@ -266,25 +266,25 @@ namespace TALMEBEX.FoodBenefitsEBT
                         blnWriteRecord = true;
                     }
 
-                    Qty = Convert.ToDecimal(loopItem.Quantity);
+                    Qty = loopItem.Quantity;
                     if (forRemove)
                         Qty *= -1;
 
                     strDirectShip = loopItem.DirectShipIn ? "Yes" : "No";
-                    var strBenefitSubcategory = string.Empty;
+                    var upcName = string.Empty;
                     cMyIssuedFoodList gIssuedFood;
                     // The lookup fills these ref values, and they are not reset for each food. A
                     // food with no product keeps the category, UOM and related values of the
                     // previous food, with only the description replaced.
                     if (loopItem.PCon_ID.HasValue && loopItem.PCon_ID.Value != Guid.Empty)
                     {
-                        GetCategorySubcategoryByPCON_ID(loopItem.PCon_ID.Value, ref category, ref categorySubCategoryDesc, ref SubCategoryment, ref UOM, ref Direct, ref strFoodListIndex, strBenefitSubcategory, Guid.Empty);
+                        GetCategorySubcategoryByPCON_ID(loopItem.PCon_ID.Value, ref uom, ref categorySubCategoryDesc, ref categoryNr, ref categoryName, ref subCategoryNr, ref subCategoryName, upcName, Guid.Empty);
                     }
                     else
                         categorySubCategoryDesc = "No Foods With This Issuance";
 
                     gIssuedFood = null;
-                    gIssuedFood = new cMyIssuedFoodList(loopItem.PCon_ID, categorySubCategoryDesc, Qty, category, startdt, enddt, SubCategoryment, UOM, Direct, strFoodListIndex, strDirectShip, loopItem.FirstUseDtDate.ToShortDateString(), loopItem.LastUseDt.DateTime.ToShortDateString());
+                    gIssuedFood = new cMyIssuedFoodList(loopItem.PCon_ID, categorySubCategoryDesc, Qty, uom, startdt, enddt, categoryNr, categoryName, subCategoryNr, subCategoryName, strDirectShip, loopItem.FirstUseDtDate.ToShortDateString(), loopItem.LastUseDt.DateTime.ToShortDateString());
                     gIssuedFoodList.Add(gIssuedFood);
                     if (issuanceitem.EBTIssueTypeCd.IsEqual("ISSU"))
                     {
@@ -342,38 +342,38 @@ namespace TALMEBEX.FoodBenefitsEBT
                 var dt = DateTime.Now;
                 if (loopIssuanceChoice.StatusCd == "NOTS")
                 {
-                    dt = Convert.ToDateTime(loopIssuanceChoice.IssueDt.DateTime);
+                    dt = loopIssuanceChoice.IssueDt.DateTime;
                     sReason = "Remote - Not Sent";
                 }
                 else if (loopIssuanceChoice.StatusCd == "AVAL")
                 {
                     if (loopIssuanceChoice.SentAvailableDt.HasValue)
-                        dt = Convert.ToDateTime(loopIssuanceChoice.SentAvailableDt.Value.LocalDateTime);
+                        dt = loopIssuanceChoice.SentAvailableDt.Value.LocalDateTime;
                     else
-                        dt = Convert.ToDateTime(loopIssuanceChoice.IssueDt.DateTime);
+                        dt = loopIssuanceChoice.IssueDt.DateTime;
 
                     sReason = "Remote - Pending";
                 }
                 else if (loopIssuanceChoice.StatusCd == "CANC")
                 {
                     if (loopIssuanceChoice.CancelDt.HasValue)
-                        dt = Convert.ToDateTime(loopIssuanceChoice.CancelDt.Value.LocalDateTime);
+                        dt = loopIssuanceChoice.CancelDt.Value.LocalDateTime;
                     else
-                        dt = Convert.ToDateTime(loopIssuanceChoice.IssueDt.LocalDateTime);
+                        dt = loopIssuanceChoice.IssueDt.LocalDateTime;
 
                     sReason = "Remote - Cancelled";
                 }
                 else
-                    dt = Convert.ToDateTime(loopIssuanceChoice.IssueDt.LocalDateTime);
+                    dt = loopIssuanceChoice.IssueDt.LocalDateTime;
 
                 // Needs an exact time match, so the time chosen by status must be the one the
                 // transaction was stored with.
                 if (cardItemInfo.TransactionDt == dt)
                 {
                     // Only an empty string is skipped here. A null code still reaches the
-                    // presenter call, because Convert.ToString turns null into an empty string.
+                    // presenter call.
                     if (loopIssuanceChoice.ProrationOverrideCd != "")
-                        _presenter.ProrationCodeDescription(Convert.ToString(loopIssuanceChoice.ProrationOverrideCd));
+                        _presenter.ProrationCodeDescription(loopIssuanceChoice.ProrationOverrideCd);
 
                     var strDatesHeader = startdt.ToShortDateString() + "-" + enddt.ToShortDateString();
                     var strClinic = "xx-xxx";
@@ -393,12 +393,12 @@ namespace TALMEBEX.FoodBenefitsEBT
                     sUserName = _presenter.GetUserName(loopIssuanceChoice.InsertStfpID).ToString();
                     foreach (cEBTRemoteIssuedFood loopItem2 in loopIssuanceChoice.cEBTRemoteIssuedFoodList)
                     {
-                        dtStart = new DateTime(Convert.ToInt32(loopItem2.FirstUseDtDate.Year), Convert.ToInt32(loopItem2.FirstUseDtDate.Month), _issueDay);
+                        dtStart = new DateTime(loopItem2.FirstUseDtDate.Year, loopItem2.FirstUseDtDate.Month, _issueDay);
                         if (dtStart >= startdt && dtStart <= enddt && loopItem2.RecordTypeCd == "RMAV")
                         {
                             // Unlike BuildIssueGrid, this puts a comma before sReason, because the
                             // remote reasons have no leading comma.
-                            sOut = (sTransType + ": ").PadRight(9) + dt.ToString() + " (" + FormatCardNumber(Convert.ToString(cardItemInfo.Card.CardNr.ToString())) + ", " + strDatesHeader + ", " + sUserName + ", " + strClinic + ", " + sReason + ")";
+                            sOut = (sTransType + ": ").PadRight(9) + dt.ToString() + " (" + FormatCardNumber(cardItemInfo.Card.CardNr.ToString()) + ", " + strDatesHeader + ", " + sUserName + ", " + strClinic + ", " + sReason + ")";
                             (this.treAudit).Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Add(CreateNode(sOut));
                             (this.treAudit).Nodes[(this.treAudit).Nodes.Count - 1].Nodes[treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Count - 1].Nodes.Add(GetIssuanceGridLines(true, "", "", "", "", "", ""));
 

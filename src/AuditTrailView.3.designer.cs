@@ -1,21 +1,25 @@
 using System;
+using System.Collections;
 using System.Linq;
+using System.Windows.Forms;
+using TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities;
+using TALMEBEX.Infrastructure.Interface.BusinessEntities;
 using TALMEBEX.Infrastructure.Interface.WICExtensions;
 
 namespace TALMEBEX.FoodBenefitsEBT
 {
-    public partial class AuditTrailView : global::TALMEBEX.Infrastructure.Layout.BaseClass_Form, global::TALMEBEX.FoodBenefitsEBT.IAuditTrialView
+    public partial class AuditTrailView
     {
 
 		#region " Procedure "
-        void BuildRemoteIssueContent(global::TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTCard card, global::TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTRemoteIssuance issuanceitem, global::System.DateTime startdt, global::System.DateTime enddt, global::TALMEBEX.Infrastructure.Interface.BusinessEntities.ClientList<global::TALMEBEX.FoodBenefitsEBT.AuditTrailView.cMyIssuedFoodList> gIssuedFoodList, global::System.Collections.Hashtable hashFoodList)
+        void BuildRemoteIssueContent(cEBTCard card, cEBTRemoteIssuance issuanceitem, DateTime startdt, DateTime enddt, ClientList<cMyIssuedFoodList> gIssuedFoodList, Hashtable hashFoodList)
         {
-            var CategoryItemName = string.Empty;
+            var categorySubCategoryDesc = string.Empty;
             var units = 0.0M;
-            var gCategorySubcategoryDesc = string.Empty;
-            var wic_Category_Nr = (int)0;
+            var uom = string.Empty;
+            var wic_Category_Nr = 0;
             var wic_Category_Description = string.Empty;
-            var wic_SubCategory_Nr = (int)0;
+            var wic_SubCategory_Nr = 0;
             var wic_SubCategory_Description = string.Empty;
             var direct = string.Empty;
             var bDirty = false;
@@ -23,9 +27,9 @@ namespace TALMEBEX.FoodBenefitsEBT
             var currentdt = new DateTime();
             var bRemote = false;
 
-            foreach (global::TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cEBTRemoteIssuedFood foodItem in issuanceitem.cEBTRemoteIssuedFoodList)
+            foreach (cEBTRemoteIssuedFood foodItem in issuanceitem.cEBTRemoteIssuedFoodList)
             {
-                currentdt = new global::System.DateTime(System.Convert.ToInt32(foodItem.FirstUseDtDate.Year), System.Convert.ToInt32(foodItem.FirstUseDtDate.Month), _issueDay);
+                currentdt = new DateTime(foodItem.FirstUseDtDate.Year, foodItem.FirstUseDtDate.Month, _issueDay);
                 if (currentdt >= startdt && currentdt <= enddt && foodItem.RecordTypeCd == "RMAV" )
                 {
                     if (!bDirty)
@@ -44,32 +48,32 @@ namespace TALMEBEX.FoodBenefitsEBT
                     }
 
                     //' Get description for issued item
-                    var PCONuom = string.Empty;
+                    var upcName = string.Empty;
                     if (foodItem.PCon_ID.HasValue)
                     {
                         if (foodItem.PCon_ID.Value != Guid.Empty)
                         {
-                            this.GetCategorySubcategoryByPCON_ID(foodItem.PCon_ID.Value, ref gCategorySubcategoryDesc, ref CategoryItemName, ref wic_Category_Nr, ref wic_Category_Description, ref wic_SubCategory_Nr, ref wic_SubCategory_Description, PCONuom, Guid.Empty);
+                            this.GetCategorySubcategoryByPCON_ID(foodItem.PCon_ID.Value, ref uom, ref categorySubCategoryDesc, ref wic_Category_Nr, ref wic_Category_Description, ref wic_SubCategory_Nr, ref wic_SubCategory_Description, upcName, Guid.Empty);
                         }
                         else
                         {
-                            CategoryItemName = "No Foods With This Issuance";
+                            categorySubCategoryDesc = "No Foods With This Issuance";
                         }
                     }
                     else
                     {
-                        CategoryItemName = "No Foods With This Issuance";
+                        categorySubCategoryDesc = "No Foods With This Issuance";
                     }
 
-                    var item = new AuditTrailView.cMyIssuedFoodList(foodItem.PCon_ID, CategoryItemName, units, gCategorySubcategoryDesc, startdt, enddt, wic_Category_Nr, wic_Category_Description, wic_SubCategory_Nr, wic_SubCategory_Description, direct, foodItem.FirstUseDtDate.ToShortDateString(), foodItem.LastUseDt.DateTime.ToShortDateString());
+                    var item = new AuditTrailView.cMyIssuedFoodList(foodItem.PCon_ID, categorySubCategoryDesc, units, uom, startdt, enddt, wic_Category_Nr, wic_Category_Description, wic_SubCategory_Nr, wic_SubCategory_Description, direct, foodItem.FirstUseDtDate.ToShortDateString(), foodItem.LastUseDt.DateTime.ToShortDateString());
                     gIssuedFoodList.Add(item);
 
-                    if (System.Convert.ToString(issuanceitem.EBTIssueTypeCd).IsEqual("ISSU"))
+                    if (issuanceitem.EBTIssueTypeCd.IsEqual("ISSU"))
                     {
                         hashFoodList.Add(System.Guid.NewGuid(), item);
                     }
                     //'if issued balance and the is a remote replacement, remove all previous foods from the balance
-                    else if (System.Convert.ToString(issuanceitem.EBTIssueTypeCd).IsEqual("REIS") || System.Convert.ToString(issuanceitem.EBTIssueTypeCd).IsEqual("RELO"))
+                    else if (issuanceitem.EBTIssueTypeCd.IsEqual("REIS") || issuanceitem.EBTIssueTypeCd.IsEqual("RELO"))
                     {
                         bRemote = true;
                         hashRemoteIssueFoodList.Add(System.Guid.NewGuid(), item);
@@ -90,14 +94,14 @@ namespace TALMEBEX.FoodBenefitsEBT
             gIssuedFoodList.Sort(SortByCategoryAndSubCategory);
         }
 
-        void BuildReturnedFormulaGrid(global::System.DateTime StartDt, global::System.DateTime EndDt, global::System.DateTime tranDt, global::System.Windows.Forms.TreeView treAudit, global::System.Collections.Hashtable hashIssuedFoodList)
+        void BuildReturnedFormulaGrid(DateTime StartDt, DateTime EndDt, DateTime tranDt, TreeView treAudit, Hashtable hashIssuedFoodList)
         {
             var Participants = this._presenter.CurrentBenefitFamily.CurrentParticipants;
             var firstTime = false;
-            var CATEGORYITEMNAME = string.Empty;
-            var gCategorySubcategoryDesc = string.Empty;
+            var categoryDisplayName = string.Empty;
+            var uom = string.Empty;
             var hRetFoodHash = new System.Collections.Hashtable();
-            global::TALMEBEX.ClinicServicesDataModule.Interface.BusinessEntities.cFIFoodItem CurrentFoodItem = null;
+            cFIFoodItem CurrentFoodItem = null;
 
             foreach (var participant in Participants)
             {
@@ -136,17 +140,17 @@ namespace TALMEBEX.FoodBenefitsEBT
                                     this._foodItems.FindFirstInTheList(hRetFoodHash, ref CurrentFoodItem);
                                     if ((CurrentFoodItem != null))
                                     {
-                                        CATEGORYITEMNAME = System.Convert.ToString(CurrentFoodItem.CatSubCategoryDisplayName);
-                                        gCategorySubcategoryDesc = System.Convert.ToString(CurrentFoodItem.ContainerSizeCd);
+                                        categoryDisplayName = CurrentFoodItem.CatSubCategoryDisplayName;
+                                        uom = CurrentFoodItem.ContainerSizeCd;
                                     }
 
-                                    var strRetQuantity = System.Convert.ToString(System.Convert.ToDecimal(returnedFormula.Quantity).ToString("##0.00"));
-                                    treAudit.Nodes[treAudit.Nodes.Count - 1].Nodes[treAudit.Nodes[treAudit.Nodes.Count - 1].Nodes.Count - 1].Nodes.Add(GetGridBalance(false, false, CATEGORYITEMNAME, (strRetQuantity), gCategorySubcategoryDesc));
+                                    var strRetQuantity = System.Convert.ToDecimal(returnedFormula.Quantity).ToString("##0.00");
+                                    treAudit.Nodes[treAudit.Nodes.Count - 1].Nodes[treAudit.Nodes[treAudit.Nodes.Count - 1].Nodes.Count - 1].Nodes.Add(GetGridBalance(false, false, categoryDisplayName, (strRetQuantity), uom));
                                    
                                     if ((CurrentFoodItem != null))
                                     {
                                         var categorySubcategoryDesc = GetCategorySubcategoryDescByNumbers(System.Convert.ToByte(CurrentFoodItem.CategoryNr), System.Convert.ToInt16(CurrentFoodItem.SubcategoryNr));
-                                        var lstIssuedFoodList = new global::TALMEBEX.Infrastructure.Interface.BusinessEntities.ClientList<AuditTrailView.cMyIssuedFoodList>();
+                                        var lstIssuedFoodList = new ClientList<AuditTrailView.cMyIssuedFoodList>();
 
                                         var found = hashIssuedFoodList.Values.Cast<AuditTrailView.cMyIssuedFoodList>()
                                             .Where(Item => Item.CategoryNr == CurrentFoodItem.CategoryNr && (Item.SubCategoryNr == CurrentFoodItem.SubcategoryNr || Item.SubCategoryNr == 0) && Item.StartDt <= StartDt).FirstOrDefault();
@@ -154,11 +158,11 @@ namespace TALMEBEX.FoodBenefitsEBT
                                         if (found == null)
                                         {
                                             var item = new AuditTrailView.cMyIssuedFoodList();
-                                            item.CategoryName = System.Convert.ToString(CurrentFoodItem.CategoryName);
-                                            item.SubCategoryName = System.Convert.ToString(CurrentFoodItem.SubCategoryName);
+                                            item.CategoryName = CurrentFoodItem.CategoryName;
+                                            item.SubCategoryName = CurrentFoodItem.SubCategoryName;
                                             item.CategorySubCategoryDesc = categorySubcategoryDesc;
                                             item.PCon_ID = CurrentFoodItem.ContainerID;
-                                            item.UOM = gCategorySubcategoryDesc;
+                                            item.UOM = uom;
                                             item.CategoryNr = System.Convert.ToInt32(CurrentFoodItem.CategoryNr);
                                             item.SubCategoryNr = System.Convert.ToInt32(CurrentFoodItem.SubcategoryNr);
                                             item.StartDt = StartDt;
@@ -181,7 +185,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        void BuildSetUpTransactionText(global::TALMEBEX.FoodBenefitsEBT.AuditTrailView.cMyCardTransactionsInfo item, global::System.DateTime startdt, global::System.DateTime enddt, global::System.Windows.Forms.TreeView treAudit)
+        void BuildSetUpTransactionText(cMyCardTransactionsInfo item, DateTime startdt, DateTime enddt, TreeView treAudit)
         {
             var hotCardReason = string.Empty;
             var userName = string.Empty;
@@ -191,7 +195,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 if (cardTran.TransactionDt.Value.Date >= startdt.Date & cardTran.TransactionDt.Value.Date <= enddt.Date && cardTran.EBTTransactionTypeCd == "SETP")
                 {
                     userName = this._presenter.GetUserName(cardTran.InsertStfpID).ToString();
-                    hotCardReason = GetTransactionTypeDescription(System.Convert.ToString(cardTran.EBTTransactionTypeCd), System.Convert.ToString(cardTran.HotCardReasonCd),cardTran.HotCardEffectiveDt);
+                    hotCardReason = GetTransactionTypeDescription(cardTran.EBTTransactionTypeCd, cardTran.HotCardReasonCd,cardTran.HotCardEffectiveDt);
                     if (hotCardReason != "OTHER")
                     {
                         var clinicName= "xx-xxx";
@@ -201,7 +205,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                             clinicName= this._presenter.LocalAgencyClinic(FamilyClinic.Cln_ID);
                         }
 
-                        newTransactionText = hotCardReason.PadRight(7) + cardTran.TransactionDt.Value.DateTime.ToString().Trim() + " (" + FormatCardNumber(System.Convert.ToString(item.Card.CardNr)) + ", " + userName + ", " + clinicName + ")";
+                        newTransactionText = hotCardReason.PadRight(7) + cardTran.TransactionDt.Value.DateTime.ToString().Trim() + " (" + FormatCardNumber(item.Card.CardNr) + ", " + userName + ", " + clinicName + ")";
                      
                         treAudit.Nodes[treAudit.Nodes.Count - 1].Nodes.Add(newTransactionText);
                     }
@@ -209,7 +213,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        string BuildTransactionText(global::TALMEBEX.FoodBenefitsEBT.AuditTrailView.cMyCardTransactionsInfo cardItemInfo, global::System.DateTime startdt, global::System.DateTime enddt, global::System.Windows.Forms.TreeView treAudit)
+        string BuildTransactionText(cMyCardTransactionsInfo cardItemInfo, DateTime startdt, DateTime enddt, TreeView treAudit)
         {
             var hotCardReason = string.Empty;
             var userName = string.Empty;
@@ -232,14 +236,14 @@ namespace TALMEBEX.FoodBenefitsEBT
                         }
 
 
-                        hotCardReason = GetTransactionTypeDescription(System.Convert.ToString(cardTran.EBTTransactionTypeCd), System.Convert.ToString(cardTran.HotCardReasonCd),cardTran.HotCardEffectiveDt);
+                        hotCardReason = GetTransactionTypeDescription(cardTran.EBTTransactionTypeCd, cardTran.HotCardReasonCd,cardTran.HotCardEffectiveDt);
                         if(cardTran.EBTTransactionTypeCd != "SETP")
                         {
                             if(hotCardReason != "OTHER")
                             {
                                 userName = this._presenter.GetUserName(cardTran.InsertStfpID).ToString();
 
-                                newTransactionText = hotCardReason.PadRight(7) + cardTran.TransactionDt.Value.DateTime.ToString().Trim() + " (" + FormatCardNumber(System.Convert.ToString(cardItemInfo.Card.CardNr.ToString())) + ", " + userName + ", " + clinicName + ")";
+                                newTransactionText = hotCardReason.PadRight(7) + cardTran.TransactionDt.Value.DateTime.ToString().Trim() + " (" + FormatCardNumber(cardItemInfo.Card.CardNr.ToString()) + ", " + userName + ", " + clinicName + ")";
                            
                                 treAudit.Nodes[treAudit.Nodes.Count - 1].Nodes.Add(newTransactionText);
                             }
@@ -251,7 +255,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 
             return Sqt;
         }
-        void BuildPurchaseGrid(global::TALMEBEX.FoodBenefitsEBT.AuditTrailView.cMyCardTransactionsInfo cardItemInfo, global::System.DateTime startdt, global::System.DateTime enddt, global::System.Windows.Forms.TreeView treAudit, global::System.Collections.Hashtable hashIssuedFoodList)
+        void BuildPurchaseGrid(cMyCardTransactionsInfo cardItemInfo, DateTime startdt, DateTime enddt, TreeView treAudit, Hashtable hashIssuedFoodList)
         {
             var bPrinted = false;
             var PCon_ID = Guid.Empty;
@@ -267,30 +271,30 @@ namespace TALMEBEX.FoodBenefitsEBT
                 {
                     if(cardItemInfo.TransactionID == arfd.ID)
                     {
-                        var nodeIssuedFoodList = new global::TALMEBEX.Infrastructure.Interface.BusinessEntities.ClientList<AuditTrailView.cMyIssuedFoodList>();
+                        var nodeIssuedFoodList = new ClientList<AuditTrailView.cMyIssuedFoodList>();
                         string nodeText = string.Empty;
 
                         if (arfd.LocalTxnDtTime.Date >= startdt.Date)
                         {
                             if (arfd.LocalTxnDtTime.Date <= enddt.Date) 
                             {
-                                nodeText = System.Convert.ToString( arfd.DisplayVendorName);
+                                nodeText = arfd.DisplayVendorName;
 
-                                var foodFDTU = new global::System.DateTime(System.Convert.ToInt32(arfd.LocalTxnDtTime.Year), System.Convert.ToInt32(arfd.LocalTxnDtTime.Month), _issueDay);
+                                var foodFDTU = new DateTime(arfd.LocalTxnDtTime.Year, arfd.LocalTxnDtTime.Month, _issueDay);
                                 foreach (var arfe in arfd.cARFE2List)
                                 {
                                     var uom = string.Empty;
                                     var units = 0.0M;
                                     var CategorySubcategoryDesc = string.Empty;
-                                    var DPCategoryNr = (int)0.0d;
+                                    var DPCategoryNr = 0;
                                     var CategoryName = string.Empty;
-                                    var DPSubCategoryNr = (int)0.0d;
-                                    var CategoryItemName = string.Empty;
+                                    var DPSubCategoryNr = 0;
+                                    var SubCategoryName = string.Empty;
                                     var UPC = string.Empty;
                                     var UPCName = string.Empty;
-                                    var uppPaid = (double)System.Convert.ToDouble(arfe.PaidAmt);
-                                    var uppClaimed = (double)System.Convert.ToDouble(arfe.ClaimedAmt);
-                                    var dblUnits = (double)0;
+                                    var uppPaid = System.Convert.ToDouble(arfe.PaidAmt);
+                                    var uppClaimed = System.Convert.ToDouble(arfe.ClaimedAmt);
+                                    var dblUnits = 0.0;
                                     var blnContainer = false;
                                     units = System.Convert.ToDecimal(arfe.PurchasedUnits);
 
@@ -299,31 +303,27 @@ namespace TALMEBEX.FoodBenefitsEBT
                                     // ' 20101208 - BUg 5154. - Display the correct Category, Subcategory and SizeCode, use the Ret Code from the above procedure
                                     if (!(PCon_ID.Equals(Guid.Empty)))
                                     {
-                                        var PCONCategoryNr = System.Convert.ToInt32(arfe.CategoryNr);
-                                        var PCONSubCategoryNr = System.Convert.ToInt32(arfe.SubCategoryNr);
-                                        var PCONUPCName = UPCName;
-
-                                        GetCategorySubcategoryByARFE2(PCon_ID, ref uom, ref CategorySubcategoryDesc, PCONCategoryNr, ref CategoryName, PCONSubCategoryNr, ref CategoryItemName, PCONUPCName, arfe.DP_ID.Value);
+                                        GetCategorySubcategoryByARFE2(PCon_ID, ref uom, ref CategorySubcategoryDesc, arfe.CategoryNr, ref CategoryName, arfe.SubCategoryNr, ref SubCategoryName, UPCName, arfe.DP_ID.Value);
                                     }
                                         CategorySubcategoryDesc = GetCategorySubcategoryDescByNumbers(System.Convert.ToByte( arfe.CategoryNr), System.Convert.ToInt16(arfe.SubCategoryNr ));
-                                        DPCategoryNr =  System.Convert.ToInt32( arfe.CategoryNr);
-                                        DPSubCategoryNr = System.Convert.ToInt32( arfe.SubCategoryNr); 
+                                        DPCategoryNr = arfe.CategoryNr;
+                                        DPSubCategoryNr = arfe.SubCategoryNr;
                                         bPrinted = true;
 
-                                        var foodItem = new AuditTrailView.cMyIssuedFoodList(PCon_ID, CategorySubcategoryDesc, units, uom, startdt, enddt, DPCategoryNr, CategoryName , DPSubCategoryNr, CategoryItemName , UPC, UPCName, uppClaimed, uppPaid);
-                                        var foodBalanceItem = new AuditTrailView.cMyIssuedFoodList(PCon_ID, CategorySubcategoryDesc, units, uom, startdt, enddt, DPCategoryNr, CategoryName, DPSubCategoryNr, CategoryItemName , UPC, UPCName, uppClaimed, uppPaid);
+                                        var foodItem = new AuditTrailView.cMyIssuedFoodList(PCon_ID, CategorySubcategoryDesc, units, uom, startdt, enddt, DPCategoryNr, CategoryName , DPSubCategoryNr, SubCategoryName , UPC, UPCName, uppClaimed, uppPaid);
+                                        var foodBalanceItem = new AuditTrailView.cMyIssuedFoodList(PCon_ID, CategorySubcategoryDesc, units, uom, startdt, enddt, DPCategoryNr, CategoryName, DPSubCategoryNr, SubCategoryName , UPC, UPCName, uppClaimed, uppPaid);
 
                                         nodeIssuedFoodList.Add(foodItem);
-                                        var tempList = new TALMEBEX.Infrastructure.Interface.BusinessEntities.ClientList<AuditTrailView.cMyIssuedFoodList>(); 
+                                        var tempList = new ClientList<AuditTrailView.cMyIssuedFoodList>();
 
-                                        var listItems = hashIssuedFoodList.Values.Cast<AuditTrailView.cMyIssuedFoodList>()
+                                        var existingItem = hashIssuedFoodList.Values.Cast<AuditTrailView.cMyIssuedFoodList>()
                                             .Where(Item => Item.CategoryNr == DPCategoryNr && (Item.SubCategoryNr == DPSubCategoryNr || Item.SubCategoryNr == 0) && Item.StartDt <= foodFDTU).FirstOrDefault();
 
-                                        if (listItems == null)
+                                        if (existingItem == null)
                                         {
                                             var item = new AuditTrailView.cMyIssuedFoodList();
                                             item.CategoryName = CategoryName;
-                                            item.SubCategoryName = CategoryItemName;
+                                            item.SubCategoryName = SubCategoryName;
                                             item.CategorySubCategoryDesc = CategorySubcategoryDesc;
                                             item.PCon_ID = PCon_ID;
                                             item.UOM = uom;
@@ -341,17 +341,17 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                                         tempList.SortList("SubCategoryNr", System.ComponentModel.ListSortDirection.Descending);
 
-                                        foreach (var arfix in tempList)
+                                        foreach (var issuedItem in tempList)
                                         {
                                             bPrinted = true;
                                             if (blnContainer)
                                             {
-                                                if (PCon_ID == arfix.PCon_ID && arfix.StartDt <= foodFDTU)
+                                                if (PCon_ID == issuedItem.PCon_ID && issuedItem.StartDt <= foodFDTU)
                                                 {
-                                                    arfix.Units = arfix.Units - arfe.PurchasedUnits;
+                                                    issuedItem.Units = issuedItem.Units - arfe.PurchasedUnits;
                                                     break;
                                                 }
-                                                if (arfix.CategoryNr == DPCategoryNr && (arfix.SubCategoryNr == DPSubCategoryNr || arfix.SubCategoryNr == 0) && arfix.StartDt <= foodFDTU)
+                                                if (issuedItem.CategoryNr == DPCategoryNr && (issuedItem.SubCategoryNr == DPSubCategoryNr || issuedItem.SubCategoryNr == 0) && issuedItem.StartDt <= foodFDTU)
                                                 {
                                                     foodBalanceItem.Units *= (decimal)(-1.0);
                                                     balancehashIssuedFoodList.Add(Guid.NewGuid(), foodBalanceItem);
@@ -360,9 +360,9 @@ namespace TALMEBEX.FoodBenefitsEBT
                                             }
                                             else
                                             {
-                                                if (arfix.CategoryNr == DPCategoryNr && (arfix.SubCategoryNr == DPSubCategoryNr || arfix.SubCategoryNr == 0) && arfix.StartDt <= foodFDTU)
+                                                if (issuedItem.CategoryNr == DPCategoryNr && (issuedItem.SubCategoryNr == DPSubCategoryNr || issuedItem.SubCategoryNr == 0) && issuedItem.StartDt <= foodFDTU)
                                                 {
-                                                    arfix.Units = arfix.Units - arfe.PurchasedUnits;
+                                                    issuedItem.Units = issuedItem.Units - arfe.PurchasedUnits;
                                                     break;
                                                 }
                                             }
@@ -381,7 +381,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                                 relNr = arfd.TraceNr.Value.ToString("########0");
                             }
 
-                            nodeText = "PURCHASE: " + arfd.LocalTxnDtTime.DateTime.ToString() + " (" + FormatCardNumber(System.Convert.ToString(cardItemInfo.Card.CardNr.ToString())) + ", " + relNr + ", " + nodeText + ", " + string.Format("{0:c}", arfd.PaidAmt) + ")";
+                            nodeText = "PURCHASE: " + arfd.LocalTxnDtTime.DateTime.ToString() + " (" + FormatCardNumber(cardItemInfo.Card.CardNr.ToString()) + ", " + relNr + ", " + nodeText + ", " + string.Format("{0:c}", arfd.PaidAmt) + ")";
 
                             treAudit.Nodes[treAudit.Nodes.Count - 1].Nodes.Add(this.CreateNode(nodeText));
                             treAudit.Nodes[treAudit.Nodes.Count - 1].Nodes[treAudit.Nodes[treAudit.Nodes.Count - 1].Nodes.Count - 1].Nodes.Add(GetPurchaseGrid(true, "", "", "", "", "", "", ""));
@@ -412,14 +412,14 @@ namespace TALMEBEX.FoodBenefitsEBT
             }
         }
 
-        void BuildBalanceGrid(System.Collections.Hashtable BalanceFoodList, System.Windows.Forms.TreeView treAudit, bool IncludeZero)
+        void BuildBalanceGrid(Hashtable BalanceFoodList, TreeView treAudit, bool IncludeZero)
         {
             var CHILDITEM = string.Empty;
             var UOM = string.Empty;
             var tmpQuantity = string.Empty;
             //'(DP) issuance Not tied to a participant, so don't deduct it from the balance
             var bGotBalance = false;
-            var listBalance = new TALMEBEX.Infrastructure.Interface.BusinessEntities.ClientList<AuditTrailView.cMyIssuedFoodList>();
+            var listBalance = new ClientList<AuditTrailView.cMyIssuedFoodList>();
             foreach (AuditTrailView.cMyIssuedFoodList item in BalanceFoodList.Values)
             {
                 if (item.Direct == "No" | item.Direct == "")

@@ -6,7 +6,7 @@ using TALMEBEX.Infrastructure.Layout;
 
 namespace TALMEBEX.FoodBenefitsEBT
 {
-	public partial class AuditTrailView : BaseClass_Form, IAuditTrialView
+	public partial class AuditTrailView
 	{
         /// <summary>
         /// Adds the food items of one purchase order, when its local transaction date falls in the
@@ -20,16 +20,16 @@ namespace TALMEBEX.FoodBenefitsEBT
 
             int issueFoodCount = 0;
             bool bFound = false;
-            Guid detailProductsID = Guid.Empty;
-            string productDescripton = string.Empty;
+            Guid pconId = Guid.Empty;
+            string upc = string.Empty;
             string catSubStr = string.Empty;
             string subCatDesc = string.Empty;
             int subCatNr = 0;
             string subCatName = string.Empty;
             int catNr = 0;
             string catName = string.Empty;
-            string uomDesc = string.Empty;
-            string foodDescription = string.Empty;
+            string upcName = string.Empty;
+            string uom = string.Empty;
 
             // Only the date parts are compared, and both ends are inclusive, so any time on
             // enddt's day still qualifies.
@@ -45,28 +45,28 @@ namespace TALMEBEX.FoodBenefitsEBT
             {
                 // Throws ArgumentOutOfRangeException when _issueDay is past the end of the
                 // purchase month, for example 31 in a 30-day month.
-                DateTime issueDt = new DateTime(Convert.ToInt32(purchaseOrder.LocalTxnDtTime.Year), Convert.ToInt32(purchaseOrder.LocalTxnDtTime.Month), _issueDay);
+                DateTime issueDt = new DateTime(purchaseOrder.LocalTxnDtTime.Year, purchaseOrder.LocalTxnDtTime.Month, _issueDay);
 
                 foreach (cARFE2 childPurchasefood in purchaseOrder.cARFE2List)
                 {
 
-                    double maxReimbAmt = 0;
-                    bool reimbFlag = false;
+                    double benefitQuantity = 0;
+                    bool excludedIn = false;
                     // Only child rows whose ARFD4_ID matches this order's ID are taken.
                     if (purchaseOrder.ID == childPurchasefood.ARFD4_ID)
                     {
 
                         decimal units = childPurchasefood.PurchasedUnits;
                         units.ToString("##0.00");
-                        GetDetailProduct(childPurchasefood.DP_ID, ref detailProductsID, ref productDescripton, ref uomDesc, issueDt, ref foodDescription, ref maxReimbAmt, ref reimbFlag, childPurchasefood.DPI_ID);
-                        // An empty detail product ID skips the category lookup and shows a
+                        GetDetailProduct(childPurchasefood.DP_ID, ref pconId, ref upc, ref upcName, issueDt, ref uom, ref benefitQuantity, ref excludedIn, childPurchasefood.DPI_ID);
+                        // An empty PCon_ID from the detail product skips the category lookup and shows a
                         // placeholder text instead.
-                        if (!detailProductsID.Equals(Guid.Empty))
-                            GetCategorySubcategoryByPCON_ID(detailProductsID, ref foodDescription, ref catSubStr, ref catNr, ref catName, ref subCatNr, ref subCatName, uomDesc, childPurchasefood.DP_ID.Value);
+                        if (!pconId.Equals(Guid.Empty))
+                            GetCategorySubcategoryByPCON_ID(pconId, ref uom, ref catSubStr, ref catNr, ref catName, ref subCatNr, ref subCatName, upcName, childPurchasefood.DP_ID.Value);
                         else
                             catSubStr = "This detail product is invalid";
 
-                        displayIssuedFoodList.Add(new cMyIssuedFoodList(detailProductsID, catSubStr, childPurchasefood.PurchasedUnits, foodDescription, startdt, enddt, catNr, catName, subCatNr, subCatName, "", "", ""));
+                        displayIssuedFoodList.Add(new cMyIssuedFoodList(pconId, catSubStr, childPurchasefood.PurchasedUnits, uom, startdt, enddt, catNr, catName, subCatNr, subCatName, "", "", ""));
                     }
                 }
             }
@@ -148,9 +148,9 @@ namespace TALMEBEX.FoodBenefitsEBT
                     {
 
 
-                        string foodDescription = string.Empty;
+                        string uom = string.Empty;
                         decimal units = 0;
-                        string uomDesc = string.Empty;
+                        string upcName = string.Empty;
                         int catNr = 0;
                         string catName = string.Empty;
                         int subCatNr = 0;
@@ -167,8 +167,8 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                         // PCon_ID.Value throws when the adjustment food has no PCon_ID. Guid.Empty
                         // is passed because adjustments carry no detail product.
-                        GetCategorySubcategoryByPCON_ID(childAdjustmentFood.PCon_ID.Value, ref foodDescription, ref catSubStr, ref catNr, ref catName, ref subCatNr, ref subCatName, uomDesc, Guid.Empty);
-                        displayIssuedFoodList.Add(new cMyIssuedFoodList(childAdjustmentFood.PCon_ID, catSubStr, units, foodDescription, startdt, enddt, catNr, catName, subCatNr, subCatName, "", "", ""));
+                        GetCategorySubcategoryByPCON_ID(childAdjustmentFood.PCon_ID.Value, ref uom, ref catSubStr, ref catNr, ref catName, ref subCatNr, ref subCatName, upcName, Guid.Empty);
+                        displayIssuedFoodList.Add(new cMyIssuedFoodList(childAdjustmentFood.PCon_ID, catSubStr, units, uom, startdt, enddt, catNr, catName, subCatNr, subCatName, "", "", ""));
                     }
                 }
             }
@@ -199,20 +199,20 @@ namespace TALMEBEX.FoodBenefitsEBT
                 cMyIssuedFoodList cMyEBTDisplayFood = displayIssuedFoodList[purchaseFoodCount];
                 if (bFound == false)
                 {
-                    string foodDescription = string.Empty;
+                    string uom = string.Empty;
                     string catSubStr = string.Empty;
                     int catNr = 0;
                     string catName = string.Empty;
                     int subCatNr = 0;
                     string subCatName = string.Empty;
 
-                    string uomDesc = string.Empty;
+                    string upcName = string.Empty;
                     cMyIssuedFoodList myList = null;
                     // The category details are looked up again for the new entry, while units are
                     // kept from the candidate.
-                    GetCategorySubcategoryByPCON_ID(cMyEBTDisplayFood.PCon_ID.Value, ref foodDescription, ref catSubStr, ref catNr, ref catName, ref subCatNr, ref subCatName, uomDesc, Guid.Empty);
+                    GetCategorySubcategoryByPCON_ID(cMyEBTDisplayFood.PCon_ID.Value, ref uom, ref catSubStr, ref catNr, ref catName, ref subCatNr, ref subCatName, upcName, Guid.Empty);
                     string units = Convert.ToString(cMyEBTDisplayFood.Units);
-                    myList = new cMyIssuedFoodList(cMyEBTDisplayFood.PCon_ID, catSubStr, cMyEBTDisplayFood.Units, foodDescription, startdt, enddt, catNr, catName, subCatNr, subCatName, "", "", "");
+                    myList = new cMyIssuedFoodList(cMyEBTDisplayFood.PCon_ID, catSubStr, cMyEBTDisplayFood.Units, uom, startdt, enddt, catNr, catName, subCatNr, subCatName, "", "", "");
 
                     hAdjustmentFood.Add(Guid.NewGuid(), myList);
                 }
@@ -241,33 +241,33 @@ namespace TALMEBEX.FoodBenefitsEBT
             // other status also uses the issue date.
             if (adjustment.StatusCd == "NOTS")
             {
-                transactionDt = Convert.ToDateTime(adjustment.IssueDt.DateTime);
+                transactionDt = adjustment.IssueDt.DateTime;
             }
             else if (adjustment.StatusCd == "AVAL")
             {
                 if (adjustment.SentAvailableDt != null)
                 {
-                    transactionDt = Convert.ToDateTime(adjustment.SentAvailableDt.Value.DateTime);
+                    transactionDt = adjustment.SentAvailableDt.Value.DateTime;
                 }
                 else
                 {
-                    transactionDt = Convert.ToDateTime(adjustment.IssueDt.DateTime);
+                    transactionDt = adjustment.IssueDt.DateTime;
                 }
             }
             else if (adjustment.StatusCd == "CANC")
             {
                 if (adjustment.CancelDt != null)
                 {
-                    transactionDt = Convert.ToDateTime(adjustment.CancelDt.Value.DateTime);
+                    transactionDt = adjustment.CancelDt.Value.DateTime;
                 }
                 else
                 {
-                    transactionDt = Convert.ToDateTime(adjustment.IssueDt.DateTime);
+                    transactionDt = adjustment.IssueDt.DateTime;
                 }
             }
             else
             {
-                transactionDt = Convert.ToDateTime(adjustment.IssueDt.DateTime);
+                transactionDt = adjustment.IssueDt.DateTime;
             }
             // One minute is taken off before the date filter, so a time in the first minute of a
             // day counts toward the previous day. For example, 00:00:30 on the 1st becomes
@@ -295,9 +295,9 @@ namespace TALMEBEX.FoodBenefitsEBT
                         )
                     {
 
-                        string foodDescription = string.Empty;
+                        string uom = string.Empty;
                         decimal units = 0;
-                        string uomDesc = string.Empty;
+                        string upcName = string.Empty;
                         int catNr = 0;
                         string catName = string.Empty;
                         int subCatNr = 0;
@@ -305,11 +305,11 @@ namespace TALMEBEX.FoodBenefitsEBT
                         string catSubStr = string.Empty;
 
                         units = childAdjustmentFood.Quantity;
-                        var m = Convert.ToString(units.ToString("##0.00"));
+                        var formattedUnits = units.ToString("##0.00");
 
-                        GetCategorySubcategoryByPCON_ID(childAdjustmentFood.PCon_ID.Value, ref foodDescription, ref catSubStr, ref catNr, ref catName, ref subCatNr, ref subCatName, uomDesc, Guid.Empty);
+                        GetCategorySubcategoryByPCON_ID(childAdjustmentFood.PCon_ID.Value, ref uom, ref catSubStr, ref catNr, ref catName, ref subCatNr, ref subCatName, upcName, Guid.Empty);
 
-                        displayIssuedFoodList.Add(new cMyIssuedFoodList(childAdjustmentFood.PCon_ID.Value, catSubStr, childAdjustmentFood.Quantity, foodDescription, startdt, enddt, catNr, catName, subCatNr, subCatName, "", "", ""));
+                        displayIssuedFoodList.Add(new cMyIssuedFoodList(childAdjustmentFood.PCon_ID.Value, catSubStr, childAdjustmentFood.Quantity, uom, startdt, enddt, catNr, catName, subCatNr, subCatName, "", "", ""));
                         
                     }
                 }
@@ -341,18 +341,18 @@ namespace TALMEBEX.FoodBenefitsEBT
                 cMyIssuedFoodList cMyEBTDisplayFood = displayIssuedFoodList[purchaseFoodCount];
                 if (bFound == false)
                 {
-                    string foodDescription = string.Empty;
+                    string uom = string.Empty;
                     string catSubStr = string.Empty;
                     int catNr = 0;
                     string catName = string.Empty;
                     int subCatNr = 0;
                     string subCatName = string.Empty;
 
-                    string uomDesc = string.Empty;
+                    string upcName = string.Empty;
                     cMyIssuedFoodList myList = null;
-                    GetCategorySubcategoryByPCON_ID(cMyEBTDisplayFood.PCon_ID.Value, ref foodDescription, ref catSubStr, ref catNr, ref catName, ref subCatNr, ref subCatName, uomDesc, Guid.Empty);
+                    GetCategorySubcategoryByPCON_ID(cMyEBTDisplayFood.PCon_ID.Value, ref uom, ref catSubStr, ref catNr, ref catName, ref subCatNr, ref subCatName, upcName, Guid.Empty);
                     string units = Convert.ToString(cMyEBTDisplayFood.Units);
-                    myList = new cMyIssuedFoodList(cMyEBTDisplayFood.PCon_ID, catSubStr, cMyEBTDisplayFood.Units, foodDescription, startdt, enddt, catNr, catName, subCatNr, subCatName, "", "", "");
+                    myList = new cMyIssuedFoodList(cMyEBTDisplayFood.PCon_ID, catSubStr, cMyEBTDisplayFood.Units, uom, startdt, enddt, catNr, catName, subCatNr, subCatName, "", "", "");
 
                     hAdjustmentFood.Add(Guid.NewGuid(), myList);
                 }

@@ -27,14 +27,14 @@ namespace TALMEBEX.FoodBenefitsEBT
     using TALMEBEX.SystemParameterController.Interface;
     using TALMEBEX.UserController.Interface;
 
-    public partial class AuditTrailView : BaseClass_Form, IAuditTrialView
+    public partial class AuditTrailView
     {
         /// <summary>
         /// Adds food adjustment entries for one card transaction under the last top-level node of
         /// the audit tree. It also adds each adjusted quantity to the matching running balance in
         /// hIssueFoodList, so the balance grids built afterwards include it.
         /// </summary>
-        private void BuildAdjustmentGrid(cMyCardTransactionsInfo cardItemInfo, System.DateTime startdt, System.DateTime enddt, TreeView treAudit, ref System.Collections.Hashtable hIssueFoodList)
+        private void BuildAdjustmentGrid(cMyCardTransactionsInfo cardItemInfo, DateTime startdt, DateTime enddt, TreeView treAudit, ref Hashtable hIssueFoodList)
         {
             var bFound = false;
             string strHeading = string.Empty;
@@ -60,16 +60,16 @@ namespace TALMEBEX.FoodBenefitsEBT
                        // them and their quantities always reach the running balance.
                        if (!string.Equals(adjustmentItem.TransTypeCd, "CRDB", StringComparison.Ordinal) && !string.Equals(adjustmentItem.TransTypeCd, "B2I", StringComparison.Ordinal))
                        {
-                           var cnt = new XmlDocument();
-                           if (!string.IsNullOrWhiteSpace(Convert.ToString(adjustmentItem.ReadCardContentsXML)))
+                           var cardContents = new XmlDocument();
+                           if (!string.IsNullOrWhiteSpace(adjustmentItem.ReadCardContentsXML))
                            {
-                               cnt.LoadXml(Convert.ToString(adjustmentItem.ReadCardContentsXML));
+                               cardContents.LoadXml(adjustmentItem.ReadCardContentsXML);
 
 
                                // If the saved card read holds a root element and nothing under it,
                                // the next check decides whether this adjustment may change the
                                // running balance.
-                               if (!cnt.DocumentElement.HasChildNodes)
+                               if (!cardContents.DocumentElement.HasChildNodes)
                                {                                    
                                     // This counts earlier saved issuances on active or hot cards
                                     // that have a food whose use dates match this period. If there
@@ -106,7 +106,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                            {
 
                                string staffName = string.Empty;
-                               string agencyAndStaffName = string.Empty;
+                               string headingPrefix = string.Empty;
                                // staffName is used in every heading variant except a balance
                                // correction sent by the EBT Host.
                                staffName = _presenter.GetUserName(adjustmentItem.InsertStfpID);
@@ -115,32 +115,32 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                                if (WICExtensions.IsEqual(adjustmentItem.TransTypeCd, "CRDB"))
                                {
-                                   strHeading = "CREDIT / DEBIT: (Calculated) " + adjustmentItem.TransactionDt.Value.DateTime + " (" + FormatCardNumber(Convert.ToString(cardItemInfo.Card.CardNr.ToString())) + ", " + staffName + ")";
+                                   strHeading = "CREDIT / DEBIT: (Calculated) " + adjustmentItem.TransactionDt.Value.DateTime + " (" + FormatCardNumber(cardItemInfo.Card.CardNr.ToString()) + ", " + staffName + ")";
                                }
                                else if (WICExtensions.IsEqual(adjustmentItem.TransTypeCd, "B2I"))
                                {
-                                   agencyAndStaffName = "EU BALANCE-TO-ISSUE: ";
-                                   strHeading = agencyAndStaffName + adjustmentItem.TransactionDt.Value.DateTime + " (" + adjustmentItem.ManAdjReasonCd.Trim() + ", " + FormatCardNumber(Convert.ToString(cardItemInfo.Card.CardNr.ToString())) + ", " + staffName + ", " + agencyName + ")";
+                                   headingPrefix = "EU BALANCE-TO-ISSUE: ";
+                                   strHeading = headingPrefix + adjustmentItem.TransactionDt.Value.DateTime + " (" + adjustmentItem.ManAdjReasonCd.Trim() + ", " + FormatCardNumber(cardItemInfo.Card.CardNr.ToString()) + ", " + staffName + ", " + agencyName + ")";
                                }
                                else if (_presenter.EBTDeliveryMode == "Smart Card")//for smart cards
                                {
-                                   agencyAndStaffName = "CARD CORRECTION: ";
-                                   strHeading = agencyAndStaffName + adjustmentItem.TransactionDt.Value.DateTime + " (" + FormatCardNumber(Convert.ToString(cardItemInfo.Card.CardNr.ToString())) + ", " + staffName + ", " + agencyName + ")";
+                                   headingPrefix = "CARD CORRECTION: ";
+                                   strHeading = headingPrefix + adjustmentItem.TransactionDt.Value.DateTime + " (" + FormatCardNumber(cardItemInfo.Card.CardNr.ToString()) + ", " + staffName + ", " + agencyName + ")";
                                }
                                else
                                {
-                                   agencyAndStaffName = "BALANCE CORRECTION: " + adjustmentItem.TransactionDt.Value.DateTime + " (" + adjustmentItem.ManAdjReasonCd.Trim() + ", ";
+                                   headingPrefix = "BALANCE CORRECTION: " + adjustmentItem.TransactionDt.Value.DateTime + " (" + adjustmentItem.ManAdjReasonCd.Trim() + ", ";
 
                                    // A set InitiatingUserID marks a correction from the EBT Host,
                                    // so the heading shows that user and workstation instead of
                                    // local staff and agency.
-                                   if (!string.IsNullOrEmpty(Convert.ToString(adjustmentItem.InitiatingUserID)))
+                                   if (!string.IsNullOrEmpty(adjustmentItem.InitiatingUserID))
                                    {
-                                       strHeading = agencyAndStaffName + adjustmentItem.InitiatingUserID.Trim() + ", " + adjustmentItem.WorkstationID.Trim() + ", EBT Host)";
+                                       strHeading = headingPrefix + adjustmentItem.InitiatingUserID.Trim() + ", " + adjustmentItem.WorkstationID.Trim() + ", EBT Host)";
                                    }
                                    else
                                    {
-                                       strHeading = agencyAndStaffName + staffName + ", " + agencyName+ ")";
+                                       strHeading = headingPrefix + staffName + ", " + agencyName+ ")";
                                    }
 
 
@@ -151,7 +151,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                                // calling.
                                treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Add(CreateNode(strHeading));
 
-                               if (WICExtensions.IsEqual(adjustmentItem.TransTypeCd, "CRDB") && !string.IsNullOrEmpty(Convert.ToString(adjustmentItem.ReadCardContentsXML)))
+                               if (WICExtensions.IsEqual(adjustmentItem.TransTypeCd, "CRDB") && !string.IsNullOrEmpty(adjustmentItem.ReadCardContentsXML))
                                {
                                     string subLevelHeading = "Click here to see what was read from the card";
                                     TreeNode subLevelNode = CreateNode(subLevelHeading);
@@ -186,15 +186,15 @@ namespace TALMEBEX.FoodBenefitsEBT
                                {
                                    #region Get Category & Sub-Category
                                    
-                                    string categoryText = string.Empty;
-                                    string categoryCode = string.Empty;
+                                    string uom = string.Empty;
+                                    string categorySubCategoryDesc = string.Empty;
                                     int categoryId = 0;
-                                    string subCategoryText = string.Empty;
+                                    string categoryName = string.Empty;
                                     int subCategoryId = 0;
-                                    string classText = string.Empty;
-                                    string subClassText = string.Empty;
+                                    string subCategoryName = string.Empty;
+                                    string upcName = string.Empty;
 
-                                    GetCategorySubcategoryByPCON_ID(searchedAdjustmentItem.PCon_ID.Value, ref categoryText, ref categoryCode, ref categoryId, ref subCategoryText, ref subCategoryId, ref classText, subClassText, Guid.Empty);
+                                    GetCategorySubcategoryByPCON_ID(searchedAdjustmentItem.PCon_ID.Value, ref uom, ref categorySubCategoryDesc, ref categoryId, ref categoryName, ref subCategoryId, ref subCategoryName, upcName, Guid.Empty);
                                     searchedAdjustmentItem.SubCategory = subCategoryId;
                                     searchedAdjustmentItem.Category = categoryId;
                                    #endregion  
@@ -204,14 +204,14 @@ namespace TALMEBEX.FoodBenefitsEBT
                                searchedAdjustmentList.Sort(SortByCategoryAndSubCategory);
                                foreach (cEBTAdjustmentFood searchedAdjustmentItem in searchedAdjustmentList)
                                {
-                                   string categoryDescription = string.Empty;
-                                   string categoryCode = string.Empty;
+                                   string uom = string.Empty;
+                                   string categorySubCategoryDesc = string.Empty;
                                    string qty = string.Empty;
                                    int categoryId = 0;
-                                   string subCategory = string.Empty;
+                                   string categoryName = string.Empty;
                                    int subCategoryId = 0;
-                                   string itemClass = string.Empty;
-                                   string itemSubClass = string.Empty;
+                                   string subCategoryName = string.Empty;
+                                   string upcName = string.Empty;
 
                                    // Keeps the header row to one per adjustment, even though it is
                                    // written inside the food loop.
@@ -225,13 +225,13 @@ namespace TALMEBEX.FoodBenefitsEBT
                                    {
                                        // The format keeps two decimals and at least one integer
                                        // digit, so 2.5 shows as "2.50" and 0.25 as "0.25".
-                                       qty = Convert.ToString(searchedAdjustmentItem.Quantity.Value.ToString("##0.00"));
+                                       qty = searchedAdjustmentItem.Quantity.Value.ToString("##0.00");
                                    }
 
-                                   GetCategorySubcategoryByPCON_ID(searchedAdjustmentItem.PCon_ID.Value, ref categoryDescription, ref categoryCode, ref categoryId, ref subCategory, ref subCategoryId, ref itemClass, itemSubClass, Guid.Empty);
+                                   GetCategorySubcategoryByPCON_ID(searchedAdjustmentItem.PCon_ID.Value, ref uom, ref categorySubCategoryDesc, ref categoryId, ref categoryName, ref subCategoryId, ref subCategoryName, upcName, Guid.Empty);
 
                                    bFound = true;
-                                   this.treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes[(this.treAudit).Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Count - 1].Nodes.Add(GetGridBalance(false, true, categoryCode, qty, categoryDescription));
+                                   this.treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes[(this.treAudit).Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Count - 1].Nodes.Add(GetGridBalance(false, true, categorySubCategoryDesc, qty, uom));
 
                                    // The quantity is added to every balance entry with the same
                                    // PCon_ID, not just the first one found.
@@ -277,7 +277,7 @@ namespace TALMEBEX.FoodBenefitsEBT
         /// entries. ADJU foods inside the period are added to the running balance in
         /// hIssueFoodList.
         /// </summary>
-        private void BuildRemoteAdjustmentGrid(cMyCardTransactionsInfo cardItemInfo, System.DateTime startdt, System.DateTime enddt, TreeView treAudit, ref System.Collections.Hashtable hIssueFoodList)
+        private void BuildRemoteAdjustmentGrid(cMyCardTransactionsInfo cardItemInfo, DateTime startdt, DateTime enddt, TreeView treAudit, ref Hashtable hIssueFoodList)
         {
             bool bFound = false;
             string strHeading = string.Empty;
@@ -294,33 +294,33 @@ namespace TALMEBEX.FoodBenefitsEBT
                     // the issue date is used.
                     if (string.Equals(remoteIssuance.StatusCd, "NOTS"))
                     {
-                        transDt = Convert.ToDateTime(remoteIssuance.IssueDt.DateTime);
+                        transDt = remoteIssuance.IssueDt.DateTime;
                     }
                     else if (string.Equals(remoteIssuance.StatusCd, "AVAL"))
                     {
                         if (remoteIssuance.SentAvailableDt.HasValue)
                         {
-                            transDt = Convert.ToDateTime(remoteIssuance.SentAvailableDt.Value.DateTime);
+                            transDt = remoteIssuance.SentAvailableDt.Value.DateTime;
                         }
                         else
                         {
-                            transDt = Convert.ToDateTime(remoteIssuance.IssueDt.DateTime);
+                            transDt = remoteIssuance.IssueDt.DateTime;
                         }
                     }
                     else if (string.Equals(remoteIssuance.StatusCd, "CANC"))
                     {
                         if (remoteIssuance.CancelDt.HasValue)
                         {
-                            transDt = Convert.ToDateTime(remoteIssuance.CancelDt.Value.DateTime);
+                            transDt = remoteIssuance.CancelDt.Value.DateTime;
                         }
                         else
                         {
-                            transDt = Convert.ToDateTime(remoteIssuance.IssueDt.DateTime);
+                            transDt = remoteIssuance.IssueDt.DateTime;
                         }
                     }
                     else
                     {
-                        transDt = Convert.ToDateTime(remoteIssuance.IssueDt.DateTime);
+                        transDt = remoteIssuance.IssueDt.DateTime;
                     }
 
                     //Subtract a minute from the balance calc date to compensate for messaging time 
@@ -340,11 +340,11 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                     // Reset for each remote issuance, so each heading gets its own grid header.
                     bOutputHeader = false;
-                    var agencyAndStaffName = string.Empty;
+                    var staffName = string.Empty;
 
-                    agencyAndStaffName = _presenter.GetUserName(remoteIssuance.InsertStfpID);
+                    staffName = _presenter.GetUserName(remoteIssuance.InsertStfpID);
 
-                    strHeading = "CREDIT / DEBIT: (Calculated) " + transDt + " (" + FormatCardNumber(Convert.ToString(cardItemInfo.Card.CardNr.ToString())) + ", " + agencyAndStaffName + ")";
+                    strHeading = "CREDIT / DEBIT: (Calculated) " + transDt + " (" + FormatCardNumber(cardItemInfo.Card.CardNr.ToString()) + ", " + staffName + ")";
                     // A heading is added for each qualifying remote issuance, even when none of
                     // its foods produce a row below it.
                     this.treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Add(CreateNode(strHeading));
@@ -355,7 +355,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                         // The first-use date is moved to _issueDay of the same month before the
                         // period check. For example, day 17 of month 3 becomes day _issueDay of
                         // month 3. DateTime throws if _issueDay is not a valid day for that month.
-                        issuedDate = new DateTime(Convert.ToInt32(issuedDate.Year), Convert.ToInt32(issuedDate.Month), _issueDay);
+                        issuedDate = new DateTime(issuedDate.Year, issuedDate.Month, _issueDay);
 
                         if (issuedDate.Date >= startdt.Date && issuedDate.Date <= enddt.Date)
                         {
@@ -363,15 +363,15 @@ namespace TALMEBEX.FoodBenefitsEBT
                             {
                                 #region Get Category & Sub-Category
 
-                                string categoryCode = string.Empty;
-                                string categoryText = string.Empty;
+                                string categorySubCategoryDesc = string.Empty;
+                                string uom = string.Empty;
                                 int categoryId = 0;
-                                string subCategoryText = string.Empty;
+                                string categoryName = string.Empty;
                                 int subCategoryId = 0;
-                                string classText = string.Empty;
-                                string subClassText = string.Empty;
+                                string subCategoryName = string.Empty;
+                                string upcName = string.Empty;
 
-                                GetCategorySubcategoryByPCON_ID(remoteIssuedFood.PCon_ID.Value, ref categoryText, ref categoryCode, ref categoryId, ref subCategoryText, ref subCategoryId, ref classText, subClassText, Guid.Empty);
+                                GetCategorySubcategoryByPCON_ID(remoteIssuedFood.PCon_ID.Value, ref uom, ref categorySubCategoryDesc, ref categoryId, ref categoryName, ref subCategoryId, ref subCategoryName, upcName, Guid.Empty);
                                 // Convert.ToInt16 and Convert.ToByte throw OverflowException if an
                                 // id is outside their ranges (for ToByte, 0 to 255).
                                 remoteIssuedFood.SubCtg = Convert.ToInt16(subCategoryId);
@@ -389,20 +389,20 @@ namespace TALMEBEX.FoodBenefitsEBT
                     foreach (cEBTRemoteIssuedFood remoteIssuedFood in foods)
                     {
                         DateTime issuedDate = remoteIssuedFood.FirstUseDtDate;
-                        issuedDate = new DateTime(Convert.ToInt32(issuedDate.Year), Convert.ToInt32(issuedDate.Month), _issueDay);
+                        issuedDate = new DateTime(issuedDate.Year, issuedDate.Month, _issueDay);
 
                         if (issuedDate.Date >= startdt.Date && issuedDate.Date <= enddt.Date)
                         {
                             if (remoteIssuedFood.RecordTypeCd == "ADJU")
                             {
-                                string categoryDescription = string.Empty;
-                                string categoryCode = string.Empty;
+                                string uom = string.Empty;
+                                string categorySubCategoryDesc = string.Empty;
                                 string qty = string.Empty;
                                 int categoryId = 0;
-                                string subCategory = string.Empty;
+                                string categoryName = string.Empty;
                                 int subCategoryId = 0;
-                                string itemClass = string.Empty;
-                                string itemSubClass = string.Empty;
+                                string subCategoryName = string.Empty;
+                                string upcName = string.Empty;
 
                                 if (!bOutputHeader)
                                 {
@@ -413,13 +413,13 @@ namespace TALMEBEX.FoodBenefitsEBT
 
                                 // Same "##0.00" format as the card adjustment grid, so the two
                                 // grids line up.
-                                qty = Convert.ToString(remoteIssuedFood.Quantity.ToString("##0.00"));
+                                qty = remoteIssuedFood.Quantity.ToString("##0.00");
 
-                                GetCategorySubcategoryByPCON_ID(remoteIssuedFood.PCon_ID.Value, ref categoryDescription, ref categoryCode, ref categoryId, ref subCategory, ref subCategoryId, ref itemClass, itemSubClass, Guid.Empty);
+                                GetCategorySubcategoryByPCON_ID(remoteIssuedFood.PCon_ID.Value, ref uom, ref categorySubCategoryDesc, ref categoryId, ref categoryName, ref subCategoryId, ref subCategoryName, upcName, Guid.Empty);
 
                                 bFound = true;
 
-                                this.treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes[(this.treAudit).Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Count - 1].Nodes.Add(GetGridBalance(false, false, categoryCode, qty, categoryDescription));
+                                this.treAudit.Nodes[(this.treAudit).Nodes.Count - 1].Nodes[(this.treAudit).Nodes[(this.treAudit).Nodes.Count - 1].Nodes.Count - 1].Nodes.Add(GetGridBalance(false, false, categorySubCategoryDesc, qty, uom));
 
                                 // Unlike card adjustments, remote ADJU quantities are always added
                                 // to matching balances, because there is no purchase check here.
@@ -526,11 +526,11 @@ namespace TALMEBEX.FoodBenefitsEBT
                 childNode.ForeColor = ColorTranslator.FromHtml("#0645AD");
                 // Each node gets its own Font built from the tree font, so changing treAudit.Font
                 // later does not restyle existing nodes.
-                childNode.NodeFont = new System.Drawing.Font((treAudit).Font, FontStyle.Bold);
+                childNode.NodeFont = new Font((treAudit).Font, FontStyle.Bold);
             }
             else
             {
-                childNode.NodeFont = new System.Drawing.Font((treAudit).Font, FontStyle.Regular);
+                childNode.NodeFont = new Font((treAudit).Font, FontStyle.Regular);
             }
             return childNode;
         }

@@ -15,7 +15,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 	using TALMEBEX.FoodRuleController.Interface;
 	using TALMEBEX.FoodRuleController.Interface.BusinessEntities;
 
-	public partial class AuditTrailView : TALMEBEX.Infrastructure.Layout.BaseClass_Form, IAuditTrialView
+	public partial class AuditTrailView
     {
 		#region Class Properties
 
@@ -359,24 +359,24 @@ namespace TALMEBEX.FoodBenefitsEBT
 			{
 				if (newlist.Count > 0)
 				{
-					cDetailProductReadOnly temp = newlist[0];
-					UPC = temp.UPC;
-					UOM = temp.UnitofMeasureCd;
-					PCon_Id = temp.PCon_ID;
-					UPCName = temp.Description;
+					cDetailProductReadOnly detailProduct = newlist[0];
+					UPC = detailProduct.UPC;
+					UOM = detailProduct.UnitofMeasureCd;
+					PCon_Id = detailProduct.PCon_ID;
+					UPCName = detailProduct.Description;
 					// A missing benefit quantity is reported as 0 and a missing exclusion flag as
 					// false, never left unchanged.
-					if (temp.BenefitQty.HasValue)
+					if (detailProduct.BenefitQty.HasValue)
 					{
-						BenefitQuantity = Convert.ToDouble(temp.BenefitQty);
+						BenefitQuantity = Convert.ToDouble(detailProduct.BenefitQty);
 					}
 					else
 					{
 						BenefitQuantity = 0;
 					}
-					if (temp.ExcludeIn.HasValue)
+					if (detailProduct.ExcludeIn.HasValue)
 					{
-                        ExcludedIn = temp.ExcludeIn.Value;
+                        ExcludedIn = detailProduct.ExcludeIn.Value;
 					}
 					else
 					{
@@ -394,10 +394,10 @@ namespace TALMEBEX.FoodBenefitsEBT
 		/// </summary>
 		private void GetCategorySubcategoryByPCON_ID(Guid PCon_ID, ref string UOM, ref string CategorySubCategoryDesc, ref int CategoryNr, ref string CategoryName, ref int SubCategoryNr, ref string SubCategoryName, string UPCName, Guid prodID)
 		{
-			ClientList<cProdContainerReadOnly> _prodcontainers = new ClientList<cProdContainerReadOnly>();
+			ClientList<cProdContainerReadOnly> prodContainers = new ClientList<cProdContainerReadOnly>();
 
 			//Need to check what is on container file first because check won't have foodbenefitissue with just the PCONID
-			_prodcontainers = _presenter.ProductContainers;
+			prodContainers = _presenter.ProductContainers;
 			
 			if (!(_foodItems == null))
 			{
@@ -411,22 +411,22 @@ namespace TALMEBEX.FoodBenefitsEBT
 				_foodItems.FindIntheList(parmList, foodItemlist);
 				if (foodItemlist.Count > 0)
 				{
-					cFIFoodItem temp = foodItemlist[0];
+					cFIFoodItem foodItem = foodItemlist[0];
 					// When _PrintLongDc is set, the container size code is expanded to its UOM
 					// description. Otherwise, the raw code is shown.
 					if (_PrintLongDc)
 					{
-						UOM = _presenter.UOM(Convert.ToString(temp.ContainerSizeCd));
+						UOM = _presenter.UOM(foodItem.ContainerSizeCd);
 					}
 					else
 					{
-						UOM = Convert.ToString(temp.ContainerSizeCd);
+						UOM = foodItem.ContainerSizeCd;
 					}
-					CategorySubCategoryDesc = temp.CatSubCategoryDisplayName;
-					CategoryNr = Convert.ToInt32(temp.CategoryNr);
-					CategoryName = temp.CategoryName;
-					SubCategoryNr = Convert.ToInt32(temp.SubcategoryNr);
-					SubCategoryName = temp.SubCategoryName;
+					CategorySubCategoryDesc = foodItem.CatSubCategoryDisplayName;
+					CategoryNr = Convert.ToInt32(foodItem.CategoryNr);
+					CategoryName = foodItem.CategoryName;
+					SubCategoryNr = Convert.ToInt32(foodItem.SubcategoryNr);
+					SubCategoryName = foodItem.SubCategoryName;
 				}
 				else
 				{
@@ -438,19 +438,19 @@ namespace TALMEBEX.FoodBenefitsEBT
 					//Need to find the UPC name and the subcatetegory name
 					Hashtable containerINFO = new Hashtable();
 					containerINFO.Add("ID", PCon_ID);
-					FoodRuleController.Interface.BusinessEntities.cProdContainerReadOnly finalContainer = null;
-					_prodcontainers.FindFirstInTheList(containerINFO, ref finalContainer);
+					cProdContainerReadOnly finalContainer = null;
+					prodContainers.FindFirstInTheList(containerINFO, ref finalContainer);
 					if (!(finalContainer == null))
 					{
 						ProductID = finalContainer.Prod_ID;
-						FIDc = Convert.ToString(finalContainer.FIDc);
+						FIDc = finalContainer.FIDc;
 						if (_PrintLongDc)
 						{
-							UOM = _presenter.UOM(Convert.ToString(finalContainer.ContainerSizeCd));
+							UOM = _presenter.UOM(finalContainer.ContainerSizeCd);
 						}
 						else
 						{
-							UOM = Convert.ToString(finalContainer.ContainerSizeCd);
+							UOM = finalContainer.ContainerSizeCd;
 						}
 					}
 
@@ -508,7 +508,7 @@ namespace TALMEBEX.FoodBenefitsEBT
 				_foodItems.FindIntheList(parmList, foodItemlist);
 				if (foodItemlist.Count > 0)
 				{
-					CategorySubCategoryDesc = Convert.ToString(foodItemlist[0].CatSubCategoryDisplayName);
+					CategorySubCategoryDesc = foodItemlist[0].CatSubCategoryDisplayName;
 				}
 				else
 				{
@@ -544,10 +544,10 @@ namespace TALMEBEX.FoodBenefitsEBT
 		/// </summary>
 		private void GetCategorySubcategoryByARFE2(Guid PCon_ID, ref string UOM, ref string CategorySubCategoryDesc, int CategoryNr, ref string CategoryName, int SubCategoryNr, ref string SubCategoryName, string UPCName, Guid prodID)
 		{
-			ClientList<cProdContainerReadOnly> _prodcontainers = new ClientList<cProdContainerReadOnly>();
+			ClientList<cProdContainerReadOnly> prodContainers = new ClientList<cProdContainerReadOnly>();
 
 			//Need to check what is on container file first because check won't have foodbenefitissue with just the PCONID
-			_prodcontainers = _presenter.ProductContainers;
+			prodContainers = _presenter.ProductContainers;
 			
 			if (!(_foodItems == null))
 			{
@@ -562,22 +562,22 @@ namespace TALMEBEX.FoodBenefitsEBT
 				_foodItems.FindIntheList(parmList, foodItemlist);
 				if (foodItemlist.Count > 0)
 				{
-					cFIFoodItem temp = foodItemlist[0];
+					cFIFoodItem foodItem = foodItemlist[0];
 					//The item in foodinfo on container nonadlters.. The foodinfo item can change if it is addd ot packets or chets to non alter state items
 					//Need to overwrite with what is on container
 					if (_PrintLongDc)
 					{
-						UOM = _presenter.UOM(temp.ContainerSizeCd);
+						UOM = _presenter.UOM(foodItem.ContainerSizeCd);
 					}
 					else
 					{
-						UOM = temp.ContainerSizeCd;
+						UOM = foodItem.ContainerSizeCd;
 					}
-					CategorySubCategoryDesc = temp.CatSubCategoryDisplayName;
-					CategoryNr = System.Convert.ToInt32(temp.CategoryNr);
-					CategoryName = temp.CategoryName;
-					SubCategoryNr = Convert.ToInt32(temp.SubcategoryNr);
-					SubCategoryName = temp.SubCategoryName;
+					CategorySubCategoryDesc = foodItem.CatSubCategoryDisplayName;
+					CategoryNr = System.Convert.ToInt32(foodItem.CategoryNr);
+					CategoryName = foodItem.CategoryName;
+					SubCategoryNr = Convert.ToInt32(foodItem.SubcategoryNr);
+					SubCategoryName = foodItem.SubCategoryName;
 				}
 				else
 				{
@@ -622,8 +622,8 @@ namespace TALMEBEX.FoodBenefitsEBT
 		/// </summary>
 		public void PrintDocument1_BeginPrint(object sender, System.Drawing.Printing.PrintEventArgs e)
 		{
-			double intTotalHeight = 0;
-			double intPageHeight = 0;
+			double dblTotalHeight = 0;
+			double dblPageHeight = 0;
 
 			_foodLineRowPos = 0;
 			_partLineRowPos = 0;
@@ -636,12 +636,12 @@ namespace TALMEBEX.FoodBenefitsEBT
 				// row per food line and per certification line. For example, with _topHeight 100,
 				// _headerHeight 20, _linesPrintDates 2, _rowHeight 20, 30 food lines and 5
 				// certification lines: 100 + 40 + 600 + 100 = 840.
-				intTotalHeight = _topHeight + (_headerHeight * _linesPrintDates + (_rowHeight * _hPrintIssueFoodList.Count) + _rowHeight * _participantCertEndLines.Count);
-				intPageHeight = PrintDocument1.DefaultPageSettings.PaperSize.Height - PrintDocument1.DefaultPageSettings.Margins.Top - PrintDocument1.DefaultPageSettings.Margins.Bottom;
+				dblTotalHeight = _topHeight + (_headerHeight * _linesPrintDates + (_rowHeight * _hPrintIssueFoodList.Count) + _rowHeight * _participantCertEndLines.Count);
+				dblPageHeight = PrintDocument1.DefaultPageSettings.PaperSize.Height - PrintDocument1.DefaultPageSettings.Margins.Top - PrintDocument1.DefaultPageSettings.Margins.Bottom;
 
 				// The count is rounded up so a partial last page still counts. For example, 840 /
 				// 700 gives 1.2, which becomes 2 pages.
-				_TotalNoOfPages = System.Convert.ToInt32(Math.Ceiling(intTotalHeight / intPageHeight));
+				_TotalNoOfPages = System.Convert.ToInt32(Math.Ceiling(dblTotalHeight / dblPageHeight));
 
 			}
 			// At least one page is always reported, so "Page 1 of 1" shows even when there is

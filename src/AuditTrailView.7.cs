@@ -19,7 +19,7 @@ using TALMEBEX.ClinicServicesDataModule.Interface;
 
 namespace TALMEBEX.FoodBenefitsEBT
 {
-    public partial class AuditTrailView : global::TALMEBEX.Infrastructure.Layout.BaseClass_Form, global::TALMEBEX.FoodBenefitsEBT.IAuditTrialView
+    public partial class AuditTrailView
     {
         public partial class cMyIssuedFoodList
         {
@@ -27,7 +27,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             /// Builds an issued-benefit row. UPC, UPCName, ClaimedAmt and PaidAmt are not set here,
             /// so they stay null and 0. PCon_ID may be null.
             /// </summary>
-            public cMyIssuedFoodList(System.Nullable<global::System.Guid> PCon_ID, string CategorySubCategoryDesc, decimal Units, string UOM, global::System.DateTime StartDt, global::System.DateTime EndDt, int CategoryNr, string CategoryName, int SubCategoryNr, string SubCategoryName, string Direct, string FirstUseDt, string LastUseDt)
+            public cMyIssuedFoodList(Nullable<Guid> PCon_ID, string CategorySubCategoryDesc, decimal Units, string UOM, DateTime StartDt, DateTime EndDt, int CategoryNr, string CategoryName, int SubCategoryNr, string SubCategoryName, string Direct, string FirstUseDt, string LastUseDt)
             {
                 this._PCon_ID = PCon_ID;
                 this._CategorySubCategoryDesc = CategorySubCategoryDesc;
@@ -48,7 +48,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             /// Builds a product-level row with UPC and claimed and paid amounts. Direct, FirstUseDt
             /// and LastUseDt are not set here, so they stay null.
             /// </summary>
-            public cMyIssuedFoodList(Guid PCon_ID, string CategorySubCategoryDesc, decimal Units, string UOM, global::System.DateTime StartDt, global::System.DateTime EndDt, int CategoryNr, string CategoryName, int SubCategoryNr, string SubCategoryName, string UPC, string UPCName, double ClaimedAmt, double PaidAmt)
+            public cMyIssuedFoodList(Guid PCon_ID, string CategorySubCategoryDesc, decimal Units, string UOM, DateTime StartDt, DateTime EndDt, int CategoryNr, string CategoryName, int SubCategoryNr, string SubCategoryName, string UPC, string UPCName, double ClaimedAmt, double PaidAmt)
             {
                 this._PCon_ID = PCon_ID;
                 this._CategorySubCategoryDesc = CategorySubCategoryDesc;
@@ -66,7 +66,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 this._PaidAmt = PaidAmt;
             }
 
-            public System.Nullable<global::System.Guid> PCon_ID
+            public Nullable<Guid> PCon_ID
             {
                 get
                 {
@@ -118,7 +118,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 }
             }
 
-            public global::System.DateTime StartDt
+            public DateTime StartDt
             {
                 get
                 {
@@ -131,7 +131,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 }
             }
 
-            public global::System.DateTime EndDt
+            public DateTime EndDt
             {
                 get
                 {
@@ -345,8 +345,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             /// </summary>
             public virtual cMyIssuedFoodList CloneMe()
             {
-                var NewItem = new cMyIssuedFoodList() { PCon_ID = this._PCon_ID, CategorySubCategoryDesc = this._CategorySubCategoryDesc, Units = this._Units, UOM = this._UOM, StartDt = this._StartDt, EndDt = this._EndDt, CategoryNr = this._CategoryNr, CategoryName = this._CategoryName, SubCategoryNr = this._SubCategoryNr, SubCategoryName = this._SubCategoryName, Direct = this._Direct, FirstUseDt = this._FirstUseDt, LastUseDt = this._LastUseDt, UPC = this._UPC, UPCName = this._UPCName, ClaimedAmt = this._ClaimedAmt, PaidAmt = this._PaidAmt };
-                return NewItem;
+                return new cMyIssuedFoodList() { PCon_ID = this._PCon_ID, CategorySubCategoryDesc = this._CategorySubCategoryDesc, Units = this._Units, UOM = this._UOM, StartDt = this._StartDt, EndDt = this._EndDt, CategoryNr = this._CategoryNr, CategoryName = this._CategoryName, SubCategoryNr = this._SubCategoryNr, SubCategoryName = this._SubCategoryName, Direct = this._Direct, FirstUseDt = this._FirstUseDt, LastUseDt = this._LastUseDt, UPC = this._UPC, UPCName = this._UPCName, ClaimedAmt = this._ClaimedAmt, PaidAmt = this._PaidAmt };
             }
 
         }
@@ -365,13 +364,13 @@ namespace TALMEBEX.FoodBenefitsEBT
             /// Leaves _DateRange null. DateRange then falls back to the null text only when StartDt
             /// is the 1900-01-01 marker.
             /// </summary>
-            public cMyBucketDateRange(global::System.DateTime StartDt, global::System.DateTime EndDt)
+            public cMyBucketDateRange(DateTime StartDt, DateTime EndDt)
             {
                 this._StartDt = StartDt;
                 this._EndDt = EndDt;
             }
 
-            public cMyBucketDateRange(string DateRange, global::System.DateTime StartDt, global::System.DateTime EndDt)
+            public cMyBucketDateRange(string DateRange, DateTime StartDt, DateTime EndDt)
             {
                 this._DateRange = DateRange;
                 this._StartDt = StartDt;
@@ -416,7 +415,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             {
                 get
                 {
-                    if (this.StartDt == global::System.Convert.ToDateTime("01/01/1900"))
+                    if (this.StartDt == Convert.ToDateTime("01/01/1900"))
                     {
                         return this._DateRange;
                     }

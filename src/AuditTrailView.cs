@@ -68,7 +68,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 }
 
                 cUserApplicationSettings userAppSettings = _presenter.userAppSettings;
-                bool bIn = Convert.ToBoolean(userAppSettings.IsDisconnectedLogin || userAppSettings.ConnecetdNDT);
+                bool bIn = userAppSettings.IsDisconnectedLogin || userAppSettings.ConnecetdNDT;
 
                 // Archive records cannot be included during a disconnected login or when
                 // ConnecetdNDT is set.
@@ -106,7 +106,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             // The income family is saved before DataSource is set, because binding the combo can
             // raise SelectedIndexChanged, which may clear it on the presenter. It is restored
             // afterwards.
-            if ((_presenter.SelectedIncomeFamily != null) == true)
+            if (_presenter.SelectedIncomeFamily != null)
             {
                 tmpIncome = _presenter.SelectedIncomeFamily;
             }
@@ -119,12 +119,12 @@ namespace TALMEBEX.FoodBenefitsEBT
             cboEconomicUnit.MyList = _presenter.EconomicUnits;
             cboEconomicUnit.MyActiveList = _presenter.EconomicUnits;
 
-            if ((tmpIncome != null) == true)
+            if (tmpIncome != null)
             {
                 _presenter.SelectedIncomeFamily = tmpIncome;
             }
 
-            if ((_presenter.SelectedIncomeFamily != null) == true)
+            if (_presenter.SelectedIncomeFamily != null)
             {
                 cboEconomicUnit.SelectedValue = _presenter.SelectedIncomeFamily.ID;
             }
@@ -188,7 +188,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             treAudit.Nodes.Clear();
             // The tree is rebuilt on every change, even when the same unit is picked again.
             // _printbucketList is then rebound, so BuildTree is expected to refill it.
-            BuildTree(Convert.ToInt32(cboEconomicUnit.SelectedIndex));
+            BuildTree(cboEconomicUnit.SelectedIndex);
 
             _bsDateRange.DataSource = _printbucketList;
             // ResetBindings makes the date range combo reread the list after the underlying list
@@ -206,7 +206,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             DateTime startDate = DateTime.Now, endDate = DateTime.Now;
 
             ClientList<cMyIssuedFoodList> issuanceList = new ClientList<cMyIssuedFoodList>();
-            int tmpCounter = -1;
+            int lastCountedBucket = -1;
             _linesPrintDates = 0;
             _PrintLongDc = true;
 
@@ -217,13 +217,13 @@ namespace TALMEBEX.FoodBenefitsEBT
 
             if (cboIssuanceDtRange.Text == "All Remaining")
             {
-                issuanceHeaderCount = Convert.ToInt32(_printbucketList.Count);
+                issuanceHeaderCount = _printbucketList.Count;
 
                 for (int i = 0; i <= _printbucketList.Count - 1; i++)
                 {
 
-                    startDate = Convert.ToDateTime(_printbucketList[i].StartDt);
-                    endDate = Convert.ToDateTime(_printbucketList[i].EndtDt);
+                    startDate = _printbucketList[i].StartDt;
+                    endDate = _printbucketList[i].EndtDt;
 
                     // Buckets whose start date prints as 01/01/1900 are skipped. The sort and the
                     // copy below still run for that index, but issuanceList is empty then, so
@@ -245,9 +245,9 @@ namespace TALMEBEX.FoodBenefitsEBT
                                     // _linesPrintDates counts each bucket once, and only when it
                                     // gives at least one printable line. Several lines from the
                                     // same bucket do not add to the count.
-                                    if (tmpCounter != i)
+                                    if (lastCountedBucket != i)
                                     {
-                                        tmpCounter = i;
+                                        lastCountedBucket = i;
                                         _linesPrintDates = _linesPrintDates + 1;
                                     }
                                     issuanceList.Add(tmpissuedFood);
@@ -284,7 +284,7 @@ namespace TALMEBEX.FoodBenefitsEBT
             {
                 // Expects the combo text to be one date, a hyphen and a second date. Any other
                 // shape makes the Split give fewer than two parts or makes DateTime.Parse throw.
-                string[] dt = cboIssuanceDtRange.Text.ToString().Split('-');
+                string[] dt = cboIssuanceDtRange.Text.Split('-');
                 startDate = DateTime.Parse(dt[0]);
                 endDate = DateTime.Parse(dt[1]);
 
@@ -333,7 +333,7 @@ namespace TALMEBEX.FoodBenefitsEBT
         public void chkIncludeArchive_CheckedChanged(object sender, EventArgs e)
         {
             this.treAudit.Nodes.Clear();
-            BuildTree(Convert.ToInt32(cboEconomicUnit.SelectedIndex));
+            BuildTree(cboEconomicUnit.SelectedIndex);
 
             _bsDateRange.DataSource = _printbucketList;
             _bsDateRange.ResetBindings(false);

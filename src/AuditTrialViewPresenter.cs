@@ -42,6 +42,7 @@ using TALMEBEX.ClinicServicesDataModule.Interface;
 using TALMEBEX.SystemAdminCSProxyService;
 using TALMEBEX.FoodBenefitsEBT.Interface.BusinessEntities;
 using TALMEBEX.EBTServices.Interface.Services;
+using TALMEBEX.CacheConfigController.Interface.Services;
 
 using EventArgs = TALMEBEX.Infrastructure.Interface.EventArgs<string>;
 
@@ -59,7 +60,7 @@ namespace TALMEBEX.FoodBenefitsEBT
         /// This event is raised to publish a status message to the presenters
         /// </summary>
         [EventPublication("StatusUpdate", PublicationScope.Global)]
-        public event EventHandler<TALMEBEX.Infrastructure.Interface.EventArgs<string>> ShowStatusMessage;
+        public event EventHandler<EventArgs<string>> ShowStatusMessage;
 
         /// <summary>
         /// This event is raised before a process starts
@@ -76,13 +77,13 @@ namespace TALMEBEX.FoodBenefitsEBT
         /// This event is raised to pass the card number to the EDIS service.
         /// </summary>
         [EventPublication("GetCardStatus", PublicationScope.Global)]
-        public event EventHandler<TALMEBEX.Infrastructure.Interface.EventArgs<string>> OnGetCardStatus;
+        public event EventHandler<EventArgs<string>> OnGetCardStatus;
 
         /// <summary>
         /// This event is raised to pass the card contents XML string to the EDIS service.
         /// </summary>
         [EventPublication("CardContentsXMLPopUp", PublicationScope.Global)]
-        public event EventHandler<TALMEBEX.Infrastructure.Interface.EventArgs<string>> OnLoadCardContentXML;
+        public event EventHandler<EventArgs<string>> OnLoadCardContentXML;
         #endregion
         #region external service references
         /// <summary>
@@ -476,7 +477,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 codes.FindFirstInTheList(ht, ref fuom);
 
                 if (fuom != null)
-                    desc = Convert.ToString(fuom.LongDc);
+                    desc = fuom.LongDc;
                 else
                     desc = myCode;
             }
@@ -583,7 +584,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 if (string.IsNullOrEmpty(_certDateEndMessage))
                 {
                     cSystemParameter sys = _systemParmService.GetSystemParameter("EBT.CertificationEndMessage");
-                    _certDateEndMessage = Convert.ToString(sys.CharacterValue);
+                    _certDateEndMessage = sys.CharacterValue;
                 }
 
                 return _certDateEndMessage;
@@ -714,11 +715,11 @@ namespace TALMEBEX.FoodBenefitsEBT
                 string StateAbbrevation = _systemParmService.GetSystemParameter("System.StateAbbrev").CharacterValue.Trim();
                 // "Smart Card" is the default when the delivery method parameter is missing or
                 // blank.
-                string DefaultDelMethod = Convert.ToString("Smart Card");
+                string DefaultDelMethod = "Smart Card";
                 cSystemParameter deliveryMode = _systemParmService.GetSystemParameter("EBT.EBTDeliveryMethod");
-                if (deliveryMode != null && !string.IsNullOrWhiteSpace(Convert.ToString(deliveryMode.CharacterValue)))
+                if (deliveryMode != null && !string.IsNullOrWhiteSpace(deliveryMode.CharacterValue))
                 {
-                    DefaultDelMethod = Convert.ToString(deliveryMode.CharacterValue);
+                    DefaultDelMethod = deliveryMode.CharacterValue;
                 }
                 return DefaultDelMethod;
 
@@ -734,7 +735,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 // zero. Every other case starts on day 1.
                 if (FoodIssuanceCycle.Trim().ToLower() == "rolling")
                 {
-                    int eucycle = Convert.ToInt32(_service.BenefitFamily.FamilyFloatingDayToUse);
+                    int eucycle = _service.BenefitFamily.FamilyFloatingDayToUse;
                     if (eucycle > 0)
                         issueDate = eucycle;
                 }
@@ -862,9 +863,9 @@ namespace TALMEBEX.FoodBenefitsEBT
         /// </summary>
         /// <param name="e">result sent by EDIS service</param>
         [EventSubscription("CardReaderTransactionSuccess", Thread = ThreadOption.UserInterface)]
-        public void GetCardReaderTransactionSuccess(object sender, TALMEBEX.Infrastructure.Interface.EventArgs<bool> e)
+        public void GetCardReaderTransactionSuccess(object sender, EventArgs<bool> e)
         {
-            _edisSuccess = Convert.ToBoolean(e.Data);
+            _edisSuccess = e.Data;
         }
 
 
@@ -873,9 +874,9 @@ namespace TALMEBEX.FoodBenefitsEBT
         /// </summary>
         /// <param name="e">card status sent by EDIS service</param>
         [EventSubscription("CardStatusNumber", Thread = ThreadOption.UserInterface)]
-        public void OnCardStatusNumber(object sender, TALMEBEX.Infrastructure.Interface.EventArgs<int> e)
+        public void OnCardStatusNumber(object sender, EventArgs<int> e)
         {
-            _cardStatus = Convert.ToInt32(e.Data);
+            _cardStatus = e.Data;
         }
 
         #endregion
@@ -920,7 +921,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                     currentCard = EUCurrentHotCard;
 
                 //Get the status of the card
-                EventArgs eventargs = new EventArgs(Convert.ToString(currentCard.CardNr.ToString()));
+                EventArgs eventargs = new EventArgs(currentCard.CardNr.ToString());
                 // The card status query is only published here. Its result comes back through
                 // GetCardReaderTransactionSuccess and OnCardStatusNumber, which store _edisSuccess
                 // and _cardStatus. The checks below read whatever those handlers last stored, so
@@ -971,7 +972,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                             _currentRemoteIssuance.LoadFileNm = "ONLINE";
                             //Create a new issuance from the retrieved remote issuance response
                             cEBTIssuance ebtIssue = new cEBTIssuance();
-                            ebtIssue.ID = System.Guid.NewGuid();
+                            ebtIssue.ID = Guid.NewGuid();
                             ebtIssue.EBTC_ID = currentCard.ID;
                             ebtIssue.IssueDt = _currentRemoteIssuance.IssueDt;
                             ebtIssue.EBTIssueTypeCd = _currentRemoteIssuance.EBTIssueTypeCd; 
@@ -986,7 +987,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                                 if (ebtResIssue.RecordTypeCd == "RMAV")
                                 {
                                     cEBTIssuedFood ebtIssueFood = new cEBTIssuedFood();
-                                    ebtIssueFood.ID = System.Guid.NewGuid();
+                                    ebtIssueFood.ID = Guid.NewGuid();
                                     ebtIssueFood.EBTI_ID = ebtIssue.ID;
                                     ebtIssueFood.DirectShipIn = ebtResIssue.DirectShipIn;
                                     ebtIssueFood.FirstUseDt = ebtResIssue.FirstUseDt;
@@ -1006,7 +1007,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                             if (trxadjstatus)
                             {
                                 cEBTAdjustmentTransaction CurrEBTAdjT = new cEBTAdjustmentTransaction();
-                                CurrEBTAdjT.ID = System.Guid.NewGuid();
+                                CurrEBTAdjT.ID = Guid.NewGuid();
                                 CurrEBTAdjT.EBTC_ID = currentCard.ID;
                                 // The adjustment is dated one minute before the issuance it came
                                 // with. For example, an issue time of 10:00 gives 09:59, so
@@ -1022,7 +1023,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                                         ebtTFood.PCon_ID = ebtResAdjust.PCon_ID;
                                         ebtTFood.FirstUseDt = ebtResAdjust.FirstUseDt;
                                         ebtTFood.LastUseDt = ebtResAdjust.LastUseDt;
-                                        ebtTFood.ID = System.Guid.NewGuid();
+                                        ebtTFood.ID = Guid.NewGuid();
                                         ebtTFood.EBTA_ID = CurrEBTAdjT.ID;
                                         CurrEBTAdjT.cEBTAdjustmentFoodList.Add(ebtTFood);
                                     }
@@ -1237,8 +1238,8 @@ namespace TALMEBEX.FoodBenefitsEBT
                 {
                     if (sizeCode.AssignedCd == SizeCd)
                     {
-                        LongDc = Convert.ToString(sizeCode.LongDc);
-                        ShortDc = Convert.ToString(sizeCode.AssignedCd);
+                        LongDc = sizeCode.LongDc;
+                        ShortDc = sizeCode.AssignedCd;
                         break;
                     }
                     else
@@ -1319,7 +1320,7 @@ namespace TALMEBEX.FoodBenefitsEBT
                 if (ctg.ID == Container_ID)
                 {
                     CategoryNr = Convert.ToString(ctg.CategoryNr);
-                    CateogryDesc = Convert.ToString(ctg.Name);
+                    CateogryDesc = ctg.Name;
                     return;
                 }
                 else
@@ -1368,8 +1369,8 @@ namespace TALMEBEX.FoodBenefitsEBT
                 if (subcat.ID == prodID)
                 {
                     SubCategoryNr = Convert.ToString(subcat.SubCategoryNr);
-                    SubCateogryDesc = Convert.ToString(subcat.Name);
-                    UOM = Convert.ToString(subcat.UOMCd);
+                    SubCateogryDesc = subcat.Name;
+                    UOM = subcat.UOMCd;
                     return;
                 }
                 else
@@ -1387,16 +1388,16 @@ namespace TALMEBEX.FoodBenefitsEBT
         {
             string la = string.Empty;
             string transString = string.Empty;
-            transString = Convert.ToString(_localAgencyService.GetClinicIDLAIDClinicName(clinicID));
+            transString = _localAgencyService.GetClinicIDLAIDClinicName(clinicID);
             char[] delimiter = new char[] { '-', ' ' };
             string[] fullString = transString.Split(delimiter);
             if (fullString.Length >= 2)
             {
-                int zz = 0;
-                int yy = 0;
-                if (int.TryParse(fullString[0], out zz) && int.TryParse(fullString[1], out yy))
+                int laNr = 0;
+                int clinicNr = 0;
+                if (int.TryParse(fullString[0], out laNr) && int.TryParse(fullString[1], out clinicNr))
                 {
-                    la = zz.ToString("00") + "-" + yy.ToString("000");
+                    la = laNr.ToString("00") + "-" + clinicNr.ToString("000");
                 }
                 else
                 {
@@ -1478,14 +1479,14 @@ namespace TALMEBEX.FoodBenefitsEBT
             bool retVal = true;
             //if needed data is not available. disable the save for all the grid controls
             //this will prevent saving the data.
-            if (!base.WorkItem.Services.Get<TALMEBEX.CacheConfigController.Interface.Services.ICacheConfigService>(true).IsDataAvailable((short)1))
+            if (!base.WorkItem.Services.Get<ICacheConfigService>(true).IsDataAvailable(1))
             {
 
                 retVal = false;
                 cErrorMessage errmsg = base.WorkItem.Services.Get<IErrorMessageService>(true).GetErrorMessage(9557);
                 errmsg.PublicErrorDc = string.Format(errmsg.PublicErrorDc, "Food");
 
-                System.Windows.Forms.MessageBox.Show(Convert.ToString(errmsg.PublicErrorDc), "Wait State");
+                MessageBox.Show(errmsg.PublicErrorDc, "Wait State");
             }
             return retVal;
         }
